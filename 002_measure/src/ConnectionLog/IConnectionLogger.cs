@@ -1,0 +1,15 @@
+namespace measure.ConnectionLog
+{
+    public interface IConnectionLogger
+    {
+        /// <summary>
+        /// The log entry is tied to the device it concerns.
+        /// </summary>
+        void AddEntry(string entry, DeviceBase device);
+        void AddToConnected(string serial);
+        /// <summary>
+        /// Tells whether this serial was recorded earlier through AddToConnected.
+        /// </summary>
+        bool IsPreviouslyConnected(string serial);
+    }
+}

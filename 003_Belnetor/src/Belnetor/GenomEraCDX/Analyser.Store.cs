@@ -1,0 +1,8 @@
+using RemoteInstruments;
+
+namespace Belnetor.GenomEraCDX
+{
+    public partial class Analyser : DeviceClient
+    {
+    }
+}
