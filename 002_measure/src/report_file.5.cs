@@ -17,50 +17,8 @@ namespace measure
     /// next free row, and firstReportRowIndex is the template row whose formats every new row
     /// copies.
     /// </summary>
-    public class report_file
+    public partial class report_file
     {
-        public FlexCel.Core.ExcelFile excelFile;
-        private top_level_object tlo1;
-        private report mainReport;
-        private query_options queryOptions;
-        private string lot_id;
-        private int firstReportRowIndex;
-        private int reportRowIndex;
-        private int graphReportRowIndex;
-        /// <summary>
-        /// Outcome counters are updated only by the QC row writers through IncrementCounters. The
-        /// automatic and archive writers leave them unchanged.
-        /// </summary>
-        private int accurate_results;           // number of accurate results
-        private int falsePositiveResultCount;   // number of false positives results
-        private int falseNegativeResultCount;   // number of false negative results
-        private int inconclusiveResultCount;    // number of inconclusive results
-        private int failedResultCount;    // number of failed results
-
-        /// <summary>
-        /// Only the QC row writers increase this count, so it can be lower than the number of rows
-        /// actually written.
-        /// </summary>
-        private int totalRowCount;              // total number of rows printed
-        private report_notes reportNotes;
-        /// <summary>
-        /// Run number of the last row sent to the graph sheet. Each graph_sheet_row call receives
-        /// it before it is updated, so that call can tell whether a new run has started.
-        /// </summary>
-        private string previous_run_number;
-        /// <summary>
-        /// Each entry is "assay_run_id;chip_position", for example "17;3". The same chip position
-        /// in another assay run therefore counts as a separate chip.
-        /// </summary>
-        private ArrayList chipIDList;
-        /// <summary>
-        /// Distinct assay_run_id strings. Contains on an ArrayList is a linear scan, so each added
-        /// row costs time in proportion to the list length.
-        /// </summary>
-        private ArrayList assayRunIDList;
-
-        private List<row_item> rowItemList;
-
         /// <summary>
         /// Writes one QC row in the multiplex layout with the single-label value. It updates the
         /// outcome counters and totalRowCount, and appends an empty row_item.
