@@ -4,8 +4,7 @@ using System.Linq;
 using System.Text;
 using measure;
 using Belnetor.GenomEraCDX;
-using Belnetor.GenomEraCDX.Support;
-using Belnetor.GenomEraCDX.FluorometerTest;
+using Belnetor.CylaRex;
 using System.Windows;
 
 namespace PeldeRen
@@ -171,23 +170,23 @@ namespace PeldeRen
         {
             InstrumentParameters instrumentParameters = GetParameters();
 
-            // The ordering of EncodedPosition decides the group: values up to Filter2 use the
-            // block X encoder, values up to Control use the measurement X encoder, and values up
-            // to Chip3 use the sealer encoder table offset by 8. Reordering the enum shifts every
+            // The ordering of EncodedPosition decides the group: values up to Peltier use the
+            // block X encoder, values up to Measure4 use the measurement X encoder, and values up
+            // to Sealer4 use the sealer encoder table offset by 8. Reordering the enum shifts every
             // index below.
-            if(ep <= EncodedPosition.Filter2)
+            if(ep <= EncodedPosition.Peltier)
             {
                 return new System.Windows.Point(
                     instrumentParameters.BlockXEncoder,
                     instrumentParameters.BlockEncoderPositions[(int)ep]);
             }
-            if(ep <= EncodedPosition.Control)
+            if(ep <= EncodedPosition.Measure4)
             {
                 return new System.Windows.Point(
                     instrumentParameters.MeasurementXEncoder,
                     instrumentParameters.BlockEncoderPositions[(int)ep]);
             }
-            if(ep <= EncodedPosition.Chip3)
+            if(ep <= EncodedPosition.Sealer4)
             {
                 return new System.Windows.Point(
                     instrumentParameters.SealerXEncoder,
@@ -199,11 +198,11 @@ namespace PeldeRen
         {
 
             InstrumentParameters instrumentParameters = GetParameters();
-            if(ep <= EncodedPosition.Filter2)
+            if(ep <= EncodedPosition.Peltier)
             {
                 return instrumentParameters.SledPositions[(int)ep];
             }
-            if (ep <= EncodedPosition.Control)
+            if (ep <= EncodedPosition.Measure4)
             {
                 InstrumentParameters.SledPosition sp = instrumentParameters.SledPositions[(int)InstrumentParameters.SledPositionIndex.Measurement];
                 // Measurement Y is the stored Measurement sled Y plus one ChipDistance per step
@@ -212,7 +211,7 @@ namespace PeldeRen
                 sp.Y += (ushort) (ChipDistance * ((ushort)ep - 4)); 
                 return sp;
             }
-            if (ep <= EncodedPosition.Chip3)
+            if (ep <= EncodedPosition.Sealer4)
             {
                 InstrumentParameters.SledPosition sp = instrumentParameters.SledPositions[(int)InstrumentParameters.SledPositionIndex.Sealer];
                 // Sealer positions count from the ninth enum value, so the value 9 gives the
@@ -235,7 +234,7 @@ namespace PeldeRen
         public void ParametersSetEncoderPosition(EncodedPosition ep, System.Windows.Point newEncoderPosition)
         {
             InstrumentParameters instrumentParameters = GetParameters();
-            if(ep <= EncodedPosition.Filter2)
+            if(ep <= EncodedPosition.Peltier)
             {
                 // All positions in a group share one X encoder value, so setting any block
                 // position overwrites X for every other block position. The same holds for the
@@ -244,13 +243,13 @@ namespace PeldeRen
                 instrumentParameters.BlockEncoderPositions[(int)ep] = (ushort)newEncoderPosition.Y;
                 return;
             }
-            if (ep <= EncodedPosition.Control)
+            if (ep <= EncodedPosition.Measure4)
             {
                 instrumentParameters.MeasurementXEncoder = (ushort)newEncoderPosition.X;
                 instrumentParameters.BlockEncoderPositions[(int)ep] = (ushort)newEncoderPosition.Y;
                 return;
             }
-            if (ep <= EncodedPosition.Chip3)
+            if (ep <= EncodedPosition.Sealer4)
             {
                 
                 instrumentParameters.SealerXEncoder = (ushort)newEncoderPosition.X;
@@ -437,9 +436,9 @@ namespace PeldeRen
         }
         public void SledGoto(InstrumentParameters.SledPositionIndex i, bool runOutside)
         {
-            // Block positions are the indices below TipPick and the X values below SledFreeXPos.
+            // Block positions are the indices below Measurement and the X values below SledFreeXPos.
             bool firstIsInBlock = (SledGetPosition().X < GetParameters().SledFreeXPos);
-            bool isSecondInBlock = (i < InstrumentParameters.SledPositionIndex.TipPick);
+            bool isSecondInBlock = (i < InstrumentParameters.SledPositionIndex.Measurement);
             bool blockCollisionFlag = flags.IsFlagEnabled(InstrumentFlag.BlockCollisionSafe);
             // Safe x move should be done if we go to a new location and at least one of those locations
             // are in the block, unless the optimization flag says we should not.
@@ -449,12 +448,12 @@ namespace PeldeRen
             {
                 SledGotoSafeX();
                 // When block-collision-safe mode is on, the sled first goes to the Y of the
-                // OpticalChip position. It then returns to free X before it enters a block
+                // Measurement position. It then returns to free X before it enters a block
                 // position.
                 if (isSecondInBlock && blockCollisionFlag)
                 {
                     // The position above the optical tips, for instance
-                    SledGotoY(GetParameters().SledPositions[(int)InstrumentParameters.SledPositionIndex.OpticalChip].Y);
+                    SledGotoY(GetParameters().SledPositions[(int)InstrumentParameters.SledPositionIndex.Measurement].Y);
                     SledGotoX(GetParameters().SledFreeXPos);
                 }
             }
@@ -574,8 +573,8 @@ namespace PeldeRen
             FiltersSelect(label);
             switch (label)
             {
-                case FluorescenceLabel.Eu:
-                case FluorescenceLabel.Tb:
+                case FluorescenceLabel.Europium:
+                case FluorescenceLabel.Terbium:
                     // Eu and Tb use time-resolved measurement with comparator threshold 255. FAM
                     // uses prompt measurement with digital gain 0.
                     return MeasureGetTR(flashCount, hv, 255);
@@ -602,7 +601,7 @@ namespace PeldeRen
             MoverOptionalReset(InstrumentParameters.MotorIndex.EmissionFilter);
             ExFilterSelect(1);
             EmFilterSelect(1);
-            return MeasureGetTR(GetParameters().FlashCount[(int)FluorescenceLabel.Tb], GetParameters().TRFluorescenceHV, GetParameters().Threshold);
+            return MeasureGetTR(GetParameters().FlashCount[(int)FluorescenceLabel.Terbium], GetParameters().TRFluorescenceHV, GetParameters().Threshold);
         }
         public UInt32 MeasureGetEu()
         {
@@ -610,7 +609,7 @@ namespace PeldeRen
             MoverOptionalReset(InstrumentParameters.MotorIndex.EmissionFilter);
             ExFilterSelect(1);
             EmFilterSelect(2);
-            return MeasureGetTR(GetParameters().FlashCount[(int)FluorescenceLabel.Eu], GetParameters().TRFluorescenceHV, GetParameters().Threshold);
+            return MeasureGetTR(GetParameters().FlashCount[(int)FluorescenceLabel.Europium], GetParameters().TRFluorescenceHV, GetParameters().Threshold);
         }
         public int[] MeasureGetPromptCounts()
         {
@@ -746,7 +745,7 @@ namespace PeldeRen
         public int PusherUpSensorEdge()
         {
             uint pushingMover = instrumentServer.Device.PusherGetPushingMover();
-            Movement pushingMovement = instrumentServer.Device.GetMovement(pushingMover);
+            uint pushingMovement = instrumentServer.Device.GetMovement(pushingMover);
             return (int)instrumentServer.Device.MovementGetSavedPosition(pushingMovement);
         }
         public int SealerDownSensorEdge()
@@ -755,7 +754,7 @@ namespace PeldeRen
             // the position of that edge.
             instrumentServer.SealerSearchDownSensor();
             uint sealingMover = instrumentServer.Device.SealerGetSealingMover();
-            Movement sealingMovement = instrumentServer.Device.GetMovement(sealingMover);
+            uint sealingMovement = instrumentServer.Device.GetMovement(sealingMover);
             return (int)instrumentServer.Device.MovementGetSavedPosition(sealingMovement);
         }
         public static Belnetor.GenomEraCDX.HeaterId ParseHeaterId(Heater heater)

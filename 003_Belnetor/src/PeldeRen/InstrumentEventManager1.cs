@@ -2,7 +2,8 @@ using System;
 using System.Collections.Concurrent;
 using System.Linq;
 using System.Windows.Forms;
-using Belnetor.EvteBexCDX;
+using Belnetor.GenomEraCDX;
+using Belnetor.CylaRex;
 
 namespace PeldeRen
 {

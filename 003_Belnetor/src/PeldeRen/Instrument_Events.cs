@@ -1,7 +1,5 @@
-using gen2;
 using RemoteInstruments;
 using Belnetor.GenomEraCDX;
-using Belnetor.GenomEraCDX.Log;
 
 namespace PeldeRen
 {

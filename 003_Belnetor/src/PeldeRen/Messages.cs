@@ -1,7 +1,5 @@
 using RemoteInstruments;
 
-using DH5Wrapper;
-using DH5Wrapper.DataValues;
 
 namespace PeldeRen
 {

@@ -36,7 +36,12 @@ namespace RemoteInstruments
             DataCommand = 0x02,
             Nack = 0x03,
             AutoReply = 0x04,
-            Reply = 0x05
+            Reply = 0x05,
+            // A command's data reply acknowledges it.
+            Acknowledge = AutoReply,
+            // Status bits in the top of the Type byte (see ServerStatus): Exception alone is a fault.
+            Suspended = 0x80,
+            ExceptionMask = 0xC0
         };
 
         /// <summary>

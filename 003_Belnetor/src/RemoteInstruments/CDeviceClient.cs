@@ -447,9 +447,9 @@ namespace RemoteInstruments
         }
 
         /// <summary>
-        /// A fault shows as both top status bits set. Either bit alone is not treated as a fault.
+        /// A fault shows as the Exception status bit set, with the other status bit clear.
         /// </summary>
-        public bool IsStatusOk { get { return !((m_latestStatus & Arpc.PacketType.ExceptionMask) == Arpc.PacketType.ExceptionMask); } }
+        public bool IsStatusOk { get { return (Arpc.ServerStatus)(m_latestStatus & Arpc.PacketType.ExceptionMask) != Arpc.ServerStatus.Exception; } }
 
         #region EXCEPTIONS
 

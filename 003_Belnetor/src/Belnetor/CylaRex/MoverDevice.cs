@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using RemoteInstruments;
+using Belnetor.GenomEraCDX;
 
 namespace Belnetor.CylaRex
 {

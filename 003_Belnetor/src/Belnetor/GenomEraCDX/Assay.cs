@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using Instrument;
+using Belnetor.CylaRex;
 
 namespace Belnetor.GenomEraCDX
 {
@@ -457,8 +457,8 @@ namespace Belnetor.GenomEraCDX
 
         public ushort AddResetSealingHold()
         {
-            this.AddMotorSetHold(this.m_movers[(byte)InstrumentParameters.MotorIndex.SealingRotation].Motor, this.m_parameters.Motors[(byte)InstrumentParameters.MotorIndex.SealingRotation].HoldPower);
-            return this.AddMotorSetHold(this.m_movers[(byte)InstrumentParameters.MotorIndex.SealingMove].Motor, this.m_parameters.Motors[(byte)InstrumentParameters.MotorIndex.SealingMove].HoldPower);
+            this.AddMotorSetHold(this.m_movers[(byte)InstrumentParameters.MotorIndex.Sealer].Motor, this.m_parameters.Motors[(byte)InstrumentParameters.MotorIndex.Sealer].HoldPower);
+            return this.AddMotorSetHold(this.m_movers[(byte)InstrumentParameters.MotorIndex.Pusher].Motor, this.m_parameters.Motors[(byte)InstrumentParameters.MotorIndex.Pusher].HoldPower);
         }
 
         public ushort AddSetError(ushort error)

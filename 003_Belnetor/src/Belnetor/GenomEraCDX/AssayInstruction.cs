@@ -34,7 +34,7 @@ namespace Belnetor.GenomEraCDX
         public void SetCall(uint address, AssayRetSize retSize, byte argCount)
         {
             m_instruction.Clear();
-            m_instruction.Add((byte)AssayOpcode.Call);
+            m_instruction.Add((byte)AssayOpCode.Call);
 
             AddUint(address);
 
@@ -49,7 +49,7 @@ namespace Belnetor.GenomEraCDX
         /// </summary>
         public void AddArgument(byte argSize, uint value)
         {
-            m_instruction.Add((byte)AssayOpcode.Argument);
+            m_instruction.Add((byte)AssayArgType.Immediate);
             m_instruction.Add(argSize);
 
             switch (argSize)
@@ -78,64 +78,64 @@ namespace Belnetor.GenomEraCDX
         public void SetMove()
         {
             m_instruction.Clear();
-            m_instruction.Add((byte)AssayOpcode.Move);
+            m_instruction.Add((byte)AssayOpCode.Move);
         }
 
         public void SetAdd()
         {
             m_instruction.Clear();
-            m_instruction.Add((byte)AssayOpcode.Add);
+            m_instruction.Add((byte)AssayOpCode.Add);
         }
 
         public void SetSub()
         {
             m_instruction.Clear();
-            m_instruction.Add((byte)AssayOpcode.Sub);
+            m_instruction.Add((byte)AssayOpCode.Sub);
         }
 
         public void SetJump(ushort dest)
         {
             m_instruction.Clear();
-            m_instruction.Add((byte)AssayOpcode.Jump);
+            m_instruction.Add((byte)AssayOpCode.Jump);
             AddArgument(2, dest);
         }
 
         public void SetJump(AssayRegister regId)
         {
             m_instruction.Clear();
-            m_instruction.Add((byte)AssayOpcode.Jump);
+            m_instruction.Add((byte)AssayOpCode.Jump);
             AddArgument(regId);
         }
 
         public void SetJumpTrue(ushort dest)
         {
             m_instruction.Clear();
-            m_instruction.Add((byte)AssayOpcode.JumpIfTrue);
+            m_instruction.Add((byte)AssayOpCode.JumpTrue);
             AddArgument(2, dest);
         }
 
         public void SetExit()
         {
             m_instruction.Clear();
-            m_instruction.Add((byte)AssayOpcode.Exit);
+            m_instruction.Add((byte)AssayOpCode.Exit);
         }
 
         public void SetLess()
         {
             m_instruction.Clear();
-            m_instruction.Add((byte)AssayOpcode.Less);
+            m_instruction.Add((byte)AssayOpCode.Less);
         }
 
         public void SetEqual()
         {
             m_instruction.Clear();
-            m_instruction.Add((byte)AssayOpcode.Equal);
+            m_instruction.Add((byte)AssayOpCode.Equal);
         }
 
         public void SetNotEqual()
         {
             m_instruction.Clear();
-            m_instruction.Add((byte)AssayOpcode.NotEqual);
+            m_instruction.Add((byte)AssayOpCode.NotEqual);
         }
 
         /// <summary>

@@ -443,7 +443,7 @@ namespace Belnetor.GenomEraCDX
                     m_assay.AddEnableXRetries(false);
                     m_assay.AddEnableYRetries(false);
                 }
-                m_assay.AddSetRegister(AssayRegister.XPos, m_assay.Parameters.SledPositions[4].X + 65536 * m_assay.Parameters.MeasurementXEncoder);
+                m_assay.AddSetRegister(AssayRegister.XPos, m_assay.Parameters.SledPositions[4].X + 65536U * m_assay.Parameters.MeasurementXEncoder);
                 m_assay.AddSetRegister(AssayRegister.YPos, ConstructMeasYPosition(yPos, 0));
                 m_assay.AddMoveAndEnsurePos(AssayRegister.XPos, AssayRegister.YPos);
             }
@@ -613,7 +613,7 @@ namespace Belnetor.GenomEraCDX
                             else
                             {
                                 AddGotoMeasBlock(duration);
-                                m_assay.AddMoverGoto(InstrumentParameters.MotorIndex.X, m_assay.Parameters.SledPositions[4].X - 40);
+                                m_assay.AddMoverGoto(InstrumentParameters.MotorIndex.X, m_assay.Parameters.SledPositions[4].X - 40U);
                             }
                         }
                         else
@@ -698,17 +698,16 @@ namespace Belnetor.GenomEraCDX
             if (sealingTime < 2000 || 30 < m_sealingTime)
                 throw new ApplicationException("Unsupported sealing time: " + m_sealingTime + ".");
 
-            // With no position mask all 20 seal positions are enabled. A given mask must hold at
-            // least 20 entries.
+            // With no position mask all 4 seal positions are enabled. A given mask holds 4 entries.
             if (SealedPositions == null)
             {
-                for (AssayRegister code = AssayRegister.SealPos0; code <= AssayRegister.SealPos19; code++)
+                for (AssayRegister code = AssayRegister.SealPos0; code <= AssayRegister.SealPos3; code++)
                     m_assay.AddSetRegister(code, 1);
             }
             else
             {
                 int index = 0;
-                for (AssayRegister code = AssayRegister.SealPos0; code <= AssayRegister.SealPos19; code++)
+                for (AssayRegister code = AssayRegister.SealPos0; code <= AssayRegister.SealPos3; code++)
                     m_assay.AddSetRegister(code, SealedPositions[index++] ? (byte)1 : (byte)0);
             }
 

@@ -1,9 +1,5 @@
-using PeldeRen.CDX;
 using PeldeRen;
-using Belnetor.GenomEraCDX.Gen2;
-using PeldeRen.SCRIPT;
 using measure;
-using Belnetor.GenomEraCDX.Log;
 using RemoteInstruments;
 
 namespace Belnetor.GenomEraCDX

@@ -8,10 +8,9 @@ using System.Security.Cryptography;
 using RemoteInstruments;
 using FTD2XX_NET;
 
-using Belnetor.Utilities;
-using Belnetor.Utilities.Events;
 
 using Belnetor.GenomEraCDX;
+using Belnetor.CylaRex;
 
 namespace Belnetor.GenomEraCDX
 {

@@ -1,11 +1,7 @@
 using System;
-using Genomera.DB;
 using measure;
-using Genomera.DB.Model;
 using System.Threading;
-using RemoteInstruments.AssayVm;
 using DocNode = measure .node;
-using Belnetor.GenomEraCDX.Log;
 using RemoteInstruments;
 
 namespace Belnetor.GenomEraCDX
@@ -89,6 +85,61 @@ namespace Belnetor.GenomEraCDX
         RegCount = 32,
         Immediate = 33,
         None = 34
+    }
+
+    /// <summary>
+    /// Event codes an assay program writes to the instrument log from a register
+    /// (Analyser's codes; InstrumentServer.ProcessResults reads them back).
+    /// </summary>
+    public enum LogRegister : ushort
+    {
+        Error1 = Analyser.HeaterErrorCode,
+        Temperature = Analyser.HeaterCode,
+        Chassis = Analyser.ChassisTempCode,
+        AssayEvent = Analyser.ChipIndexCode,
+        AssayEvent0 = Analyser.TRFChip1Code,
+        AssayEvent4 = Analyser.PromptChip1Code,
+        AssayI = Analyser.RunId0Code,
+        AssayI2 = Analyser.RunId1Code,
+        LabelNumber = Analyser.LabelCode,
+        LabelName = Analyser.LabelIndexCode,
+        SealSpeed = Analyser.SealChip1Code
+    }
+
+    /// <summary>
+    /// Event codes an assay program writes to the instrument log with an immediate value.
+    /// </summary>
+    public enum LogType : ushort
+    {
+        Flashes = Analyser.FlashCountCode,
+        EmissionFilter = Analyser.EmissFilterCode,
+        ExcitationFilter = Analyser.ExcitFilterCode,
+        WindowLow = Analyser.TRLowWinCode,
+        WindowHigh = Analyser.TRHighWinCode,
+        BlockNumber = Analyser.OperationCode,
+        HeaterTemp = Analyser.HeaterTargetCode
+    }
+
+    /// <summary>
+    /// Event codes of the assay's own steps.
+    /// </summary>
+    public enum LogEvent : ushort
+    {
+        AssayFailure = Analyser.MalfunctionCode,
+        CycleID = Analyser.CycleCode,
+        StartOfIncubation = Analyser.ClutchClosingCode,
+        EndOfIncubation = Analyser.ClutchClosedCode,
+        ReturnToStart = Analyser.ClutchOpeningCode,
+        ReturnToEnd = Analyser.ClutchOpenedCode
+    }
+
+    /// <summary>
+    /// Filter numbers run from 1 to 4.
+    /// </summary>
+    public enum FilterNumber : ushort
+    {
+        OpenFilter = 1,
+        TRFilter3 = 4
     }
 
 }

@@ -1,5 +1,4 @@
 using System;
-using Genomera.DB.Model;
 using RemoteInstruments;
 
 namespace Belnetor.GenomEraCDX

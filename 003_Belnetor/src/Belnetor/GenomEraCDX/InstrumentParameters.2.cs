@@ -1,4 +1,3 @@
-using Belnetor.GenomEraCDX.Log;
 
 namespace Belnetor.GenomEraCDX
 {

@@ -4,7 +4,8 @@ using System.Text;
 using System.Threading;
 using measure;
 using RemoteInstruments;
-using RemoteInstruments.EventLog;
+using static RemoteInstruments.EventLog;
+using Belnetor.CylaRex;
 
 namespace Belnetor.GenomEraCDX
 {
@@ -1491,7 +1492,7 @@ namespace Belnetor.GenomEraCDX
             m_analyser.GotoSensor(m_yMover.AppMover, false, FreeYPosition - 380);
             Thread.Sleep(100);
             ushort velocity;
-            m_analyser.HidexCpuReadEncoders(out velocity, out m_yMover.EncoderHome);
+            m_analyser.CymenoCpuReadEncoders(out velocity, out m_yMover.EncoderHome);
             m_analyser.SetYEncoderHome(m_yMover.EncoderHome);
         }
 
@@ -1881,7 +1882,7 @@ namespace Belnetor.GenomEraCDX
                 m_analyser.GotoSensor(m_xMover.AppMover, false, FreeXPosition - 80);
                 Thread.Sleep(100);
                 ushort velocity;
-                m_analyser.HidexCpuReadEncoders(out m_xMover.EncoderHome, out velocity);
+                m_analyser.CymenoCpuReadEncoders(out m_xMover.EncoderHome, out velocity);
                 m_analyser.SetXEncoderHome(m_xMover.EncoderHome);
                 m_analyser.HaltAtSensor(m_xMover.AppMover, true, FreeXPosition - 110);
             }
