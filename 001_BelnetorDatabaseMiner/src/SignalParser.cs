@@ -210,22 +210,22 @@ namespace Belnetor.DatabaseMiner
 			int startIndex = mainTable.Rows.IndexOf(firstRunRow);
 			int curIndex = startIndex;
 			
-			if (startIndex != 0 && (Guid)mainTable.Rows[startIndex]["assay_run"] == (Guid)mainTable.Rows[startIndex-1]["assay_run"])
+			if (startIndex != 0 && (Guid)mainTable.Rows[startIndex]["assay_run_id"] == (Guid)mainTable.Rows[startIndex-1]["assay_run_id"])
 				throw new ApplicationException("Not first row of the run: " + startIndex);
 			
 			while (
 				curIndex != mainTable.Rows.Count - 1 && 
-				(Guid)mainTable.Rows[startIndex]["assay_run"] == (Guid)mainTable.Rows[curIndex+1]["assay_run"]
+				(Guid)mainTable.Rows[startIndex]["assay_run_id"] == (Guid)mainTable.Rows[curIndex+1]["assay_run_id"]
 			) {
 				curIndex ++;
 			}
 			
-			// Each chip is expected to add five rows after the first of the run. A remainder means
-			// the run is malformed.
-			if ((curIndex - startIndex) % 5 != 0)
+			// Each chip has six rows (three labels, two cycles each). A remainder means the run is
+			// malformed.
+			if ((curIndex - startIndex + 1) % 6 != 0)
 				throw new ApplicationException("Illegal run: "+curIndex);
 			
-			return (curIndex - startIndex) / 5;
+			return (curIndex - startIndex + 1) / 6;
 		}
 		
 		void HandleSingleRun(List<DataRow> rows) {
