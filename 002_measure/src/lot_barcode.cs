@@ -91,7 +91,7 @@ namespace measure {
 				return false;
 			}
 
-			barcode.Trim();
+			barcode = barcode.Trim();
 
 			if ( !get_137_checksum( barcode.Substring( 0, barcode.Length - 2 ), out character_checksum ) )
 				return false;
@@ -153,9 +153,8 @@ namespace measure {
 						DecodeCleaning(barcode);
 						break;
 					}
-					// For this type only the lot type is set. The other fields keep the defaults
-					// from the constructor.
 					case e_lot_type.ad: {
+						DecodeAD(barcode);
 						break;
 					}
 					default:

@@ -183,7 +183,7 @@ namespace measure {
 		/// <summary>
 		/// parse a temperature block
 		/// </summary>
-		/// <param name="temperature_node">node of type node.node_type.temperature</param>
+		/// <param name="temperature_node">node of type node.node_type.temperature_block</param>
 		/// 
 		public void parse_temperature(node temperature_node) {
 			temperature new_temp = new temperature();
@@ -198,7 +198,7 @@ namespace measure {
 		public void parse_protocol(node prot) {
 
 			foreach (node n in prot.node_list) {
-				if (n.type == node.node_type.action) {
+				if (n.type == node.node_type.goto_block) {
 					action new_action = new action();
 					string delay = n.get_attribute("goto_wait");
 					new_action.delay = this.sb_conv.to_double(delay);
@@ -211,7 +211,7 @@ namespace measure {
 					label new_label = this.parse_label(n);
 					this.cham.label_list.Add(new_label);
 				}
-				if (n.type == node.node_type.temperature) {
+				if (n.type == node.node_type.temperature_block) {
 					this.parse_temperature(n);
 				}
 			}

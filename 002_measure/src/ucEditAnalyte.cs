@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Data;
 using measure.Localisation;
-using measure.database;
 using measure.conclusions.Text;
 
 namespace measure

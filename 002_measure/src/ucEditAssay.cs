@@ -200,7 +200,7 @@ namespace measure
 
             foreach (node n in super_n.node_list)
             {
-                TreeNode new_tn = tn.Nodes.Add(n.type_string);
+                TreeNode new_tn = tn.Nodes.Add(n.get_type_string());
                 new_tn.Tag = n;
 
                 update_tree_nodes(new_tn, n);
@@ -216,13 +216,13 @@ namespace measure
             tree.Nodes.Clear();
             TreeNode tn = new TreeNode();
             if (assay_tree != null)
-                tn = tree.Nodes.Add(assay_tree.type_string);
+                tn = tree.Nodes.Add(assay_tree.get_type_string());
 
             tn.Tag = assay_tree;
 
             foreach (node n in assay_tree.node_list)
             {
-                TreeNode new_tn = tn.Nodes.Add(n.type_string);
+                TreeNode new_tn = tn.Nodes.Add(n.get_type_string());
                 new_tn.Tag = n;
 
                 update_tree_nodes(new_tn, n);
@@ -236,7 +236,7 @@ namespace measure
             foreach (TreeNode t in tree.Nodes)
             {
                 node2 = (node)t.Tag;
-                n.node += node2;
+                n.add_node(node2);
             }
         }
         private bool assay_check_ok()
@@ -297,13 +297,13 @@ namespace measure
                 // For a new assay the insert must succeed before the update below runs; on failure
                 // the rows are reloaded and the editor stays open.
                 if ((action == ucAssayManager.AssayAction.add_assay) &&
-                    (main_form1.assay_obj.add_assay(row) != Assay.Error.NONE))
+                    (main_form1.assay_obj.add_assay(row) != assay.error.ok))
                 {
                     MessageBox.Show(assay_form, "assay record insert failed");
                     main_form1.assay_obj.update_rows();
                     return;
                 }
-                if (main_form1.assay_obj.update_assay_row(row) != Assay.Error.NONE)
+                if (main_form1.assay_obj.update_assay_row(row) != assay.error.ok)
                     MessageBox.Show(assay_form, "assay record update failed");
             }
             if (action == ucAssayManager.AssayAction.delete_assay)
@@ -395,8 +395,8 @@ namespace measure
                 // The new run is appended both to the root node's list and under TopNode, so model
                 // and view stay in the same order.
                 node n = new node(node.node_type.assay_run);
-                assay_tree.node += n;
-                tree.TopNode.Nodes.Add(n.type_string).Tag = n;
+                assay_tree.add_node(n);
+                tree.TopNode.Nodes.Add(n.get_type_string()).Tag = n;
             }
         }
         /// <summary>
@@ -409,8 +409,8 @@ namespace measure
             if (tree.SelectedNode != null)
             {
                 node n = new node(node.node_type.protocol);
-                assay_tree.node += n;
-                tree.TopNode.Nodes.Add(n.type_string).Tag = n;
+                assay_tree.add_node(n);
+                tree.TopNode.Nodes.Add(n.get_type_string()).Tag = n;
             }
         }
         private void cut_Click(object sender, EventArgs e)
@@ -421,7 +421,7 @@ namespace measure
             if (n != null)
             {
                 node nd = (node)n.Tag;
-                assay_tree.node -= nd;
+                assay_tree.remove_node(nd);
                 // The clone is taken before Remove so the buffer still holds the subtree after it
                 // leaves the tree.
                 copy_buffer = (TreeNode)n.Clone();
@@ -434,8 +434,8 @@ namespace measure
             if (n != null)
             {
                 node nd = new node(type);
-                ((node)n.Tag).node += nd;
-                n.Nodes.Add(nd.type_string).Tag = nd;
+                ((node)n.Tag).add_node(nd);
+                n.Nodes.Add(nd.get_type_string()).Tag = nd;
             }
         }
         private void add_label_Click(object sender, EventArgs e)
@@ -444,11 +444,11 @@ namespace measure
         }
         private void add_temperature_Click(object sender, EventArgs e)
         {
-            add_child_node(node.node_type.temperature);
+            add_child_node(node.node_type.temperature_block);
         }
         private void add_test_Click(object sender, EventArgs e)
         {
-            add_child_node(node.node_type.test);
+            add_child_node(node.node_type.test_node);
         }
         private void add_call_Click(object sender, EventArgs e)
         {
@@ -460,7 +460,7 @@ namespace measure
         }
         private void add_goto_Click(object sender, EventArgs e)
         {
-            add_child_node(node.node_type.goto_node);
+            add_child_node(node.node_type.goto_block);
         }
         private void add_return_Click(object sender, EventArgs e)
         {
@@ -491,20 +491,20 @@ namespace measure
         }
 
         /// <summary>
-        /// TreeNode.Clone copies Tag by reference, so each Tag is swapped for a node clone; without
-        /// this a pasted step would share its node with the original and editing one would change
-        /// both.
+        /// TreeNode.Clone copies Tag by reference, so each Tag is swapped for a node copy holding
+        /// the copies of its children; without this a pasted step would share its node with the
+        /// original and editing one would change both.
         /// </summary>
         private void clone_node(TreeNode tn)
         {
             node n = (node)tn.Tag;
-            node clone = n.clone();
+            node clone = n.copy();
 
             tn.Tag = clone;
             foreach (TreeNode tn_child in tn.Nodes)
             {
                 clone_node(tn_child);
-                n.node_list.Add((node)tn_child.Tag);
+                clone.node_list.Add((node)tn_child.Tag);
             }
         }
 
@@ -530,7 +530,7 @@ namespace measure
                 // The TreeNode and its node are appended at the end of both lists, keeping the two
                 // indices equal.
                 col_tn.Add(new_tn);
-                nd.node += (node)new_tn.Tag;
+                nd.add_node((node)new_tn.Tag);
             }
         }
 
@@ -555,7 +555,7 @@ namespace measure
                 clone_node(new_tn);
 
                 col_tn.Add(new_tn);
-                nd.node += (node)new_tn.Tag;
+                nd.add_node((node)new_tn.Tag);
             }
         }
 
@@ -567,7 +567,7 @@ namespace measure
                 clone_node(new_tn);
 
                 n.Nodes.Add(new_tn);
-                ((node)n.Tag).node += (node)new_tn.Tag;
+                ((node)n.Tag).add_node((node)new_tn.Tag);
             }
         }
 
@@ -598,7 +598,7 @@ namespace measure
             if (tn == null)
                 return;
             node n = (node)tn.Tag;
-            if (n.type == node.node_type.temperature)
+            if (n.type == node.node_type.temperature_block)
             {
                 // The seal time field is updated after Show, once the temperature editor has its
                 // node.
@@ -613,7 +613,7 @@ namespace measure
                 eal.Show();
                 eal.BringToFront();
             }
-            if (n.type == node.node_type.goto_node)
+            if (n.type == node.node_type.goto_block)
             {
                 eag.init(tn);
                 eag.Show();
@@ -1405,7 +1405,7 @@ namespace measure
             {
                 foreach (node n2 in n.node_list)
                 {
-                    if (n2.type == node.node_type.goto_node)
+                    if (n2.type == node.node_type.goto_block)
                         if (n2.get_attribute("target") == "measure")
                             return true;
                 }
@@ -1451,7 +1451,7 @@ namespace measure
                 int count = 0;
                 foreach (node n2 in n.node_list)
                 {
-                    if (n2.type == node.node_type.goto_node)
+                    if (n2.type == node.node_type.goto_block)
                     {
                         ++count;
                     }
@@ -1492,11 +1492,11 @@ namespace measure
                             ++non_measurement_after_measurement;
                     if (called_protocol_has_measurement(n, assay_node)) last_protocol_had_measurement = true;
                 }
-                if (n.type == node.node_type.goto_node)
+                if (n.type == node.node_type.goto_block)
                     ++goto_block;
                 if (n.type == node.node_type.label)
                     ++label;
-                if (n.type == node.node_type.temperature)
+                if (n.type == node.node_type.temperature_block)
                 {
                     ++temperature_block;
                     // A value that does not parse leaves temp at 0.
@@ -1531,7 +1531,7 @@ namespace measure
                     ++return_node;
                 if (n.type == node.node_type.seal)
                     ++seal;
-                if (n.type == node.node_type.test)
+                if (n.type == node.node_type.test_node)
                     ++test_node;
 
             }
@@ -1561,7 +1561,7 @@ namespace measure
                 foreach (node n1 in no.node_list)
                 {
                     string target = n1.get_attribute("target");
-                    if (n1.type == node.node_type.goto_node && target == "measure")
+                    if (n1.type == node.node_type.goto_block && target == "measure")
                     {
                         ++measure_count;
                     }

@@ -99,7 +99,7 @@ namespace measure
             tn.TreeView.Select();
             tn.TreeView.SelectedNode = tn;
             // Refreshes the tree caption from the node after its attributes change.
-            tn.Text = xn.type_string;   
+            tn.Text = xn.get_type_string();   
         }
 
         private void cancel_button_Click(object sender, EventArgs e)

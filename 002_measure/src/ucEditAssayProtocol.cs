@@ -54,7 +54,7 @@ namespace measure
             tn.TreeView.Select();
             tn.TreeView.SelectedNode = tn;
             // Refreshes the tree caption from the node after the name changes.
-            tn.Text = xn.type_string;
+            tn.Text = xn.get_type_string();
 
         }
 

@@ -64,7 +64,7 @@ namespace measure
                     this.tn.TreeView.SelectedNode = this.tn;
                     // The tree node caption is refreshed only after the attributes are written, so
                     // type_string reflects the saved values.
-                    this.tn.Text = node.type_string;
+                    this.tn.Text = node.get_type_string();
                 }
             }
         }

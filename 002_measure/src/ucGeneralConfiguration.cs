@@ -89,7 +89,7 @@ namespace measure
         {
             // Only rows whose displayed name differs from the hidden original name are processed.
             dataGridView1.Rows.Cast<DataGridViewRow>().ToList()
-                .Where(r => r.Cells[0].Value != r.Cells[2].Value).ToList()
+                .Where(r => !Equals(r.Cells[0].Value, r.Cells[2].Value)).ToList()
                 .ForEach(r =>
                 {
                     string newName = r.Cells[0].Value?.ToString() ?? "";

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Data;
 using System.Data.SqlServerCe;
 using measure.Localisation;
-using measure.debug;
 using measure.forms;
 using measure.Database;
 
@@ -209,12 +208,13 @@ namespace measure
 
 
         /// <summary>
-        /// Hiding is marshalled to the UI thread. The stored callback runs only while the main form
+        /// Hiding is marshalled to the UI thread once the handle exists; before that (the device tab
+        /// is still being built) it runs here. The stored callback runs only while the main form
         /// exists and its shutdown thread is not running.
         /// </summary>
         new public void Hide()
         {
-            this.Invoke(new Action(() =>
+            Action hide = () =>
             {
                 base.Hide();
                 if (Program.TLOInstance.main_form1 != null && !Program.TLOInstance.main_form1.IsShutdownThreadAlive)
@@ -222,7 +222,8 @@ namespace measure
                 {
                     this.hideAction();
                 }
-            }));
+            };
+            if (IsHandleCreated) this.Invoke(hide); else hide();
         }
 
         /// <summary>

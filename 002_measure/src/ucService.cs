@@ -178,10 +178,7 @@ namespace measure
             saveFileDialog1.AddExtension = true;
             saveFileDialog1.DefaultExt = "sdf";
             DateTime now = System.DateTime.Now;
-            // Month and day are not zero-padded, so 5 January 2024 gives "202415" and the name can
-            // match another date, such as 15 January 2024 ("2024115") against 11 May 2024
-            // ("2024115").
-            string now_string = now.Year.ToString() + now.Month.ToString() + now.Day.ToString();
+            string now_string = now.ToString("yyyyMMdd");
             saveFileDialog1.FileName = "BackupDB" + now_string + ".sdf";
 
             saveFileDialog1.InitialDirectory = directories.backup_path;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using measure.Localisation;
 using System.Data.SqlServerCe;
 using measure;
-using Microsoft.SharePoint.Client;
 
 namespace measure
 {

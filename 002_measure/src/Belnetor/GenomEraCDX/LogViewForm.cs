@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Collections.Generic;
 using measure;
-using RemoteInstruments.EventLog;
+using static RemoteInstruments.EventLog;
 using System.Threading;
 
 // *****************************************************************
@@ -352,8 +352,8 @@ namespace Belnetor.GenomEraCDX
 
 			instrument_message = string.Empty;
 
-			// A line with no " - " separator has nothing to show and is dropped.
-			if (fields.Length < 2)
+			// A line with fewer than four " - " fields has nothing to show and is dropped.
+			if (fields.Length < 4)
 				return true;
 
 			Color col = Color.AliceBlue;
