@@ -304,14 +304,13 @@ namespace PeldeRen
 		}
 		
 		/// <summary>
-		/// Undoes the scaling of A2, B2 and C2: 10*a stands in for 1/A1, b/10000 for -1/B1, and
-		/// 10*c for -C1. The 10000.0 forces floating-point division on the ushort arithmetic.
+		/// Undoes the scaling of A2, B2 and C2: 0.1*a stands in for 1/A1, 1000*b for -1/B1, and
+		/// 0.1*c for -C1. The 10000.0 forces floating-point division on the ushort arithmetic.
 		/// </summary>
 		public static double Temperature(UShortParameters abc2, double u)
 		{
-			// Operands are promoted to int before the division, so 10*a*b must stay within int
-			// range. With the example values 10*6234*17280 ≈ 1.08e9, which fits.
-			return 10 * abc2.a * abc2.b/((10000 * abc2.b - abc2.a*u)/10000.0) - 10 * abc2.c;
+			// The arithmetic is in double from the first 0.1, so no int range is at stake.
+			return 0.1 * abc2.a * abc2.b/((10000 * abc2.b - abc2.a*u)/10000.0) - 0.1 * abc2.c;
 		}
 
 		/// <summary>

@@ -215,7 +215,7 @@ namespace RemoteInstruments
                 string timeString = "--.--.---- --:--:--";
                 // Dates earlier than April 2009 print as placeholders. This covers the default
                 // DateTime returned by CalcTime.
-                if (m_dateTime.Year > 2009 || m_dateTime.Month > 3)
+                if (m_dateTime >= new DateTime(2009, 4, 1))
                     timeString = TimeToString();
                 string desc = string.IsNullOrEmpty(m_description) ? "(no description)" : m_description;
                 return timeString + " " + m_source.SerialNumber + " " + m_source.Name +

@@ -521,7 +521,7 @@ namespace measure
 			
 				if (type == node_type.call) {//find protocol and all its nodes
 					double pr_sum = protocol_assay_time(assay_node, n_chips);
-					double cnt = 0;
+					double cnt = Convert.ToInt32(this.get_attribute("cycle_count"));
 					total = total + cnt * pr_sum;
 					//don't forget extra download time
 					total = total + protocol_download_time;

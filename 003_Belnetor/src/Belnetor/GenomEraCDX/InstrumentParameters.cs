@@ -1103,9 +1103,10 @@ namespace Belnetor.GenomEraCDX
         public bool ReadFromString(string xmlString)
         {
             // Defaults are restored first so that any value absent from the XML keeps its factory
-            // setting. This also sets SubSchema to 1 and rebuilds LabelHVList, so the LabelHVList
-            // branch is reachable before any SubSchema element has been read.
+            // setting. A SubSchema-0 set is written without a SubSchema element, so SubSchema is
+            // 0 until that element is read.
             SetDefaults();
+            SubSchema = 0;
             m_xmlRdrSettings.ConformanceLevel = ConformanceLevel.Fragment;
             m_xmlRdrSettings.IgnoreWhitespace = true;
             m_xmlRdrSettings.IgnoreComments = true;

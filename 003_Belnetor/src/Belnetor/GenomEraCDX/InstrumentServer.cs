@@ -870,11 +870,11 @@ namespace Belnetor.GenomEraCDX
                 // find next start position
 
                 uint nextStart = uint.MaxValue;
-                // nextStart keeps the StartPos of the first sequence in the list. It decides how
-                // many log entries to fetch below.
+                // nextStart is the StartPos of the first sequence still ahead of pc. It decides
+                // how many log entries to fetch below.
                 foreach (AssayParser.MeasSequence seq in m_assayParser.MeasSequences)
                 {
-                    if (nextStart == uint.MaxValue)
+                    if (nextStart == uint.MaxValue && seq.StartPos > pc)
                     {
                         nextStart = seq.StartPos;
                     }
@@ -1257,8 +1257,7 @@ namespace Belnetor.GenomEraCDX
                 catch (DeviceException)
                 {
                 }
-                // The same X position check is done twice. Y is not checked here.
-                if (m_analyser.AppMovemIsPositionKnown(m_xMover.AppMover) && m_analyser.AppMovemIsPositionKnown(m_xMover.AppMover))
+                if (m_analyser.AppMovemIsPositionKnown(m_xMover.AppMover) && m_analyser.AppMovemIsPositionKnown(m_yMover.AppMover))
                 {
                     ResetSled(true);
                     m_analyser.AddProcessInfo("Chips ejected.");
@@ -2258,9 +2257,10 @@ namespace Belnetor.GenomEraCDX
                 EnsureSledIsReset();
                 XMover.Goto(m_parameters.SledFreeXPos);
                 m_analyser.SetRetryCounter(0);
-                int xEncoder = destination == InstrumentSledLocation.Measurement ? m_parameters.MeasurementXEncoder : m_parameters.BlockXEncoder;
+                bool toSealer = destination == InstrumentSledLocation.Sealer;
+                int xEncoder = destination == InstrumentSledLocation.Measurement ? m_parameters.MeasurementXEncoder : toSealer ? m_parameters.SealerXEncoder : m_parameters.BlockXEncoder;
                 SledGoto(m_parameters.SledPositions[(int)destination].X, (ushort)xEncoder, m_parameters.SledPositions[(int)destination].Y,
-                    m_parameters.BlockEncoderPositions[(int)destination]);
+                    toSealer ? m_parameters.SealerEncoderPositions[0] : m_parameters.BlockEncoderPositions[(int)destination]);
             }, "move sled");
         }
 
@@ -2715,11 +2715,11 @@ namespace Belnetor.GenomEraCDX
                     }
 
                     m_analyser.AddLogDetail("Checking sealer temperature.");
-                    // Sealer is read in hundredths of a degree and chassis in tenths, so both are
-                    // converted to degrees before the difference is taken.
+                    // Sealer is read in hundredths of a degree and chassis in tenths, and the limit
+                    // is in hundredths, so all are converted to degrees.
                     double diff = m_analyser.HeaterGetTemperature(HeaterId.Sealer)/100.0
                         - m_analyser.TempControlGetTemperature()/10.0;
-                    if (Math.Abs(diff) > m_settings.SealerChassisDifference)
+                    if (Math.Abs(diff) > m_settings.SealerChassisDifference/100.0)
                     {
                         m_analyser.AddLogMalfunction("Excessive difference between sealer and chassis temperatures: " + 
                             diff.ToString("f2") + ".");
