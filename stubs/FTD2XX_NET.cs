@@ -2,6 +2,7 @@
 // The attached devices are the serial numbers named in the environment variable FTD2XX_DEVICES
 // (comma separated, e.g. "Ge000001"); with no variable set none is attached. A listed device opens
 // by its serial number and accepts writes, but no instrument answers: reads return no bytes.
+// Its byte I/O members are virtual, so that a test can stand in for the instrument.
 using System;
 using System.Linq;
 
@@ -83,13 +84,13 @@ namespace FTD2XX_NET
             return OpenStatus;
         }
 
-        public FT_STATUS GetRxBytesAvailable(ref uint RxQueue)
+        public virtual FT_STATUS GetRxBytesAvailable(ref uint RxQueue)
         {
             RxQueue = 0;
             return OpenStatus;
         }
 
-        public FT_STATUS Read(byte[] dataBuffer, uint numBytesToRead, ref uint numBytesRead)
+        public virtual FT_STATUS Read(byte[] dataBuffer, uint numBytesToRead, ref uint numBytesRead)
         {
             numBytesRead = 0;
             return OpenStatus;
@@ -102,7 +103,7 @@ namespace FTD2XX_NET
             return OpenStatus;
         }
 
-        public FT_STATUS Write(byte[] dataBuffer, int numBytesToWrite, ref uint numBytesWritten)
+        public virtual FT_STATUS Write(byte[] dataBuffer, int numBytesToWrite, ref uint numBytesWritten)
         {
             numBytesWritten = IsOpen ? (uint)Math.Min(numBytesToWrite, dataBuffer.Length) : 0;
             return OpenStatus;
