@@ -232,6 +232,7 @@ namespace measure
 
                 tlo = new top_level_object();
                 tlo.main_form1 = new main_form();
+                show_simulator_form(tlo);
 
                 AllLoaded();
 

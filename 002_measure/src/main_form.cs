@@ -315,9 +315,9 @@ namespace measure
         /// </summary>
         private void usb_scan()
         {
-            int vendor_id = 0x403;
+            int timeout_sec = (int)device.config.com_port_timeout_sec;
 
-            ftdi ftdi1 = new ftdi(vendor_id);
+            ftdi ftdi1 = new ftdi(timeout_sec);
             while (!stop_usb_scan)
             {
                 try
@@ -337,12 +337,12 @@ namespace measure
                     {
                         string serial_number = serial_numbers[j];
 
-                        int n_device = TabController.device_tab.find_device_by_usb_serial_number(serial_number);
+                        int n_device = Program.TLOInstance.device_tab1.find_device_by_usb_serial_number(serial_number);
 
                         if (n_device < 0)
                         {
                             //if device is not being used, see if there is a free slot for it 
-                            int n_device_free = TabController.device_tab.find_unconnected_device();
+                            int n_device_free = Program.TLOInstance.device_tab1.find_unconnected_device();
                             // An empty serial number cannot be opened by serial, and a full set of
                             // slots means the instrument stays unbound until a slot frees; it is
                             // tried again on every pass.
@@ -350,12 +350,12 @@ namespace measure
                             {
                                 // A fresh handle per device; its ownership passes to the device
                                 // thread through set_ftdi, so it is not closed here on success.
-                                ftdi ftdi2 = new ftdi(vendor_id);
+                                ftdi ftdi2 = new ftdi(timeout_sec);
 
                                 if (ftdi2.open_serial_number(serial_number) == ftdi.error.ok)
                                 {
                                     ConnectionLog.ConnectionLogger.Current.AddToConnected(serial_number);
-                                    Device2 device = TabController.device_tab.get_device(n_device_free);
+                                    Device2 device = Program.TLOInstance.device_tab1.get_device(n_device_free);
                                     usb_port_params usb_params = new usb_port_params();
                                     usb_params.ftdi1 = ftdi2;
                                     usb_params.usb_serial_number = serial_number;
@@ -366,7 +366,7 @@ namespace measure
                                 }
                                 else
                                 {
-                                    ConnectionLog.ConnectionLogger.Current.AddEntry($"FTDI open by usb serial number failed. Serial: {serial_number}");
+                                    ConnectionLog.ConnectionLogger.Current.AddEntry($"FTDI open by usb serial number failed. Serial: {serial_number}", null);
                                     Program.LogInfo("usb port open failed");
                                     ftdi2.close();
                                     ftdi2 = null;
@@ -383,7 +383,7 @@ namespace measure
                 }
                 catch (Exception ex)
                 {
-                    ConnectionLog.ConnectionLogger.Current.AddEntry("Exception in usb thread: " + ex);
+                    ConnectionLog.ConnectionLogger.Current.AddEntry("Exception in usb thread: " + ex, null);
                     Program.LogError("exception in usb thread: " + ex.ToString());
                 }
             }
@@ -704,15 +704,15 @@ namespace measure
         /// </summary>
         private void scan_usb_devices()
         {
-            int vendor_id = 0x403;
+            int timeout_sec = (int)device.config.com_port_timeout_sec;
 
-            ftdi ftdi1 = new ftdi(vendor_id);
+            ftdi ftdi1 = new ftdi(timeout_sec);
             List<string> serial_numbers;
             int device_count = ftdi1.get_device_list(out serial_numbers);
             //For every existing instrument slot
-            for (int i = 0; i < TabController.instruments_number; i++)
+            for (int i = 0; i < (int)top_level_object.sizes.n_devices; i++)
             {
-                Device2 device = TabController.device_tab.get_device(i);
+                Device2 device = Program.TLOInstance.device_tab1.get_device(i);
                 if (device != null)
                 {
                     device.start_thread(); //Starts the device (to first see does this device exist)
@@ -720,15 +720,17 @@ namespace measure
                     // fills them later as devices appear.
                     if (i < device_count)//If device is found connect to it
                     {
-                        ftdi ftdi2 = new ftdi(vendor_id);
+                        ftdi ftdi2 = new ftdi(timeout_sec);
 
                         string sn = serial_numbers[i];
-                        // On a failed open the message is shown, but the handle is still passed to
-                        // the device and the tab shown.
+                        // On a failed open the message is shown and the handle closed; the slot
+                        // stays unbound and the scan thread tries the instrument again.
                         if (ftdi2.open_serial_number(sn) != ftdi.error.ok)
                         {
-                            ConnectionLog.ConnectionLogger.Current.AddEntry("USB open failed at main form initialisation.");
+                            ConnectionLog.ConnectionLogger.Current.AddEntry("USB open failed at main form initialisation.", null);
                             show_main_win_message(measure.Localisation.LanguageResource.GetString("usb_port_open_failed"));
+                            ftdi2.close();
+                            continue;
                         }
 
                         ConnectionLog.ConnectionLogger.Current.AddToConnected(sn);
