@@ -1,12 +1,7 @@
-using Ctl;
-using db;
+using static measure.db;
 using log4net;
 using measure.Database;
-using measure.Database.Persistent;
-using measure.instrument_data;
 using measure.Localisation;
-using measure.PersistentData;
-using measure.PersistentData.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -15,10 +10,6 @@ using System.Data.SqlServerCe;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Windows.Forms;
-using measure.PersistentData.Interfaces;
-using measure.PersistentData.Definitions;
-using measure.PersistentData.SampleDefinitions;
-using measure.PersistentData.SampleDefinitions.Interfaces;
 
 namespace measure
 {
@@ -102,7 +93,7 @@ namespace measure
 			// run.
 			runRow.Run_ended = dev.run_started;
 			runRow.Assay_id = FindAssayId(assayParams.chip_tab);
-			runRow.Updated_by = ExternalIDs.UserCredentials.userName;
+			runRow.Updated_by = UserCredentials.userName;
 			runRow.Run_finished = false;
 			runRow.Quick_ec_result = (short)assayParams.qec_result;
 			runRow.Quick_oc_result = (short)assayParams.qoc_result;
@@ -134,7 +125,7 @@ namespace measure
 				runRow.run_number = dev.run_number;
 				runRow.run_started = dev.run_started;
 				runRow.assay_id = FindAssayId(dev.asp.chip_tab);
-				runRow.updated_by = ExternalIDs.UserCredentials.userName;
+				runRow.updated_by = UserCredentials.userName;
 				runRow.run_finished = false;
 				runRow.quick_ec_result = (short)dev.asp.qec_result;
 				runRow.quick_oc_result = (short)dev.asp.qoc_result;
@@ -207,7 +198,7 @@ namespace measure
 				
 				
 				assayRun.Run_ended = DateTime.Now;
-				assayRun.Updated_by = ExternalIDs.UserCredentials.userName;
+				assayRun.Updated_by = UserCredentials.userName;
 				assayRun.Updated_date = DateTime.Now;
 				assayRun.Run_finished = true;
 			
@@ -251,7 +242,7 @@ namespace measure
 				runRow.run_number = dev.run_number;
 				runRow.run_started = DateTime.Now;
 				runRow.assay_id = FindAssayId(asp.chip_tab);
-				runRow.updated_by = ExternalIDs.UserCredentials.userName;
+				runRow.updated_by = UserCredentials.userName;
 				runRow.updated_date = DateTime.Now;
 				runRow.run_finished = true;
 				runRow.quick_ec_result = (short)asp.qec_result;

@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
-using db;
+using static measure.db;
 using log4net;
-using measure.PersistentData;
 
 namespace measure
 {
@@ -23,7 +22,7 @@ namespace measure
 		{
 			tlo1 = p_god;
 			adapter = new dbTableAdapters.assay_run_resultTableAdapter();
-			adapter.Connection.ConnectionString = Database.DatabaseConfig.db_connection_string;
+			adapter.Connection.ConnectionString = DatabaseConfig.db_connection_string;
 			table = adapter.GetData();
 		}
 		
@@ -61,7 +60,7 @@ namespace measure
 							r1.label3_conclusion = (int)positivity_list[chip].pos_label3;
 							// Links the result to the chip data row through its chip_result_id.
 							r1.result_id = data_run_row.chip_result_id;
-							r1.updated_by = ExternalIDs.UserCredentials.userName;
+							r1.updated_by = UserCredentials.userName;
 							r1.updated_date = DateTime.Now;
 							r1.analyte1_name = positivity_list[chip].analyte_type1; 
 							r1.analyte2_name = positivity_list[chip].analyte_type2;

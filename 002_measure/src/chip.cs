@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using db;
+using static measure.db;
 
 namespace measure
 {
@@ -12,7 +12,7 @@ namespace measure
 		public chip(top_level_object tlo1)
 		{
 			adapter = new dbTableAdapters.chipTableAdapter();
-			adapter.Connection.ConnectionString = Database.DatabaseConfig.db_connection_string;
+			adapter.Connection.ConnectionString = DatabaseConfig.db_connection_string;
 			table = new chipDataTable();
 		}
 		
@@ -30,7 +30,7 @@ namespace measure
 		{
 			string where = "barcode = '" + (barcode ?? "").Replace("'", "''") + "' ;";
 			table.Clear();
-			if (adapter.fill_where(table, where) == 0)
+			if (adapter.FillWhere(table, where) == 0)
 				return error.count_not_found;
 			chipRow R = table[0];
 			R.run_count++;
@@ -129,7 +129,7 @@ namespace measure
 			run_count = 0;
 			string where = "barcode = '" + (barcode ?? "").Replace("'", "''") + "' ;";
 			table.Clear();
-			if (adapter.fill_where(table, where) == 0)
+			if (adapter.FillWhere(table, where) == 0)
 				return error.count_not_found;
 			chipRow R = table[0];
 
@@ -146,7 +146,7 @@ namespace measure
 			run_count = 0;
 			string where = "barcode = '" + (barcode ?? "").Replace("'", "''") + "' ;";
 			table.Clear();
-			if (adapter.fill_where(table, where) == 0)
+			if (adapter.FillWhere(table, where) == 0)
 				return error.count_not_found;
 			chipRow R = table[0];
 			run_count = R.run_count;
@@ -171,7 +171,7 @@ namespace measure
 			run_counts = new List<int>();
 			string where = "sample_type = '7' ;";
 			table.Clear();
-			int N_rows = adapter.fill_where(table, where);
+			int N_rows = adapter.FillWhere(table, where);
 			if (N_rows == 0)
 				return error.count_not_found;
 			for (int i = 0; i < N_rows; i++)

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using db;
+using static measure.db;
 using log4net;
-using Ctl;
-using measure.PersistentData;
 using System.Linq;
 using Assay_run = measure.Database.Assay_run;
 
@@ -31,7 +29,7 @@ namespace measure
 
         public static void UpdateChipData(measure.Database.Assay_run assayRun, List<conclusions.pos_item> posList, List<chip_params> chipParams, bool recovered)
         {
-            var ctx = new Database.DatabaseContext(Database.DatabaseConfig.db_connection_string);
+            var ctx = new Database.DatabaseContext(DatabaseConfig.db_connection_string);
             // Chip_position is 1-based and indexes both lists, which must cover every stored
             // position.
             ctx.Chip_datas.Where(d => d.Assay_run == assayRun).ToList().ForEach(d => UpdateChipData(d, posList[d.Chip_position - 1], chipParams[d.Chip_position - 1], recovered));
@@ -40,7 +38,7 @@ namespace measure
 
         private static void UpdateChipData(measure.Database.Chip_data chipData, conclusions.pos_item posItem, chip_params chipParams, bool recovered)
         {
-            chipData.Updated_by = ExternalIDs.UserCredentials.userName;
+            chipData.Updated_by = UserCredentials.userName;
             chipData.Updated_date = DateTime.Now;
             // Recovered runs keep their stored chip parameters and only take the new conclusions.
             if (!recovered) chipParams.Export(chipData);
@@ -85,7 +83,7 @@ namespace measure
 							R.qc_result2 = (short)positivity_list[chip].qc_result2;
 							R.result = (short)positivity_list[chip].conclusion;
 							R.result2 = (short)positivity_list[chip].conclusion2;
-							R.updated_by = ExternalIDs.UserCredentials.userName;
+							R.updated_by = UserCredentials.userName;
 							R.updated_date = DateTime.Now;
 							adapter.Update(table);
 						}

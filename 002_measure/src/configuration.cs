@@ -1,5 +1,4 @@
-using Ctl;
-using db;
+using static measure.db;
 
 namespace measure
 {
@@ -17,7 +16,7 @@ namespace measure
 		{
 			configuration_adapter = new dbTableAdapters.configurationTableAdapter();
 			string key1 = encryption.strKey;
-            configuration_adapter.Connection.ConnectionString = Database.DatabaseConfig.db_connection_string; 
+            configuration_adapter.Connection.ConnectionString = DatabaseConfig.db_connection_string; 
 			configuration_table = configuration_adapter.GetData();
 			if (configuration_table.Count > 0)
 				row = (configurationRow)configuration_table.Rows[0];

@@ -1,6 +1,5 @@
 using System;
-using db;
-using Ctl;
+using static measure.db;
 using log4net;
 
 
@@ -21,7 +20,7 @@ namespace measure
 			tlo1 = p_god;
 			adapter = new dbTableAdapters.counterTableAdapter();
 			string key1 = encryption.strKey;
-			adapter.Connection.ConnectionString = Database.DatabaseConfig.db_connection_string; 
+			adapter.Connection.ConnectionString = DatabaseConfig.db_connection_string; 
 			table = adapter.GetData();
 		}
 

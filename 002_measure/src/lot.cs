@@ -139,7 +139,7 @@ namespace measure
                 analyte_row = anal.get_analyte_row(analyte_id1);
                 if (analyte_row != null)
                 {
-                    if (analyte_row.assay_type == (int)Belnetor.GenomEraCDX.assay.physical_assay_type.standby)
+                    if (analyte_row.assay_type == (int)assay_params.assay_type.standby)
                     {
                         db.assayRow ar;
                         if (assay_obj.get_assay(lr.assay_id, out ar) == (int)assay.error.ok)
@@ -167,7 +167,7 @@ namespace measure
                 analyte_row = anal.get_analyte_row(analyte_id1);
                 if (analyte_row != null)
                 {
-                    if (analyte_row.assay_type == (int)Belnetor.GenomEraCDX.assay.physical_assay_type.ec_protocol)
+                    if (analyte_row.assay_type == (int)assay_params.assay_type.electronic_check)
                     {
                         db.assayRow ar;
                         if (assay_obj.get_assay(lr.assay_id, out ar) == (int)assay.error.ok)
@@ -199,7 +199,7 @@ namespace measure
                 analyte_row = anal.get_analyte_row(analyte_id1);
                 if (analyte_row != null)
                 {
-                    if (analyte_row.assay_type == (int)Belnetor.GenomEraCDX.assay.physical_assay_type.oc_protocol)
+                    if (analyte_row.assay_type == (int)assay_params.assay_type.optical_check)
                     {
                         db.assayRow ar;
                         if (assay_obj.get_assay(lr.assay_id, out ar) == (int)assay.error.ok)

@@ -1,5 +1,4 @@
 using System;
-using instrument;
 using System.Data;
 using System.Linq;
 using System.Data.Common;

@@ -13,7 +13,7 @@ namespace measure.Database
         /// Sentinel returned by DaysSincePassedQC when no passed run exists or the query failed.
         /// </summary>
         public const int noPassedQCs = 9999999;
-        private static readonly e_sample_type[] allQCSampleTypes = new e_sample_type[] { e_sample_type.stEC, e_sample_type.stOC, e_sample_type.stQC };
+        private static readonly e_sample_type[] allQCSampleTypes = new e_sample_type[] { e_sample_type.electronic_control, e_sample_type.optical_check, e_sample_type.unknown };
         private Action<Exception> exceptionHandler;
         private string instrumentSerial;
         private string connectionString;
@@ -40,7 +40,7 @@ namespace measure.Database
                 // The serial must be exactly 8 characters, else the handler logs it and the status
                 // fields stay at their defaults (false, 0).
                 instrumentSerial = device.instrument1.SerialNumber.ToString() ?? "";
-                connectionString = Database.DatabaseConfig.db_connection_string;
+                connectionString = DatabaseConfig.db_connection_string;
                 exceptionHandler = delegate(Exception e)
                 {
                     device.RunLogError("Control run status exception:\r\n" +
@@ -74,7 +74,7 @@ namespace measure.Database
             p.Columns.Add("chip_data.assay_run_id");
             // Channel 1 uses the bare column name qc_result; channels 2..channelCount append the
             // number, e.g. qc_result2.
-            for (int i = 1; i < Database.DatabaseConfig.channelCount + 1; i++)
+            for (int i = 1; i < DatabaseConfig.channelCount + 1; i++)
             {
                 p.Columns.Add("chip_data.qc_result" + (i == 1 ? "" : i.ToString()));
             }
@@ -91,9 +91,9 @@ namespace measure.Database
             // Sample types go into OR group 0, so a row matches any requested type; channel
             // results go into OR group 1, so a row needs at least one channel that is not invalid.
             sampleTypes.ToList().ForEach(s => p.AddToOrList(0, "chip_data.sample_type = " + ((int)s).ToString()));
-            for (int i = 1; i < Database.DatabaseConfig.channelCount + 1; i++)
+            for (int i = 1; i < DatabaseConfig.channelCount + 1; i++)
             {
-                p.AddToOrList(1, "chip_data.qc_result" + (i == 1 ? "" : i.ToString()) + " <> " + ((short)sample_quality.sqInvalid).ToString());
+                p.AddToOrList(1, "chip_data.qc_result" + (i == 1 ? "" : i.ToString()) + " <> " + ((short)conclusions.e_qc_result.QC_no_result).ToString());
             }
 
             p.OrderBy = "assay_run.run_ended DESC";
@@ -117,12 +117,12 @@ namespace measure.Database
 
         private bool IsQCRowPassed(DataRow row)
         {
-            for (int i = 1; i < Database.DatabaseConfig.channelCount + 1; i++)
+            for (int i = 1; i < DatabaseConfig.channelCount + 1; i++)
             {
                 object quality = row["qc_result" + (i == 1 ? "" : i.ToString())];
                 // A null channel result counts as not failed, so a run only fails when some
                 // channel is explicitly negative; a run with all nulls passes.
-                if (quality != DBNull.Value && (short)quality == (short)sample_quality.sqNegative)
+                if (quality != DBNull.Value && (short)quality == (short)conclusions.e_qc_result.QC_failed)
                 {
                     return false;
                 }
@@ -201,9 +201,9 @@ namespace measure.Database
             // Days are computed over all control types together, while each flag looks only at its
             // own type's latest run.
             daysSinceQC = DaysSincePassedQCSQL();
-            isQC = IsQCPassedSQL(e_sample_type.stQC);
-            isEC = IsQCPassedSQL(e_sample_type.stEC);
-            isOC = IsQCPassedSQL(e_sample_type.stOC);
+            isQC = IsQCPassedSQL(e_sample_type.unknown);
+            isEC = IsQCPassedSQL(e_sample_type.electronic_control);
+            isOC = IsQCPassedSQL(e_sample_type.optical_check);
             // Relies on device being set; the private constructor does not set it.
             device.RunLog("QC status: Days: " + 
                 daysSinceQC.ToString() + ", QC:" + isQC.ToString() + ", EC:" + isEC.ToString() + 
@@ -243,13 +243,13 @@ namespace measure.Database
                     Console.WriteLine(e.Message);
                 });
             DateTime now = DateTime.Now;
-            Console.WriteLine("IsECPassed: " + crs.IsQCPassedSQL(e_sample_type.stEC) );
+            Console.WriteLine("IsECPassed: " + crs.IsQCPassedSQL(e_sample_type.electronic_control) );
             Console.WriteLine("time (ms): " + (DateTime.Now - now).TotalMilliseconds.ToString());
             now = DateTime.Now;
-            Console.WriteLine("IsOCPassed: " + crs.IsQCPassedSQL(e_sample_type.stOC));
+            Console.WriteLine("IsOCPassed: " + crs.IsQCPassedSQL(e_sample_type.optical_check));
             Console.WriteLine("time (ms): " + (DateTime.Now - now).TotalMilliseconds.ToString());
             now = DateTime.Now;
-            Console.WriteLine("IsQCPassed: " + crs.IsQCPassedSQL(e_sample_type.stQC));
+            Console.WriteLine("IsQCPassed: " + crs.IsQCPassedSQL(e_sample_type.unknown));
             Console.WriteLine("time (ms): " + (DateTime.Now - now).TotalMilliseconds.ToString());
             now = DateTime.Now;
             Console.WriteLine("QC days: " + crs.DaysSincePassedQC);

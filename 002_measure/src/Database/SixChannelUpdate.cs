@@ -1,4 +1,3 @@
-using measure.DAL;
 using System;
 using System.Linq;
 using System.Data.Linq;
@@ -53,8 +52,8 @@ namespace measure.Database
         /// without checking their old values.
         /// </summary>
         public static void ConvertOldNoro(lot_barcode b) {
-            if (b.LotRow.Analyte_id1 == "029" && b.LotRow.Analyte_id2 == "028" && b.LotRow.Lot_type == (int)lot_types.working_reagent) {
-                b.LotRow.Lot_type = (short)lot_types.working_reagent_2;
+            if (b.LotRow.Analyte_id1 == "029" && b.LotRow.Analyte_id2 == "028" && b.LotRow.Lot_type == (int)lot_barcode.e_lot_type.six_channel) {
+                b.LotRow.Lot_type = (short)lot_barcode.e_lot_type.six_channel_2;
 
                 ConvertOldNoroCutoffs(b.LotRow);
 
@@ -72,10 +71,10 @@ namespace measure.Database
             var c = new DatabaseContext(DatabaseConfig.db_connection_string);
 
             // Noro5 reagent lots
-            c.Lots.Where(l=>l.Analyte_id1 == "029" && l.Analyte_id2 == "028" && l.Lot_type == (int)lot_types.working_reagent).ToList().ForEach(l => {
+            c.Lots.Where(l=>l.Analyte_id1 == "029" && l.Analyte_id2 == "028" && l.Lot_type == (int)lot_barcode.e_lot_type.six_channel).ToList().ForEach(l => {
                 Program.LogInfo("Converting to new noro, lot id: " + l.Lot_id);
 
-                l.Lot_type = (short)lot_types.working_reagent_2;
+                l.Lot_type = (short)lot_barcode.e_lot_type.six_channel_2;
 
                 ConvertOldNoroCutoffs(l);
      
