@@ -6,8 +6,7 @@ using System.Text;
 namespace measure
 {
     /// <summary>
-    /// The program's own file encryption (assay and analyte files) and the encoding of user
-    /// passwords as they are stored in the user table and compared at login.
+    /// The program's own encryption of its assay and analyte files.
     /// </summary>
     public static class encryption
     {
@@ -59,21 +58,6 @@ namespace measure
                     }
                     return Encoding.UTF8.GetString(ms.ToArray());
                 }
-            }
-        }
-
-        /// <summary>
-        /// The form in which a password is stored in user.password and passed to
-        /// UserCredentials.get_role: the SHA-256 of its UTF-8 bytes as 64 lower-case hex digits.
-        /// </summary>
-        public static string EncodePassword(string password)
-        {
-            using (SHA256 sha = SHA256.Create())
-            {
-                StringBuilder sb = new StringBuilder();
-                foreach (byte b in sha.ComputeHash(Encoding.UTF8.GetBytes(password)))
-                    sb.Append(b.ToString("x2"));
-                return sb.ToString();
             }
         }
 
