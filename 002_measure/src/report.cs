@@ -10,7 +10,6 @@ using System.IO;
 using System.Windows.Forms;
 using System.Collections;
 using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.SharpZipLib.Checksums;
 using System.Linq;
 
 namespace measure

@@ -383,17 +383,17 @@ namespace measure
         /// </summary>
         static e_type get_template_type(report.report_assay_type assay_type, report.report_type p_report_type)
         {
-            if (assay_type == report.report_assay_type.automatic && p_report_type == report.report_type.automatic)
+            if (assay_type == report.report_assay_type.qualitative && p_report_type == report.report_type.automatic)
             {
                 return e_type.qualitative_automatic;
             }
 
-            if (assay_type == report.report_assay_type.automatic && p_report_type == report.report_type.archives)
+            if (assay_type == report.report_assay_type.qualitative && p_report_type == report.report_type.archives)
             {
                 return e_type.qualitative_archives;
             }
 
-            if (assay_type == report.report_assay_type.automatic && p_report_type == report.report_type.qc)
+            if (assay_type == report.report_assay_type.qualitative && p_report_type == report.report_type.qc)
             {
                 return e_type.qualitative_qc;
             }
@@ -740,7 +740,7 @@ namespace measure
                 {
                     firstReportRowIndex = 21;
                 }
-                if (reportAssayType == report.report_assay_type.automatic)
+                if (reportAssayType == report.report_assay_type.qualitative)
                 {
                     firstReportRowIndex = 18;
                 }

@@ -355,7 +355,7 @@ namespace measure
 				// also add some counters
 				for (int result_index = 0; result_index < 2; ++result_index)
 				{
-					if (user_sample_types[result_index] == (int)conclusions.e_user_sample_type.unknown_sample ||
+					if (user_sample_types[result_index] == (int)conclusions.e_user_sample_type.unknown_qualitative ||
 						user_sample_types[result_index] == (int)conclusions.e_user_sample_type.control_sample)
 					{
 						IncrementCounters(user_sample_types[result_index], results[result_index], ref accurate_results, ref falsePositiveResultCount, ref falseNegativeResultCount, ref inconclusiveResultCount, ref failedResultCount);

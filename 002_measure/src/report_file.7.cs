@@ -3,14 +3,11 @@ using System.Text;
 using System.Drawing;
 using System.Data.SqlServerCe;
 using FlexCel.Core;
-using GE.ULD.DataBaseMiner;
 using measure;
 using measure.conclusions;
 using measure.Localisation;
 using System.Windows.Forms;
 
-using db;
-using model;
 namespace measure
 {
     /// <summary>
@@ -79,11 +76,11 @@ namespace measure
                 qec_result == conclusions.e_quick_ec_result.qec_passed &&
                 qoc_result == conclusions.e_quick_oc_result.qoc_passed)
             {
-                qc_result = (short)e_qc_result.passed;
+                qc_result = (short)e_qc_result.QC_passed;
             }
             else
             {
-                qc_result = (short)e_qc_result.failed;
+                qc_result = (short)e_qc_result.QC_failed;
                 reportNotes.add_ec_failed(reader["instrument_name"].ToString());
             }
 
@@ -146,11 +143,11 @@ namespace measure
                 qec_result == conclusions.e_quick_ec_result.qec_passed &&
                 qoc_result == conclusions.e_quick_oc_result.qoc_passed)
             {
-                qc_result = (short)e_qc_result.passed;
+                qc_result = (short)e_qc_result.QC_passed;
             }
             else
             {
-                qc_result = (short)e_qc_result.failed;
+                qc_result = (short)e_qc_result.QC_failed;
             }
 
             System.Drawing.Color qc_color;
@@ -160,7 +157,7 @@ namespace measure
 
             string ec_failed_long1;
             ec_failed_long1 = LanguageResource.GetString(@"ec_failed_long");
-            if (qc_result == (short)e_qc_result.failed)
+            if (qc_result == (short)e_qc_result.QC_failed)
             {
                 // Cell 27,1 is a fixed template position. Nothing clears it on a later pass, so
                 // one failed record leaves the text on the sheet.

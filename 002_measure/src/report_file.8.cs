@@ -3,13 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using FlexCel.Core;
 using System.Data.SqlServerCe;
-using System.Data.SqlClient;
-using Functions;
 using measure.Localisation;
-using cst_size = measure.chip_system_templates.chip_size;
-using measure.sample;
-using measure.rda;
-using measure.chip_lock;
 namespace measure
 {
     public partial class report_file
@@ -94,10 +88,10 @@ namespace measure
                     {
                         // lab presents correct result
                         case (short)measure.conclusions.e_conclusion.positive: accurate_results++; break;
-                        // lab presents false positive
-                        case (short)measure.conclusions.e_conclusion.negative: false_positive_results++; break;
+                        // lab presents false negative
+                        case (short)measure.conclusions.e_conclusion.negative: false_negative_results++; break;
                         // lab presents grey zone result
-                        case (short)measure.conclusions.e_conclusion.misreading: inconclusive_results++; break;
+                        case (short)measure.conclusions.e_conclusion.borderline: inconclusive_results++; break;
                         case (short)measure.conclusions.e_conclusion.pcr_inhibition: inconclusive_results++; break;
                         default: failed_results++; break;
                     }
@@ -107,16 +101,16 @@ namespace measure
                     {
                         // lab presents correct result
                         case (short)measure.conclusions.e_conclusion.negative: accurate_results++; break;
-                        // lab presents false negative
-                        case (short)measure.conclusions.e_conclusion.positive: false_negative_results++; break;
+                        // lab presents false positive
+                        case (short)measure.conclusions.e_conclusion.positive: false_positive_results++; break;
                         // lab presents grey zone result
-                        case (short)measure.conclusions.e_conclusion.misreading: inconclusive_results++; break;
+                        case (short)measure.conclusions.e_conclusion.borderline: inconclusive_results++; break;
                         case (short)measure.conclusions.e_conclusion.pcr_inhibition: inconclusive_results++; break;
                         default: failed_results++; break;
                     }
                     break;
                 // For the three both-label types, exactly one of the three pos_rif_* conclusions
-                // is accurate and the other two count as false positive; misreading and PCR
+                // is accurate and the other two count as false positive; borderline and PCR
                 // inhibition count as inconclusive.
                 case (short)measure.conclusions.e_user_sample_type.both_tb_pos:   // both positive
                     switch (result)
@@ -128,7 +122,7 @@ namespace measure
                         // lab presents false positive, but the "other label" has the correct result
                         case (short)measure.conclusions.e_conclusion.pos_rif_neg_inh_pos: false_positive_results++; break;
                         // lab presents grey zone result
-                        case (short)measure.conclusions.e_conclusion.misreading: inconclusive_results++; break;
+                        case (short)measure.conclusions.e_conclusion.borderline: inconclusive_results++; break;
                         // lab presents grey zone result
                         case (short)measure.conclusions.e_conclusion.pcr_inhibition: inconclusive_results++; break;
                         default: failed_results++; break;
@@ -144,7 +138,7 @@ namespace measure
                         // lab presents false positive, but the "other label" has the correct result
                         case (short)measure.conclusions.e_conclusion.pos_rif_neg_inh_pos: false_positive_results++; break;
                         // lab presents grey zone result
-                        case (short)measure.conclusions.e_conclusion.misreading: inconclusive_results++; break;
+                        case (short)measure.conclusions.e_conclusion.borderline: inconclusive_results++; break;
                         // lab presents grey zone result
                         case (short)measure.conclusions.e_conclusion.pcr_inhibition: inconclusive_results++; break;
                         default: failed_results++; break;
@@ -160,7 +154,7 @@ namespace measure
                         // lab presents correct result
                         case (short)measure.conclusions.e_conclusion.pos_rif_neg_inh_pos: accurate_results++; break;
                         // lab presents grey zone result
-                        case (short)measure.conclusions.e_conclusion.misreading: inconclusive_results++; break;
+                        case (short)measure.conclusions.e_conclusion.borderline: inconclusive_results++; break;
                         // lab presents grey zone result
                         case (short)measure.conclusions.e_conclusion.pcr_inhibition: inconclusive_results++; break;
                         default: failed_results++; break;

@@ -3,14 +3,8 @@ using System.Text;
 using System.Data.SqlServerCe;
 using FlexCel.Core;
 using measure.Localisation;
-using db;
-using measure.chip_system_templates.BufferTube;
 using measure.conclusions.Text;
 using measure.conclusions;
-using measure.sample;
-using measure.chip_lock;
-using measure.chip_system_templates;
-using measure.settings;
 
 
 
@@ -226,7 +220,7 @@ namespace measure
             int row = report_row + 2;
             // Raw data reports place footnotes at a fixed row, not below the last data row; the AD
             // assays start lower, at 56.
-            if (rt == report.report_type.raw_data)
+            if (rt == report.report_type.raw)
             {
                 // raw data report is a single page, so row 50 is the last row
                 row = 51;

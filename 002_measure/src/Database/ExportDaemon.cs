@@ -1,4 +1,3 @@
-using measure.Ui.CDx;
 using System;
 using System.Collections.Generic;
 using System.Linq;

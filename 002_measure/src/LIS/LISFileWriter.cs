@@ -1,7 +1,6 @@
 using System;
 using measure;
 using Belnetor.DatabaseMiner;
-using Belnetor.GenomEraCDXInterface;
 using System.IO;
 using System.Windows.Forms;
 using Belnetor.GenomEraCDX;

@@ -1,7 +1,5 @@
 using Belnetor.DatabaseMiner;
-using Belnetor.DatabaseMiner.MDXQuery;
 using measure.Database;
-using measure.IO;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -9,7 +9,7 @@ using System.Drawing;
 using System.Text.RegularExpressions;
 using measure.conclusions.Text;
 using measure.Database;
-using lot_barcode;
+using static measure.lot_barcode;
 
 
 namespace measure.conclusions
@@ -2540,16 +2540,15 @@ namespace measure.conclusions
 				RunLog("raw_data_high_limit_label1 limit exceeded");
 			}
 
-			// Label 1's signal and noise are also checked against the label 2 limits, so both
-			// limit pairs must allow the label 1 readings.
-			if (n1 < cp.raw_data_low_limit_label2 || s1 < cp.raw_data_low_limit_label2)
+			// Label 2's signal and noise are checked against the label 2 limits.
+			if (n2 < cp.raw_data_low_limit_label2 || s2 < cp.raw_data_low_limit_label2)
 			{
 				pos.conclusion = e_conclusion.failed;
 				pos.conclusion2 = e_conclusion.failed;
 				RunLog("raw_data_low_limit_label2 limit exceeded");
 			}
 
-			if (n1 > cp.raw_data_high_limit_label2 || s1 > cp.raw_data_high_limit_label2)
+			if (n2 > cp.raw_data_high_limit_label2 || s2 > cp.raw_data_high_limit_label2)
 			{
 				pos.conclusion = e_conclusion.failed;
 				pos.conclusion2 = e_conclusion.failed;

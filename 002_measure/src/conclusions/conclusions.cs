@@ -13,7 +13,10 @@ namespace measure.conclusions
         failed,
         gt_11,
         gt_12,
-        gt_22
+        gt_22,
+        pos_rif_neg_inh_neg,
+        pos_rif_pos_inh_neg,
+        pos_rif_neg_inh_pos
     }
 
     /// <summary>
@@ -73,5 +76,50 @@ namespace measure.conclusions
         gt_22_control,
         optical_check,
         cleaning,
+        control_sample,
+        blank,
+        both_tb_pos,
+        both_tb_rif_pos,
+        both_tb_inh_pos,
+    }
+
+    /// <summary>
+    /// The result an electronic check stores: the e_conclusion values positive (passed) and
+    /// failed (no chip insert seen).
+    /// </summary>
+    public enum e_ec_qc_result
+    {
+        passed = e_conclusion.positive,
+        no_insert = e_conclusion.failed,
+    }
+
+    /// <summary>
+    /// The label whose value a multiplex report shows: label 1, label 3, or none.
+    /// </summary>
+    public enum e_labels_selected
+    {
+        none = 0,
+        lab1 = 1,
+        lab3 = 3,
+    }
+
+    /// <summary>
+    /// One row of a multiplex label selection table: the three label positivities and the label
+    /// (an e_labels_selected value) whose value is shown for them.
+    /// </summary>
+    public class label_select_multiplex
+    {
+        public e_positivity label1_pos;
+        public e_positivity label2_pos;
+        public e_positivity label3_pos;
+        public int label;
+
+        public label_select_multiplex(e_positivity p_label1_pos, e_positivity p_label2_pos, e_positivity p_label3_pos, int p_label)
+        {
+            label1_pos = p_label1_pos;
+            label2_pos = p_label2_pos;
+            label3_pos = p_label3_pos;
+            label = p_label;
+        }
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Windows.Forms;
-using Instrument;
 using measure.conclusions;
 using measure.Database;
 using measure.Localisation;
