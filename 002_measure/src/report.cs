@@ -286,7 +286,7 @@ namespace measure
             {
                 System.Net.Mail.MailMessage mm = new System.Net.Mail.MailMessage();
                 // An empty email_to throws here, before any sending. The catch then returns the
-                // saved-locally message. any_report passes "" for the user send.
+                // saved-locally message.
                 mm.To.Add(email_to);
 
                 if (send_to_tech_support)
@@ -594,14 +594,9 @@ namespace measure
             string xls_name = report_path + @"\" + directories.raw_data_report + "-" + run_number + ".xls";
             string pdf_name = report_path + @"\" + directories.raw_data_report + "-" + run_number + ".pdf";
 
-            // There is a single candidate per run number. If either file exists, both outs are
-            // null.
-            if (!File.Exists(xls_name) && !File.Exists(pdf_name))
-            {
-                xls = xls_name;
-                pdf = pdf_name;
-                return;
-            }
+            // There is a single name per run number; a file of an earlier export is replaced.
+            xls = xls_name;
+            pdf = pdf_name;
             
         }
 
@@ -981,14 +976,14 @@ namespace measure
                 if (reader.HasRows)
                 {
                     int i = 0;
-                    // Counting pass. It stops once row_count_limit (500) rows are seen, so a query
-                    // with exactly 500 rows is also rejected as too many. The result set must be
+                    // Counting pass. It stops once more than row_count_limit (500) rows are seen,
+                    // so a query with exactly 500 rows is still accepted. The result set must be
                     // opened Scrollable, because the cursor is moved back afterwards.
-                    while ((reader.Read()) && (i < row_count_limit))
+                    while ((reader.Read()) && (i <= row_count_limit))
                     {
                         i = i + 1;
                     }
-                    if (i >= row_count_limit)
+                    if (i > row_count_limit)
                     {
                         tlo1.main_form1.show_main_win_message(measure.Localisation.LanguageResource.GetString("report_too_many_rows"));
                         // Returns from inside try, so the finally block still closes the reader
@@ -1003,6 +998,7 @@ namespace measure
                 reader.ReadPrevious();            
 
                 Dictionary<report_file, List<Guid>> alreadyFoundResults = new Dictionary<report_file,List<Guid>>();
+                List<report_file> full_report_files = new List<report_file>();
 
                 if (reader.HasRows)
                 {
@@ -1041,6 +1037,7 @@ namespace measure
                                 // save and remove page
                                 rf.save_and_close(start_viewer, run_number, auto_print);
                                 report_file_list.Remove(rf);
+                                full_report_files.Add(rf);
                                 rf = null;
                             }
                         }
@@ -1054,18 +1051,16 @@ namespace measure
                         rf.save_and_close(start_viewer, run_number, auto_print);
                     }
 
-                    // The list is empty either when no row had a valid template type or when every
-                    // file was already saved because it was full. In the second case the no-rows
-                    // message appears even though reports were written.
-                    if (report_file_list.Count == 0) { 
+                    // Both lists are empty only when no row had a valid template type.
+                    if (report_file_list.Count == 0 && full_report_files.Count == 0) { 
                         tlo1.main_form1.show_main_win_message(measure.Localisation.LanguageResource.GetString("report_no_rows"));
                     }
                     
                     if (send_to_user)
                     {
-                        // Only files still in the list are zipped. Files saved earlier because
-                        // they were full were removed from the list, so they are not sent.
-                        string s = send_report_to_user(tlo1, report_file_list, "");
+                        // The files saved earlier because they were full are zipped too; the
+                        // mail goes to the logged-in user's address.
+                        string s = send_report_to_user(tlo1, full_report_files.Concat(report_file_list).ToList(), new user(tlo1).user_email());
 
                         if (s != "")
                         {

@@ -878,13 +878,11 @@ namespace measure
 
                 int total_false_results = falsePositiveResultCount + falseNegativeResultCount;
 
-                // This percentage is computed in double and truncated to an integer, so it is not
-                // rounded like the others. For example, 2 false results out of 3 give 66, while
-                // the decimal path would show 67.
-                int c = (int)(((double)total_false_results / (double)total_results) * 100.0d);
+                // Rounded like the others: 2 false results out of 3 give 67.
+                decimal c = ((decimal)total_false_results / (decimal)total_results) * 100;
 
                 string cc = c.ToString("#");
-                if (c == 0.0d)
+                if (c == 0.0M)
                 {
                     cc = "0%";
                 }

@@ -528,8 +528,8 @@ namespace measure
 
 			string param1 = (string)reader["param1"];
 			string param2 = (string)reader["param2"];
-			// A NULL user sample type falls back to type 3.
-			string sample_type_str = "3"; // unknown
+			// A NULL user sample type falls back to type 1 (unknown).
+			string sample_type_str = "1"; // unknown
 			if (reader["user_sample_type"] != DBNull.Value)
 			{
 				sample_type_str = reader["user_sample_type"].ToString();
@@ -635,8 +635,8 @@ namespace measure
 
 			string param1 = (string)reader["param1"];
 			string param2 = (string)reader["param2"];
-			short sample_type = 3; // unknown
-			string sample_type_str = "3";
+			short sample_type = 1; // unknown
+			string sample_type_str = "1";
 			if (reader["user_sample_type"] != DBNull.Value)
 			{
 				sample_type = (short)reader["user_sample_type"];

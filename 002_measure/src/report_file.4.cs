@@ -69,7 +69,7 @@ namespace measure
             string param1 = (string)reader["param1"];
             string param2 = (string)reader["param2"];
 
-            string sample_type = "3";        // default to "unknown_quantitative"
+            string sample_type = "1";        // default to "unknown_qualitative"
 
             if (reader["user_sample_type"] != DBNull.Value)
                 sample_type = reader["user_sample_type"].ToString();
@@ -201,7 +201,7 @@ namespace measure
             string param1 = (string)reader["param1"];
             string param2 = (string)reader["param2"];
 
-            string sample_type = "3";        // default to "unknown_quantitative"
+            string sample_type = "1";        // default to "unknown_qualitative"
 
             if (reader["user_sample_type"] != DBNull.Value)
                 sample_type = reader["user_sample_type"].ToString();
@@ -365,9 +365,9 @@ namespace measure
             string param1 = (string)reader["param1"];
             string param2 = (string)reader["param2"];
 
-            string sample_type = "3";        // default to "unknown_quantitative"
-            // Both analytes fall back to "3" when their sample type column is null.
-            string sample_type2 = "3";
+            string sample_type = "1";        // default to "unknown_qualitative"
+            // Both analytes fall back to "1" when their sample type column is null.
+            string sample_type2 = "1";
 
             if (reader["user_sample_type"] != DBNull.Value)
                 sample_type = reader["user_sample_type"].ToString();
@@ -526,10 +526,10 @@ namespace measure
             string param1 = (string)reader["param1"];
             string param2 = (string)reader["param2"];
 
-            // shorttype and the string "3" must stay in step. The short drives the QC text below,
+            // shorttype and the string "1" must stay in step. The short drives the QC text below,
             // and the string drives the display text.
-            short shorttype = 3;
-            string sample_type = "3";        // default to "unknown_quantitative"
+            short shorttype = 1;
+            string sample_type = "1";        // default to "unknown_qualitative"
             // dummy remains when the column is null. dummy is never unknown_qualitative, so such a
             // row still gets result and QC cells.
             conclusions.e_user_sample_type user_sample_type = conclusions.e_user_sample_type.dummy;
@@ -552,8 +552,8 @@ namespace measure
 
 
 
-            string sample_type2 = "3";        // default to "unknown_quantitative"
-            short shorttype2 = 3;
+            string sample_type2 = "1";        // default to "unknown_qualitative"
+            short shorttype2 = 1;
             conclusions.e_user_sample_type user_sample_type2 = conclusions.e_user_sample_type.dummy;
 
 
@@ -740,7 +740,7 @@ namespace measure
             string param1 = (string)reader["param1"];
             string param2 = (string)reader["param2"];
 
-            string sample_type = "3";        // default to "unknown_quantitative"
+            string sample_type = "1";        // default to "unknown_qualitative"
 
             if (reader["user_sample_type"] != DBNull.Value)
                 sample_type = reader["user_sample_type"].ToString();

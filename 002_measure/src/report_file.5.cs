@@ -67,10 +67,10 @@ namespace measure
             string prm2 = (string)reader["param2"];
 
             // COLUMN 8: SAMPLE TYPE
-            short this_user_sample_type = 3;
-            // When user_sample_type is DBNull, both the numeric value and the text fall back to 3.
-            // The counters and the QC text then treat the sample as type 3.
-            string sample_type_str = "3";
+            short this_user_sample_type = 1;
+            // When user_sample_type is DBNull, both the numeric value and the text fall back to 1 (unknown).
+            // The counters and the QC text then treat the sample as unknown.
+            string sample_type_str = "1";
             if (reader["user_sample_type"] != DBNull.Value)
             {
                 this_user_sample_type = (short)reader["user_sample_type"];
@@ -221,7 +221,7 @@ namespace measure
             string prm2 = (string)reader["param2"];
 
             // COLUMN 5: SAMPLE TYPE
-            string sample_type_str = "3";
+            string sample_type_str = "1";
             if (reader["user_sample_type"] != DBNull.Value)
             {
                 sample_type_str = (reader["user_sample_type"]).ToString();
@@ -362,7 +362,7 @@ namespace measure
             string prm2 = (string)reader["param2"];
 
             // COLUMN 8: SAMPLE TYPE
-            string sample_type_str = "3";
+            string sample_type_str = "1";
             if (reader["user_sample_type"] != DBNull.Value)
             {
                 sample_type_str = (reader["user_sample_type"]).ToString();
@@ -494,8 +494,8 @@ namespace measure
             string prm2 = (string)reader["param2"];
 
             // COLUMN 8: SAMPLE TYPE
-            short this_user_sample_type = 3;
-            string sample_type_str = "3";
+            short this_user_sample_type = 1;
+            string sample_type_str = "1";
             if (reader["user_sample_type"] != DBNull.Value)
             {
                 this_user_sample_type = (short)reader["user_sample_type"];
@@ -634,7 +634,7 @@ namespace measure
             string prm2 = (string)reader["param2"];
 
             // COLUMN 5: SAMPLE TYPE
-            string sample_type_str = "3";
+            string sample_type_str = "1";
             if (reader["user_sample_type"] != DBNull.Value)
             {
                 sample_type_str = (reader["user_sample_type"]).ToString();
@@ -777,7 +777,7 @@ namespace measure
             string prm2 = (string)reader["param2"];
 
             // COLUMN 8: SAMPLE TYPE
-            string sample_type_str = "3";
+            string sample_type_str = "2";
             if (reader["user_sample_type"] != DBNull.Value)
             {
                 sample_type_str = (reader["user_sample_type"]).ToString();

@@ -30,9 +30,9 @@ namespace measure
                 set_ad_lines(reader);
 
                 measure.conclusions.e_conclusion graph_result = (measure.conclusions.e_conclusion)(Int16)reader["result"];
-                // Unlike the other variants, this check ignores missing_barcode. A QC run with no
-                // barcode still gets a graph row as long as it did not fail and was not inhibited.
-                if (graph_result != e_conclusion.failed && graph_result != e_conclusion.pcr_inhibition)
+                // As in the other variants, a run with no barcode, a failed or an inhibited run
+                // gets no graph row.
+                if (graph_result != e_conclusion.failed && graph_result != e_conclusion.pcr_inhibition && !(bool)reader["missing_barcode"])
                 {
                     string run_number = reader["run_number"].ToString();
                     // The graph offset is how many graph rows have been written so far, measured
@@ -83,12 +83,12 @@ namespace measure
             string param1 = (string)reader["param1"];
             string param2 = (string)reader["param2"];
 
-            // If user_sample_type is DBNull, the run is treated as screening, and the string "3"
+            // If user_sample_type is DBNull, the run is treated as an unknown AD sample, and the string "2"
             // is passed to the formatter. The numeric value and the string must agree, since the
             // number drives the QC text and the counters while the string drives the sample type
             // text.
-            Int16 user_sample_type = (Int16)e_user_sample_type.screening;
-            string user_sample_type_str = "3";
+            Int16 user_sample_type = (Int16)e_user_sample_type.unknown_ad;
+            string user_sample_type_str = "2";
             if (reader["user_sample_type"] != DBNull.Value)
             {
                 user_sample_type = (Int16)reader["user_sample_type"];
@@ -221,7 +221,7 @@ namespace measure
             string param1 = (string)reader["param1"];
             string param2 = (string)reader["param2"];
 
-            string user_sample_type = "3";
+            string user_sample_type = "2";
             if (reader["user_sample_type"] != DBNull.Value)
             {
                 user_sample_type = reader["user_sample_type"].ToString();
@@ -375,7 +375,7 @@ namespace measure
 
             string param1 = (string)reader["param1"];
             string param2 = (string)reader["param2"];
-            string user_sample_type = "3";
+            string user_sample_type = "1";
             if (reader["user_sample_type"] != DBNull.Value)
             {
                 user_sample_type = reader["user_sample_type"].ToString();
@@ -514,8 +514,8 @@ namespace measure
             string param1 = (string)reader["param1"];
             string param2 = (string)reader["param2"];
 
-            Int16 user_sample_type = (Int16)e_user_sample_type.screening;
-            string user_sample_type_str = "3";
+            Int16 user_sample_type = (Int16)e_user_sample_type.unknown_qualitative;
+            string user_sample_type_str = "1";
             if (reader["user_sample_type"] != DBNull.Value)
             {
                 user_sample_type = (Int16)reader["user_sample_type"];
@@ -536,9 +536,10 @@ namespace measure
 
             Int16 qc_result = (Int16)reader["qc_result"];
             System.Drawing.Color color;
-            // The returned colour is not applied to column 12 in this path. The variable is then
-            // reused for the QC text colour.
+            // The returned colour is applied to column 12; the variable is then reused for the QC
+            // text colour.
             excelFile.SetCellValue(reportRowIndex, 12, conclusion.get_report_text(result, param1, param2, out color, include_sample_type, missing_barcode));
+            set_cell_color(reportRowIndex, 12, color);
 
             if ((result == measure.conclusions.e_conclusion.pcr_inhibition || result == measure.conclusions.e_conclusion.failed)
                 || missing_barcode)
@@ -662,7 +663,7 @@ namespace measure
 
             string param1 = (string)reader["param1"];
             string param2 = (string)reader["param2"];
-            string user_sample_type = "3";
+            string user_sample_type = "1";
             if (reader["user_sample_type"] != DBNull.Value)
             {
                 user_sample_type = reader["user_sample_type"].ToString();

@@ -253,9 +253,11 @@ namespace measure
                 assay_run_id_string, chip_position, well_row, 3);
             // When no row is found, the signal stays 0.
             label1_background_signal = 0;
+            label1_background_valid_result = "";
             if (assay_run_data_row != null)
             {
                 label1_background_signal = assay_run_data_row.Signal;
+                label1_background_valid_result = get_oc_value(label1_background_signal, assay_run_data_row.valid_result);
             }
 
             // chip row 1 label 1 optical check result and valid result
@@ -271,7 +273,6 @@ namespace measure
                 // result.
                 label1_bg_eu = label1_oc_signal;
             }
-            label1_background_valid_result = get_oc_value(label1_background_signal, assay_run_data_row.valid_result);
             excelFile.SetCellValue(reportRowIndex, 6, label1_background_valid_result);
             excelFile.SetCellValue(reportRowIndex, 7, optical_parameters.bg_warn_limit1());
             excelFile.SetCellValue(reportRowIndex, 8, optical_parameters.bg_fail_limit1());
@@ -337,9 +338,11 @@ namespace measure
             assay_run_data_row = assay_run_data.find_assay_run_data(
                 assay_run_id_string, chip_position, well_row, 3);
             label1_background_signal = 0;
+            label1_background_valid_result = "";
             if (assay_run_data_row != null)
             {
                 label1_background_signal = assay_run_data_row.Signal;
+                label1_background_valid_result = get_oc_value(label1_background_signal, assay_run_data_row.valid_result);
             }
 
             // chip row 2 label 2 optical check result and valid result
@@ -357,7 +360,6 @@ namespace measure
                     reader["instrument_serial_number"].ToString(),
                     assay_run_data_row.Signal, label1_bg_eu);
             }
-            label1_background_valid_result = get_oc_value(label1_background_signal, assay_run_data_row.valid_result);
             excelFile.SetCellValue(reportRowIndex, 6, label1_background_valid_result);
             excelFile.SetCellValue(reportRowIndex, 7, optical_parameters.bg_warn_limit2());
             excelFile.SetCellValue(reportRowIndex, 8, optical_parameters.bg_fail_limit2());
@@ -393,9 +395,11 @@ namespace measure
             assay_run_data_row = assay_run_data.find_assay_run_data(
                 assay_run_id_string, chip_position, well_row, 3);
             label1_background_signal = 0;
+            label1_background_valid_result = "";
             if (assay_run_data_row != null)
             {
                 label1_background_signal = assay_run_data_row.Signal;
+                label1_background_valid_result = get_oc_value(label1_background_signal, assay_run_data_row.valid_result);
             }
 
             // chip row 3 label 3 optical check result and valid result
@@ -407,7 +411,6 @@ namespace measure
             {
                 label1_oc_signal = assay_run_data_row.Signal;
             }
-            label1_background_valid_result = get_oc_value(label1_background_signal, assay_run_data_row.valid_result);
             excelFile.SetCellValue(reportRowIndex, 6, label1_background_valid_result);
             excelFile.SetCellValue(reportRowIndex, 7, optical_parameters.bg_warn_limit3());
             excelFile.SetCellValue(reportRowIndex, 8, optical_parameters.bg_fail_limit3());

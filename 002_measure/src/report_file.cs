@@ -652,7 +652,7 @@ namespace measure
             if (uts == measure.conclusions.e_user_sample_type.unknown_qualitative)
             {
                 // Don't report with "Valid" result. Instead there will be a "Failed" in the Plot column.
-                if (s_result != measure.conclusions.e_conclusion.failed && s_result != measure.conclusions.e_conclusion.borderline)
+                if (s_result != measure.conclusions.e_conclusion.pcr_inhibition && s_result != measure.conclusions.e_conclusion.failed)
                 {
                     if (s_result == measure.conclusions.e_conclusion.borderline)
                     {

@@ -229,7 +229,7 @@ namespace measure
                     row = 56;
                 }
             }
-            if (comments == true)
+            if (comments == true || comment_missing_barcode == true)
             {
                 // The 8pt format is applied only to comment footnotes; the OC and EC lines keep
                 // the default format.

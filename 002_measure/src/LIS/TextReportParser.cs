@@ -62,7 +62,7 @@ namespace measure.LIS
         public TextReportParser(string runNumber)
         {
             var req = new GEDatabaseAdapter();
-            req.AddRunNumbers(runNumber);
+            req.AddRunNumbers(new string[] { runNumber });
             var report_time = DateTime.Now;
             lis = new LISReport(req, DatabaseConfig.db_connection_string, false);
             lis.ConstructReport();

@@ -802,7 +802,7 @@ namespace measure.conclusions
         {
             // Only results on the positions of optical-check chips are changed. An invalid or zero
             // "Fam" reading there is replaced by the corrected prompt value and counted as valid.
-            assayRun.Chip_datas.ToList().FindAll(c => c.Sample_type.Value == (int)e_user_sample_type.optical_check).ForEach(c =>
+            assayRun.Chip_datas.ToList().FindAll(c => c.Sample_type.Value == (int)measure.e_sample_type.optical_check).ForEach(c =>
             {
                 resultList.ForEach( r =>
                 {
