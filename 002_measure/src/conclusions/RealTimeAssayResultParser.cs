@@ -53,7 +53,28 @@ namespace measure.conclusions
 
         public enum ReportType
         {
-            RvCt, Ct, SimpleRv
+            RvCt, Ct, SimpleRv, Lot_ratio
+        };
+
+        /// <summary>
+        /// Lot types of the real-time lots whose readings are checked differently. The values
+        /// follow those of lot_barcode.e_lot_type, which has none of these lots, so they never
+        /// equal a stored lot type but Unknown (not_defined).
+        /// </summary>
+        public enum e_lot_type
+        {
+            Unknown = 0,
+            LOT_PLASMON = 10,
+            LOT_HORIZONTAL_PLASMON = 11,
+            LOT_DETECTOR = 12
+        };
+
+        /// <summary>
+        /// Chip assay types of the test data (assay_params.assay_type).
+        /// </summary>
+        public enum e_test_type
+        {
+            NOROVIRUSPRUEBA = (int)assay_params.assay_type.real_time
         };
 
         /// <summary>

@@ -104,6 +104,13 @@ namespace measure.conclusions
     }
 
     /// <summary>
+    /// The leakage correction an assay_params may carry; assay_params sets none.
+    /// </summary>
+    public class leakage_correction
+    {
+    }
+
+    /// <summary>
     /// One row of a multiplex label selection table: the three label positivities and the label
     /// (an e_labels_selected value) whose value is shown for them.
     /// </summary>
