@@ -342,14 +342,12 @@ namespace FlexCel.XlsAdapter
 
         public override void SetCellValue(int row, int col, object value)
         {
+            ICell c = Cell(row, col, true);
             if (value == null || value is DBNull)
             {
-                ICell old = Cell(row, col, false);
-                if (old != null) old.SetBlank();
-                return;
+                c.SetBlank();
             }
-            ICell c = Cell(row, col, true);
-            if (value is TFormula)
+            else if (value is TFormula)
             {
                 c.SetCellFormula(((TFormula)value).Text.TrimStart('='));
             }

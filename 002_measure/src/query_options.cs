@@ -128,9 +128,9 @@ namespace measure
                 {
                     string run_number1;
                     string run_number2;
-                    // Gets the first and last run numbers of the latest run_amount runs, and the
-                    // range between them selects those runs. The qc flag is passed through to the
-                    // lookup.
+                    // run_number1 is the oldest and run_number2 the newest of the latest
+                    // run_amount runs, so the range between them selects those runs. The qc flag
+                    // is passed through to the lookup.
                     assay_run.GetLatestNRunNumbers(run_amount, out run_number1, out run_number2, qc);
                     string ss =
                         "( run_number >= '" + sql_text(run_number1) + "' AND   " +
