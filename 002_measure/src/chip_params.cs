@@ -68,7 +68,7 @@ namespace measure
         public string analyte_id6 = "";
         public string assay_id = "";
         public string lot_id = "";
-        public e_sample_type sample_type = e_sample_type.qualitative;
+        public e_sample_type sample_type = e_sample_type.unknown;
         public string sample_name = "";
         public string chip_serial_number = "0";
         public e_user_sample_type user_sample_type;

@@ -635,6 +635,104 @@ namespace measure {
             }
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn analyte_idColumn {
+                get {
+                    return this.columnanalyte_id;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn nameColumn {
+                get {
+                    return this.columnname;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn calculation_equationColumn {
+                get {
+                    return this.columncalculation_equation;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn param1Column {
+                get {
+                    return this.columnparam1;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn param2Column {
+                get {
+                    return this.columnparam2;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn created_dateColumn {
+                get {
+                    return this.columncreated_date;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn updated_dateColumn {
+                get {
+                    return this.columnupdated_date;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn updated_byColumn {
+                get {
+                    return this.columnupdated_by;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn assay_typeColumn {
+                get {
+                    return this.columnassay_type;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn interpretationColumn {
+                get {
+                    return this.columninterpretation;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn ad_report_typeColumn {
+                get {
+                    return this.columnad_report_type;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn label1_long_nameColumn {
+                get {
+                    return this.columnlabel1_long_name;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn label2_long_nameColumn {
+                get {
+                    return this.columnlabel2_long_name;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn label3_long_nameColumn {
+                get {
+                    return this.columnlabel3_long_name;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             [global::System.ComponentModel.Browsable(false)]
             public int Count {
                 get {
@@ -649,6 +747,34 @@ namespace measure {
                 }
             }
 
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public analyteRow AddanalyteRow(string analyte_id, string name, string calculation_equation, string param1, string param2, System.DateTime created_date, System.DateTime updated_date, string updated_by, short assay_type, short interpretation, short ad_report_type, string label1_long_name, string label2_long_name, string label3_long_name) {
+                analyteRow rowanalyteRow = ((analyteRow)(this.NewRow()));
+                object[] columnValuesArray = new object[] {
+                        analyte_id,
+                        name,
+                        calculation_equation,
+                        param1,
+                        param2,
+                        created_date,
+                        updated_date,
+                        updated_by,
+                        assay_type,
+                        interpretation,
+                        ad_report_type,
+                        label1_long_name,
+                        label2_long_name,
+                        label3_long_name};
+                rowanalyteRow.ItemArray = columnValuesArray;
+                this.Rows.Add(rowanalyteRow);
+                return rowanalyteRow;
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public analyteRow FindByanalyte_id(string analyte_id) {
+                return ((analyteRow)(this.Rows.Find(new object[] {
+                            analyte_id})));
+            }
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             private void InitClass() {
@@ -743,6 +869,55 @@ namespace measure {
             }
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn assay_idColumn {
+                get {
+                    return this.columnassay_id;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn nameColumn {
+                get {
+                    return this.columnname;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn descriptionColumn {
+                get {
+                    return this.columndescription;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn xml_dataColumn {
+                get {
+                    return this.columnxml_data;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn created_dateColumn {
+                get {
+                    return this.columncreated_date;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn updated_dateColumn {
+                get {
+                    return this.columnupdated_date;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn updated_byColumn {
+                get {
+                    return this.columnupdated_by;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             [global::System.ComponentModel.Browsable(false)]
             public int Count {
                 get {
@@ -757,6 +932,27 @@ namespace measure {
                 }
             }
 
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public assayRow AddassayRow(string assay_id, string name, string description, string xml_data, System.DateTime created_date, System.DateTime updated_date, string updated_by) {
+                assayRow rowassayRow = ((assayRow)(this.NewRow()));
+                object[] columnValuesArray = new object[] {
+                        assay_id,
+                        name,
+                        description,
+                        xml_data,
+                        created_date,
+                        updated_date,
+                        updated_by};
+                rowassayRow.ItemArray = columnValuesArray;
+                this.Rows.Add(rowassayRow);
+                return rowassayRow;
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public assayRow FindByassay_id(string assay_id) {
+                return ((assayRow)(this.Rows.Find(new object[] {
+                            assay_id})));
+            }
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             private void InitClass() {
@@ -1133,6 +1329,20 @@ namespace measure {
                 }
             }
 
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public chipRow AddchipRow(string serial_number, short lot_id, short sample_type, string barcode, short run_count, System.DateTime run_started) {
+                chipRow rowchipRow = ((chipRow)(this.NewRow()));
+                object[] columnValuesArray = new object[] {
+                        serial_number,
+                        lot_id,
+                        sample_type,
+                        barcode,
+                        run_count,
+                        run_started};
+                rowchipRow.ItemArray = columnValuesArray;
+                this.Rows.Add(rowchipRow);
+                return rowchipRow;
+            }
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             private void InitClass() {
@@ -1226,6 +1436,132 @@ namespace measure {
                 this.BeginInit();
                 this.InitClass();
                 this.EndInit();
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn email_serverColumn {
+                get {
+                    return this.columnemail_server;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn email_portColumn {
+                get {
+                    return this.columnemail_port;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn email_usernameColumn {
+                get {
+                    return this.columnemail_username;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn email_passwordColumn {
+                get {
+                    return this.columnemail_password;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn passed_qc_sinceColumn {
+                get {
+                    return this.columnpassed_qc_since;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn enable_failed_qc_assaysColumn {
+                get {
+                    return this.columnenable_failed_qc_assays;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn enable_expired_assaysColumn {
+                get {
+                    return this.columnenable_expired_assays;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn timeout_ECColumn {
+                get {
+                    return this.columntimeout_EC;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn timeout_StandByColumn {
+                get {
+                    return this.columntimeout_StandBy;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn timeout_NormalColumn {
+                get {
+                    return this.columntimeout_Normal;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn excel_keyColumn {
+                get {
+                    return this.columnexcel_key;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn updated_dateColumn {
+                get {
+                    return this.columnupdated_date;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn updated_byColumn {
+                get {
+                    return this.columnupdated_by;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn email_tech_supportColumn {
+                get {
+                    return this.columnemail_tech_support;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn email_genomeraColumn {
+                get {
+                    return this.columnemail_genomera;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn last_backup_dateColumn {
+                get {
+                    return this.columnlast_backup_date;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn qc_warn_daysColumn {
+                get {
+                    return this.columnqc_warn_days;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn auto_printColumn {
+                get {
+                    return this.columnauto_print;
+                }
             }
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
@@ -1347,6 +1683,34 @@ namespace measure {
             }
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn counter_idColumn {
+                get {
+                    return this.columncounter_id;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn counter_typeColumn {
+                get {
+                    return this.columncounter_type;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn counter_dateColumn {
+                get {
+                    return this.columncounter_date;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn counter_numberColumn {
+                get {
+                    return this.columncounter_number;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             [global::System.ComponentModel.Browsable(false)]
             public int Count {
                 get {
@@ -1418,6 +1782,20 @@ namespace measure {
             }
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn serial_numberColumn {
+                get {
+                    return this.columnserial_number;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn nameColumn {
+                get {
+                    return this.columnname;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             [global::System.ComponentModel.Browsable(false)]
             public int Count {
                 get {
@@ -1482,6 +1860,20 @@ namespace measure {
                 this.BeginInit();
                 this.InitClass();
                 this.EndInit();
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn role_idColumn {
+                get {
+                    return this.columnrole_id;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn nameColumn {
+                get {
+                    return this.columnname;
+                }
             }
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
@@ -1778,6 +2170,221 @@ namespace measure {
                 this.tableassay_run_result = ((assay_run_resultDataTable)(this.Table));
             }
 
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Guid result_id {
+                get {
+                    return ((global::System.Guid)(this[this.tableassay_run_result.result_idColumn]));
+                }
+                set {
+                    this[this.tableassay_run_result.result_idColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Guid assay_run_id {
+                get {
+                    return ((global::System.Guid)(this[this.tableassay_run_result.assay_run_idColumn]));
+                }
+                set {
+                    this[this.tableassay_run_result.assay_run_idColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public int chip_number {
+                get {
+                    try {
+                        return ((int)(this[this.tableassay_run_result.chip_numberColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'chip_number\' in table \'assay_run_result\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableassay_run_result.chip_numberColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public double label1_value {
+                get {
+                    try {
+                        return ((double)(this[this.tableassay_run_result.label1_valueColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'label1_value\' in table \'assay_run_result\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableassay_run_result.label1_valueColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public double label2_value {
+                get {
+                    try {
+                        return ((double)(this[this.tableassay_run_result.label2_valueColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'label2_value\' in table \'assay_run_result\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableassay_run_result.label2_valueColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public int label1_conclusion {
+                get {
+                    try {
+                        return ((int)(this[this.tableassay_run_result.label1_conclusionColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'label1_conclusion\' in table \'assay_run_result\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableassay_run_result.label1_conclusionColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public int label2_conclusion {
+                get {
+                    try {
+                        return ((int)(this[this.tableassay_run_result.label2_conclusionColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'label2_conclusion\' in table \'assay_run_result\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableassay_run_result.label2_conclusionColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public int final_conclusion {
+                get {
+                    try {
+                        return ((int)(this[this.tableassay_run_result.final_conclusionColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'final_conclusion\' in table \'assay_run_result\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableassay_run_result.final_conclusionColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public System.DateTime created_date {
+                get {
+                    return ((global::System.DateTime)(this[this.tableassay_run_result.created_dateColumn]));
+                }
+                set {
+                    this[this.tableassay_run_result.created_dateColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public System.DateTime updated_date {
+                get {
+                    return ((global::System.DateTime)(this[this.tableassay_run_result.updated_dateColumn]));
+                }
+                set {
+                    this[this.tableassay_run_result.updated_dateColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public string updated_by {
+                get {
+                    return ((string)(this[this.tableassay_run_result.updated_byColumn]));
+                }
+                set {
+                    this[this.tableassay_run_result.updated_byColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public double label3_value {
+                get {
+                    try {
+                        return ((double)(this[this.tableassay_run_result.label3_valueColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'label3_value\' in table \'assay_run_result\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableassay_run_result.label3_valueColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public int label3_conclusion {
+                get {
+                    try {
+                        return ((int)(this[this.tableassay_run_result.label3_conclusionColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'label3_conclusion\' in table \'assay_run_result\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableassay_run_result.label3_conclusionColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public string analyte1_name {
+                get {
+                    try {
+                        return ((string)(this[this.tableassay_run_result.analyte1_nameColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'analyte1_name\' in table \'assay_run_result\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableassay_run_result.analyte1_nameColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public string analyte2_name {
+                get {
+                    try {
+                        return ((string)(this[this.tableassay_run_result.analyte2_nameColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'analyte2_name\' in table \'assay_run_result\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableassay_run_result.analyte2_nameColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public string analyte3_name {
+                get {
+                    try {
+                        return ((string)(this[this.tableassay_run_result.analyte3_nameColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'analyte3_name\' in table \'assay_run_result\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableassay_run_result.analyte3_nameColumn] = value;
+                }
+            }
+
 
         }
         
@@ -1793,6 +2400,216 @@ namespace measure {
             internal analyteRow(global::System.Data.DataRowBuilder rb) : 
                     base(rb) {
                 this.tableanalyte = ((analyteDataTable)(this.Table));
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public string analyte_id {
+                get {
+                    return ((string)(this[this.tableanalyte.analyte_idColumn]));
+                }
+                set {
+                    this[this.tableanalyte.analyte_idColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public string name {
+                get {
+                    try {
+                        return ((string)(this[this.tableanalyte.nameColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'name\' in table \'analyte\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableanalyte.nameColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public string calculation_equation {
+                get {
+                    try {
+                        return ((string)(this[this.tableanalyte.calculation_equationColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'calculation_equation\' in table \'analyte\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableanalyte.calculation_equationColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public string param1 {
+                get {
+                    try {
+                        return ((string)(this[this.tableanalyte.param1Column]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'param1\' in table \'analyte\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableanalyte.param1Column] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public string param2 {
+                get {
+                    try {
+                        return ((string)(this[this.tableanalyte.param2Column]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'param2\' in table \'analyte\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableanalyte.param2Column] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public System.DateTime created_date {
+                get {
+                    return ((global::System.DateTime)(this[this.tableanalyte.created_dateColumn]));
+                }
+                set {
+                    this[this.tableanalyte.created_dateColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public System.DateTime updated_date {
+                get {
+                    return ((global::System.DateTime)(this[this.tableanalyte.updated_dateColumn]));
+                }
+                set {
+                    this[this.tableanalyte.updated_dateColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public string updated_by {
+                get {
+                    return ((string)(this[this.tableanalyte.updated_byColumn]));
+                }
+                set {
+                    this[this.tableanalyte.updated_byColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public short assay_type {
+                get {
+                    try {
+                        return ((short)(this[this.tableanalyte.assay_typeColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'assay_type\' in table \'analyte\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableanalyte.assay_typeColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public short interpretation {
+                get {
+                    try {
+                        return ((short)(this[this.tableanalyte.interpretationColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'interpretation\' in table \'analyte\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableanalyte.interpretationColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public short ad_report_type {
+                get {
+                    try {
+                        return ((short)(this[this.tableanalyte.ad_report_typeColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'ad_report_type\' in table \'analyte\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableanalyte.ad_report_typeColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public string label1_long_name {
+                get {
+                    try {
+                        return ((string)(this[this.tableanalyte.label1_long_nameColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'label1_long_name\' in table \'analyte\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableanalyte.label1_long_nameColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public string label2_long_name {
+                get {
+                    try {
+                        return ((string)(this[this.tableanalyte.label2_long_nameColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'label2_long_name\' in table \'analyte\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableanalyte.label2_long_nameColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public string label3_long_name {
+                get {
+                    try {
+                        return ((string)(this[this.tableanalyte.label3_long_nameColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'label3_long_name\' in table \'analyte\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableanalyte.label3_long_nameColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public bool Isparam1Null() {
+                return this.IsNull(this.tableanalyte.param1Column);
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public void Setparam1Null() {
+                this[this.tableanalyte.param1Column] = global::System.Convert.DBNull;
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public bool Isparam2Null() {
+                return this.IsNull(this.tableanalyte.param2Column);
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public void Setparam2Null() {
+                this[this.tableanalyte.param2Column] = global::System.Convert.DBNull;
             }
 
 
@@ -1812,6 +2629,51 @@ namespace measure {
                 this.tablecounter = ((counterDataTable)(this.Table));
             }
 
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Guid counter_id {
+                get {
+                    return ((global::System.Guid)(this[this.tablecounter.counter_idColumn]));
+                }
+                set {
+                    this[this.tablecounter.counter_idColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public string counter_type {
+                get {
+                    return ((string)(this[this.tablecounter.counter_typeColumn]));
+                }
+                set {
+                    this[this.tablecounter.counter_typeColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public System.DateTime counter_date {
+                get {
+                    return ((global::System.DateTime)(this[this.tablecounter.counter_dateColumn]));
+                }
+                set {
+                    this[this.tablecounter.counter_dateColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public int counter_number {
+                get {
+                    try {
+                        return ((int)(this[this.tablecounter.counter_numberColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'counter_number\' in table \'counter\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tablecounter.counter_numberColumn] = value;
+                }
+            }
+
 
         }
         
@@ -1827,6 +2689,31 @@ namespace measure {
             internal deviceRow(global::System.Data.DataRowBuilder rb) : 
                     base(rb) {
                 this.tabledevice = ((deviceDataTable)(this.Table));
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public string serial_number {
+                get {
+                    return ((string)(this[this.tabledevice.serial_numberColumn]));
+                }
+                set {
+                    this[this.tabledevice.serial_numberColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public string name {
+                get {
+                    try {
+                        return ((string)(this[this.tabledevice.nameColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'name\' in table \'device\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tabledevice.nameColumn] = value;
+                }
             }
 
 
@@ -1846,6 +2733,26 @@ namespace measure {
                 this.tablerole = ((roleDataTable)(this.Table));
             }
 
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Guid role_id {
+                get {
+                    return ((global::System.Guid)(this[this.tablerole.role_idColumn]));
+                }
+                set {
+                    this[this.tablerole.role_idColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public string name {
+                get {
+                    return ((string)(this[this.tablerole.nameColumn]));
+                }
+                set {
+                    this[this.tablerole.nameColumn] = value;
+                }
+            }
+
 
         }
         
@@ -1863,6 +2770,61 @@ namespace measure {
                 this.tableassay = ((assayDataTable)(this.Table));
             }
 
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public string assay_id {
+                get {
+                    return ((string)(this[this.tableassay.assay_idColumn]));
+                }
+                set {
+                    this[this.tableassay.assay_idColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public string name {
+                get {
+                    try {
+                        return ((string)(this[this.tableassay.nameColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'name\' in table \'assay\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableassay.nameColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public string description {
+                get {
+                    try {
+                        return ((string)(this[this.tableassay.descriptionColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'description\' in table \'assay\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableassay.descriptionColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public string xml_data {
+                get {
+                    try {
+                        return ((string)(this[this.tableassay.xml_dataColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'xml_data\' in table \'assay\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableassay.xml_dataColumn] = value;
+                }
+            }
+
 
         }
         
@@ -1878,6 +2840,211 @@ namespace measure {
             internal configurationRow(global::System.Data.DataRowBuilder rb) : 
                     base(rb) {
                 this.tableconfiguration = ((configurationDataTable)(this.Table));
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public string email_server {
+                get {
+                    try {
+                        return ((string)(this[this.tableconfiguration.email_serverColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'email_server\' in table \'configuration\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableconfiguration.email_serverColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public string email_port {
+                get {
+                    try {
+                        return ((string)(this[this.tableconfiguration.email_portColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'email_port\' in table \'configuration\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableconfiguration.email_portColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public string email_username {
+                get {
+                    try {
+                        return ((string)(this[this.tableconfiguration.email_usernameColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'email_username\' in table \'configuration\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableconfiguration.email_usernameColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public string email_password {
+                get {
+                    try {
+                        return ((string)(this[this.tableconfiguration.email_passwordColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'email_password\' in table \'configuration\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableconfiguration.email_passwordColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public int passed_qc_since {
+                get {
+                    try {
+                        return ((int)(this[this.tableconfiguration.passed_qc_sinceColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'passed_qc_since\' in table \'configuration\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableconfiguration.passed_qc_sinceColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public bool enable_failed_qc_assays {
+                get {
+                    return ((bool)(this[this.tableconfiguration.enable_failed_qc_assaysColumn]));
+                }
+                set {
+                    this[this.tableconfiguration.enable_failed_qc_assaysColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public bool enable_expired_assays {
+                get {
+                    return ((bool)(this[this.tableconfiguration.enable_expired_assaysColumn]));
+                }
+                set {
+                    this[this.tableconfiguration.enable_expired_assaysColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public int timeout_StandBy {
+                get {
+                    try {
+                        return ((int)(this[this.tableconfiguration.timeout_StandByColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'timeout_StandBy\' in table \'configuration\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableconfiguration.timeout_StandByColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public int timeout_Normal {
+                get {
+                    try {
+                        return ((int)(this[this.tableconfiguration.timeout_NormalColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'timeout_Normal\' in table \'configuration\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableconfiguration.timeout_NormalColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public System.DateTime updated_date {
+                get {
+                    return ((global::System.DateTime)(this[this.tableconfiguration.updated_dateColumn]));
+                }
+                set {
+                    this[this.tableconfiguration.updated_dateColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public string updated_by {
+                get {
+                    return ((string)(this[this.tableconfiguration.updated_byColumn]));
+                }
+                set {
+                    this[this.tableconfiguration.updated_byColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public string email_genomera {
+                get {
+                    try {
+                        return ((string)(this[this.tableconfiguration.email_genomeraColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'email_genomera\' in table \'configuration\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableconfiguration.email_genomeraColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public System.DateTime last_backup_date {
+                get {
+                    try {
+                        return ((global::System.DateTime)(this[this.tableconfiguration.last_backup_dateColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'last_backup_date\' in table \'configuration\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableconfiguration.last_backup_dateColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public int qc_warn_days {
+                get {
+                    try {
+                        return ((int)(this[this.tableconfiguration.qc_warn_daysColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'qc_warn_days\' in table \'configuration\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableconfiguration.qc_warn_daysColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public bool auto_print {
+                get {
+                    try {
+                        return ((bool)(this[this.tableconfiguration.auto_printColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'auto_print\' in table \'configuration\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableconfiguration.auto_printColumn] = value;
+                }
             }
 
 
