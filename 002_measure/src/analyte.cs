@@ -158,9 +158,6 @@ namespace measure
             return analyte.error.ok;
         }
 
-        /// <summary>
-        /// The out value is filled from the row's name column, not analyte_id.
-        /// </summary>
         public analyte.error get_analyte_id(string analyte_name, out string analyte_id)
         {
             string expr = "name = '" + escape_sql(analyte_name) + "';";
@@ -171,7 +168,7 @@ namespace measure
                 return analyte.error.analyte_not_found;
             }
             db.analyteRow r = (db.analyteRow)table.Rows[0];
-            analyte_id = r.name;
+            analyte_id = r.analyte_id;
             return analyte.error.ok;
         }
 
@@ -315,8 +312,8 @@ namespace measure
 
                 /// check if this analyte exists already
                 bool new_analyte = true;
-                // Matches only rows already loaded in the shared table; if a lookup has narrowed
-                // it, an existing analyte is added again and the insert fails.
+                // The shared table is reloaded first, as a lookup may have narrowed it.
+                adapter.Fill(table);
                 for (int i = 0; i < table.Rows.Count; i++)
                 {
                     if (((db.analyteRow)table.Rows[i]).analyte_id == analyte_id)

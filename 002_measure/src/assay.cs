@@ -134,9 +134,8 @@ namespace measure
         public error read_assay_from_xml_file(string file_name, out string assay_id)
         {
             assay_id = "";
-            // The table is cleared first, so the existence check below never finds a match and
-            // every import is handled as an insert.
-            table.Clear();
+            // The table is reloaded first, so the existence check below sees every stored assay.
+            adapter.Fill(table);
             db.assayDataTable temp = new db.assayDataTable();
 
             string textFromFile;

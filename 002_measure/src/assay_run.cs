@@ -340,8 +340,9 @@ namespace measure
 		}
 
 		/// <summary>
-		/// first_run_number is the newest and last_run_number the oldest of the n returned. An
-		/// empty result makes First() throw, and both outputs are then set to "".
+		/// first_run_number is the oldest and last_run_number the newest of the n returned, so they
+		/// bound the range of those runs. An empty result makes Last() throw, and both outputs are
+		/// then set to "".
 		/// </summary>
 		public static void GetLatestNRunNumbers(int n, out string first_run_number, out string last_run_number, bool qc)
 		{
@@ -349,8 +350,8 @@ namespace measure
 			{
 				string[] run_numbers = qc ? GetLatestNQCRunNumbers(n) : GetLatestNRunNumbers(n);
 
-				first_run_number = run_numbers.First();
-				last_run_number = run_numbers.Last();
+				first_run_number = run_numbers.Last();
+				last_run_number = run_numbers.First();
 			}
 			catch (Exception e)
 			{

@@ -95,7 +95,7 @@ namespace measure
 
         /// <summary>
         /// Sets the static user fields from the first row that matches the name and encoded
-        /// password, then returns that row's role.
+        /// password, then returns that row's role; NO_ROLE when no row matches.
         /// </summary>
         public static UserCredentials.role get_role(string username, string passwordEncoded, string strCnx)
         {
@@ -119,8 +119,8 @@ namespace measure
                 // only take the first one
                 SqlCeDataReader reader = null;
                 reader = comm.ExecuteReader();
-                // With no matching row, roleID and the other fields keep their earlier values, so
-                // the role lookup uses the previous roleID.
+                // With no matching row the name or password is wrong: no role.
+                roleID = Guid.Empty;
                 while (reader.Read())
                 {
                     roleID = (Guid)reader["role_id"];
@@ -131,6 +131,8 @@ namespace measure
                     break;
                 }
                 reader.Close();
+                if (roleID == Guid.Empty)
+                    return UserCredentials.role.NO_ROLE;
                 
                 // role
                 comm = new SqlCeCommand("SELECT name FROM [role] WHERE role_id=@role_id", cnn);
@@ -166,9 +168,8 @@ namespace measure
                 param.Direction = ParameterDirection.Input;
                 param.Value = passwordEncoded;
                 comm.Parameters.Add(param);
-                // Starts from the current user's roleID, so a name and password with no match
-                // return the current user's role.
-                Guid role_id_in_thefunction = UserCredentials.roleID;
+                // A name and password with no match have no role.
+                Guid role_id_in_thefunction = Guid.Empty;
                 // only take the first one
                 SqlCeDataReader reader = null;
                 reader = comm.ExecuteReader();
@@ -179,6 +180,8 @@ namespace measure
                     break;
                 }
                 reader.Close();
+                if (role_id_in_thefunction == Guid.Empty)
+                    return UserCredentials.role.NO_ROLE;
 
                 // role
                 comm = new SqlCeCommand("SELECT name FROM [role] WHERE role_id=@role_id", cnn);
