@@ -8,8 +8,7 @@ namespace measure.dbTableAdapters {
     
     
     /// <summary>
-    ///The part all table adapters share: a connection made on first use (callers set its
-    ///ConnectionString), and a data adapter whose SELECT names the typed table's columns and whose
+    ///The part all table adapters share: a connection made on first use, and a data adapter whose SELECT names the typed table's columns and whose
     ///INSERT, UPDATE and DELETE commands are made from those columns and the table's key.
     ///</summary>
     [global::System.ComponentModel.DesignerCategoryAttribute("code")]
@@ -47,11 +46,14 @@ namespace measure.dbTableAdapters {
             }
         }
         
+        /// <summary>
+        ///Made on the program's database; callers may point it elsewhere.
+        ///</summary>
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         internal SqlCeConnection Connection {
             get {
                 if ((this._connection == null)) {
-                    this._connection = new SqlCeConnection();
+                    this._connection = new SqlCeConnection(global::measure.DatabaseConfig.db_connection_string);
                 }
                 return this._connection;
             }
