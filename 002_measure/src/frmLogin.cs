@@ -69,9 +69,16 @@ namespace measure
             Close();
         }
 
+        /// <summary>
+        /// Closing the main window asks for confirmation (close_form); on No this dialog comes back.
+        /// Under Mono a window that this modal dialog has disabled ignores Close, so the main window
+        /// is enabled for the call and disabled again while the dialog stays open.
+        /// </summary>
         private void btQuit_Click(object sender, EventArgs e)
         {
+            tlo1.main_form1.Enabled = true;
             tlo1.main_form1.Close();
+            tlo1.main_form1.Enabled = false;
         }
 
         private void InitializeComponent()
