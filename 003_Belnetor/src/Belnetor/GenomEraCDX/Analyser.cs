@@ -4,7 +4,7 @@ using PacketType = RemoteInstruments.Arpc.PacketType;
 
 namespace Belnetor.GenomEraCDX
 {
-    public partial class Analyser
+    public partial class Analyser : IAnalyser
     {
         // Sled, assay and sensor related.
         public const ushort StepperProfileCode = 8451;

@@ -156,6 +156,11 @@ namespace measure
         electronic_control = 5,
         dummy = 6,
         optical_check = 7,
-        cleaning = 8
+        cleaning = 8,
+        /// <summary>
+        /// No barcode decodes to this: a chip position whose signals are copied by the debug
+        /// multiplication, and that gets no chip data of its own.
+        /// </summary>
+        debug_multiplication = 9
     }
 }

@@ -17,6 +17,18 @@ namespace Belnetor.GenomEraCDX
     }
 
     /// <summary>
+    /// The analyser calls a session's user makes beside the instrument interface (chassis
+    /// temperature, LED, versions), so a simulated instrument can answer them too.
+    /// </summary>
+    public interface IAnalyser
+    {
+        ushort TempControlGetTemperature();
+        void SetLed(AnalyserConstant colour);
+        ushort GetInterfaceVersion();
+        ushort GetImplementationVersion();
+    }
+
+    /// <summary>
     /// Wrapper for the driver protocol
     /// </summary>
     public interface InstrumentInterface : IDisposable
@@ -174,6 +186,16 @@ namespace Belnetor.GenomEraCDX
         InstrumentError StartCleaning();
 
         void AbortCleaning();
+
+        InstrumentSettings Settings { get; }
+
+        InstrumentParameters Parameters { get; }
+
+        IAnalyser Device { get; }
+
+        void CollectLog();
+
+        uint GetRunCounter();
     }
 
 }

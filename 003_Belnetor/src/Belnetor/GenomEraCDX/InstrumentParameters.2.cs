@@ -6,6 +6,7 @@ namespace Belnetor.GenomEraCDX
         LedColourRed = 0,
         LedColourYellow = 1,
         LedColourGreen = 2,
+        LedColourOff = 3,
         EmissionFilterCount = 4,
         ExcitationFilterCount = 4,
         /// <summary>

@@ -3170,6 +3170,11 @@ namespace Belnetor.GenomEraCDX
             }
         }
 
+        IAnalyser InstrumentInterface.Device
+        {
+            get { return Device; }
+        }
+
         public State InstrumentState
         {
             get
