@@ -10,20 +10,14 @@ using FlexCel.XlsAdapter;
 using FlexCel.Render;
 using System.Data;
 using System.Data.SqlServerCe;
-using sscex;
 
 
 using measure.Database;
 using Belnetor.GenomEraCDX;
-using measure.DataAnal;
-using GenomEraCDXUtils.Contexts;
 
-using ExcelReader;
-using asyncData;
 using log4net;
 using log4net.Config;
 
-using calibration2;
 
 using ICSharpCode.SharpZipLib.Zip;
 using System.Windows.Forms;
@@ -81,9 +75,9 @@ namespace measure
     protected double preStandbyTemperature = double.NaN;
     protected Thread thread1 = null;
 
-    private InstrumentServer Instrument
+    private InstrumentInterface Instrument
     {
-      get { return (InstrumentServer)instrument1; }
+      get { return instrument1; }
     }
 
     public bool IsOkToExit()
@@ -287,13 +281,13 @@ namespace measure
         DatabaseContext ctx = new DatabaseContext(DatabaseConfig.db_connection_string);
         // If the standby assay row is missing, assay is null and reading Xml_data throws. The
         // catch below then reports the standby run as failed.
-        Assay assay = ctx.Assays.FirstOrDefault(a => a.Assay_id == DatabaseConfig.standbyAssayId);
+        measure.Database.Assay assay = ctx.Assays.FirstOrDefault(a => a.Assay_id == DatabaseConfig.standbyAssayId);
 
         asp = new assay_params();
 
         run_started = DateTime.Now;
 
-        node assay_root = new node(node.node_type.root_node);
+        node assay_root = new node(node.node_type.assay);
         assay_root.read_assay_from_string(assay.Xml_data);
 
         assay_result assayResult = new assay_result();
@@ -320,7 +314,7 @@ namespace measure
         // throws, this line is skipped.
         heatingMonitor.RequestStop();
 
-        if (error == InstrumentError.NoError)
+        if (error == InstrumentError.Success)
         {
           RunLog("Standby run finished");
           standby_run_done = true;
@@ -360,7 +354,7 @@ namespace measure
           InstrumentError error = instrument1.CheckParameters(ref usbPortParams.parameters);
           string error_msg = device_error(error, usbPortParams.name);
 
-          if (error == InstrumentError.NoError)
+          if (error == InstrumentError.Success)
           {
             RunLog("Save parameters succeeded");
             Program.TLOInstance.audit1.Info("Save parameters succeeded");
@@ -581,14 +575,14 @@ namespace measure
     protected InstrumentError Connect()
     {
       assay_result connectResult = null;
-      InstrumentError connectError = InstrumentError.InstrumentIsNotConnected;
+      InstrumentError connectError = InstrumentError.Disconnected;
       // Connect blocks, so it runs on its own thread while this thread waits in wait_user_click.
       // The loop retries until it succeeds or a reset or exit is requested.
       Thread connectThread = new Thread(() =>
       {
         try
         {
-          while (connectError != InstrumentError.NoError && !exit_loop && !do_reset)
+          while (connectError != InstrumentError.Success && !exit_loop && !do_reset)
           {
             connectError = instrument1.Connect(out connectResult, () => { });
 
@@ -597,7 +591,7 @@ namespace measure
         }
         catch (Exception e)
         {
-          connectError = InstrumentError.InstrumentIsNotConnected;
+          connectError = InstrumentError.Disconnected;
           RunLog("Instrument connect exception: " + e.Message);
         }
 
@@ -652,7 +646,7 @@ namespace measure
           {
             InstrumentError checkError = instrument1.CheckConnection();
 
-            if (checkError == InstrumentError.NoError)
+            if (checkError == InstrumentError.Success)
             {
               if (instrument1.IsReady)
               {
@@ -667,7 +661,7 @@ namespace measure
                 else SetDeviceStatus(DeviceStatus.STANDBY);
               }
             }
-            else if (checkError == InstrumentError.InstrumentIsNotConnected)
+            else if (checkError == InstrumentError.Disconnected)
             {
               if (ConnectionLog.ConnectionLogger.Current.IsPreviouslyConnected(instrument1.SerialNumber.ToString()))
                 ConnectionLog.ConnectionLogger.Current.AddEntry("'Instrument.CheckConnection()' returned DISCONNECTED. Starting connection thread.", this);
@@ -678,7 +672,7 @@ namespace measure
 
               checkError = Connect();
 
-              if (checkError == InstrumentError.NoError)
+              if (checkError == InstrumentError.Success)
               {
                 SetDeviceStatus(DeviceStatus.INITIALIZING);
                 RunLog("Instrument connect was succesful");
@@ -710,7 +704,7 @@ namespace measure
             // The connection is checked again because the branches above may have just connected
             // the instrument. Startup runs whenever it is connected but not yet ready.
             checkError = instrument1.CheckConnection();
-            if (checkError == InstrumentError.NoError && !instrument1.IsReady)
+            if (checkError == InstrumentError.Success && !instrument1.IsReady)
             {
               SetDeviceStatus(DeviceStatus.INITIALIZING);
               RunLog("Running instrument startup.");
@@ -723,16 +717,16 @@ namespace measure
               // Startup is retried until it succeeds, the device is disconnected, or a reset or
               // exit is requested. Each failure shows a message, so an error that keeps repeating
               // shows the message on every attempt.
-              while (checkError != InstrumentError.NoError && !exit_loop && !do_reset && checkError != InstrumentError.InstrumentIsNotConnected)
+              while (checkError != InstrumentError.Success && !exit_loop && !do_reset && checkError != InstrumentError.Disconnected)
               {
                 SetDeviceStatus(DeviceStatus.ERROR);
               
                 ConnectionLog.ConnectionLogger.Current.AddEntry("'Instrument.StartUp()' returned an error: " + checkError.ToString(), this);
                 RunLog("Instrument StartUp failed: " + checkError.ToString());
             
-                if (checkError == InstrumentError.LidIsPartiallyOpen)
+                if (checkError == InstrumentError.LidOpened)
                 {
-                  GetUcDevice().Message.ShowOk(device_error(InstrumentError.LidIsPartiallyOpen, instrument1.Name));
+                  GetUcDevice().Message.ShowOk(device_error(InstrumentError.LidOpened, instrument1.Name));
                 }
                 else if (checkError == InstrumentError.NotInitialized)
                 {
@@ -745,7 +739,7 @@ namespace measure
                     return;
                   }
                 }
-                else if (checkError != InstrumentError.NoError)
+                else if (checkError != InstrumentError.Success)
                 {
                   SetDeviceStatus(DeviceStatus.ERROR);
                   Program.LogError("Startup failed: " + checkError.ToString() + " " + usbPortParams.name);
@@ -761,7 +755,7 @@ namespace measure
               idle = true;
               run_status = DeviceAssayStatus.idle;
 
-              if (checkError == InstrumentError.NoError)
+              if (checkError == InstrumentError.Success)
               {
                 SetDeviceStatus(DeviceStatus.INITIALIZING);
                 RunLog("Instrument StartUp successful.");
@@ -822,7 +816,7 @@ namespace measure
         return false;
       }
       
-      if (checkParametersError == InstrumentError.NoError)
+      if (checkParametersError == InstrumentError.Success)
       {
         // The parameters are written back to the database only when there are some, because
         // CheckParameters may have replaced them through the ref argument.
@@ -838,7 +832,7 @@ namespace measure
           // is turned red. Other users are stopped with an error.
           if (UserCredentials.IsBelnetor())    // If parameters are not OK, allow service tech to overwrite the HW manager led (green) with a red one
           {
-            SetLed(AnalyserConstant.kMonitorLedRed);
+            SetLed(AnalyserConstant.LedColourRed);
             return true;
           }
           return false;
@@ -847,7 +841,7 @@ namespace measure
       else
       {
         SetDeviceStatus(DeviceStatus.ERROR);
-        SetLed(AnalyserConstant.kMonitorLedOff);
+        SetLed(AnalyserConstant.LedColourOff);
         string parametersCheckErrorMsg = device_error(checkParametersError, usbPortParams.name);
         RunLog("Instrument CheckParameters failed: " + parametersCheckErrorMsg);
         GetUcDevice().Message.ShowOk(parametersCheckErrorMsg);
@@ -885,7 +879,7 @@ namespace measure
       if (leakageTbEu < 1500 || leakageTbEu > 8000)
       {
         SetDeviceStatus(DeviceStatus.ERROR);
-        SetLed(AnalyserConstant.kMonitorLedOff);
+        SetLed(AnalyserConstant.LedColourOff);
         RunLogError("Parameter leakage error: " + leakageTbEu);
         GetUcDevice().Message.ShowOk(LanguageResource.GetString("params_leak_error"));
         return false;
@@ -906,7 +900,7 @@ namespace measure
         {
           // Only the first chip's sample type decides this. It assumes asp has been filled in and
           // has at least one chip.
-          if (asp.chip_tab[0].sample_type == e_sample_type.HEATED_CARTRIDGE)
+          if (asp.chip_tab[0].sample_type == e_sample_type.optical_check)
             errorMessage = LanguageResource.GetString("error_wait_for_cool");
         }
       }
@@ -916,7 +910,7 @@ namespace measure
 
     protected string device_error(InstrumentError error, string instrument)
     {
-      if (error == InstrumentError.NoError)
+      if (error == InstrumentError.Success)
         return LanguageResource.GetString("success");
 
 
@@ -924,16 +918,16 @@ namespace measure
       // else-if, but an error matches only one of them.
       string t = "unknown error";
 
-      if (error == InstrumentError.BadInstrumentSerialNumber)
+      if (error == InstrumentError.BadSerialNumber)
         t = LanguageResource.GetString("error_bad_serial_number");
 
-      if (error == InstrumentError.InstrumentIsNotConnected)
+      if (error == InstrumentError.Disconnected)
         t = LanguageResource.GetString("error_disconnected1") + " " + instrument + " " + LanguageResource.GetString("error_disconnected2");
 
-      if (error == InstrumentError.LidIsPartiallyOpen)
+      if (error == InstrumentError.LidOpened)
         t = LanguageResource.GetString("error_lid_open").Replace("$", instrument);
 
-      if (error == InstrumentError.Fatal_HeaterLoop) // Also checks the chassis temperature from provided exception text and shows the correct message
+      if (error == InstrumentError.Malfunction) // Also checks the chassis temperature from provided exception text and shows the correct message
       {
         // A positive value selects a specific temperature message. Exactly 0.0 is handled below as
         // a sensor fault, and NaN falls through to the generic text.
@@ -952,25 +946,25 @@ namespace measure
       if (error == InstrumentError.ParametersMissing)
         t = LanguageResource.GetString("error_parameters_missing1") + " " + instrument + " " + LanguageResource.GetString("error_parameters_missing2");
 
-      if (error == InstrumentError.ShuttleJammed)
+      if (error == InstrumentError.SledJammed)
         t = LanguageResource.GetString("error_sled_jammed");
 
       if (error == InstrumentError.Stopped)
         t = LanguageResource.GetString("error_stopped");
 
-      if (error == InstrumentError.UnsupportedInterfaceVersion)
+      if (error == InstrumentError.UnsupportedVersion)
         t = LanguageResource.GetString("error_unsupported_version");
 
-      if (error == InstrumentError.Fatal_Mechanics)
+      if (error == InstrumentError.MechanicalFailure)
         t = LanguageResource.GetString("mechanics_malfunction1") + " " + instrument + LanguageResource.GetString("mechanics_malfunction2");
 
-      if (error == InstrumentError.Fatal_Electronics)
+      if (error == InstrumentError.ElectronicsFailure)
         t = LanguageResource.GetString("electronics_malfunction1") + " " + instrument + LanguageResource.GetString("electronics_malfunction2");
 
-      if (error == InstrumentError.Fatal_Optics)
+      if (error == InstrumentError.OpticsFailure)
         t = LanguageResource.GetString("optics_malfunction1") + " " + instrument + LanguageResource.GetString("optics_malfunction2");
 
-      if (error == InstrumentError.IllegalShuttlePosition)
+      if (error == InstrumentError.SledBounds)
         t = LanguageResource.GetString("sled_bounds_error1") + " " + instrument + " " + LanguageResource.GetString("sled_bounds_error2");
 
       return t;
@@ -980,7 +974,7 @@ namespace measure
     {
       InstrumentError eject_error = instrument1.EjectChips();
 
-      if (eject_error != InstrumentError.NoError)
+      if (eject_error != InstrumentError.Success)
       {
         string instrument_name = "?";
 
@@ -1003,7 +997,7 @@ namespace measure
       for (int i = 0; i < 4; i++)
       {
         var chipBarcode = chip_bcs.bc_tab[i];
-        if (chipBarcode.defined && chipBarcode.sample_type == e_sample_type.CARTRIDGE)
+        if (chipBarcode.defined && chipBarcode.sample_type == e_sample_type.dummy)
         {
           if (DatabaseUtils.IsBarcodeInDatabase(chipBarcode.barcode))
             sealedPositions[i] = false;

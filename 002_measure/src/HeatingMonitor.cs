@@ -94,8 +94,7 @@ namespace measure
 
         /// <summary>
         /// Example: 3725 s gives "1 h 2 min 5 s ". 200 s gives m = 3 and shows " &lt; 5 min".
-        /// Exactly 5 minutes also takes the "&lt;" form because the test is m &gt;
-        /// minimumTimeInMin.
+        /// Exactly 5 minutes shows the minutes, as in GetRemainingMinutes.
         /// </summary>
         private static string SecondsToString(int s)
         {
@@ -109,8 +108,8 @@ namespace measure
             var m = s / 60;
             s %= 60;
             return (hr > 0 ? hr.ToString() + " h " : "") +
-                (hr > 0 || m > minimumTimeInMin ? m.ToString() + " min " : " < " + minimumTimeInMin + " min") +
-                (hr > 0 || m > minimumTimeInMin ? s.ToString() + " s " : "");
+                (hr > 0 || m >= minimumTimeInMin ? m.ToString() + " min " : " < " + minimumTimeInMin + " min") +
+                (hr > 0 || m >= minimumTimeInMin ? s.ToString() + " s " : "");
         }
 
         /// <summary>

@@ -65,7 +65,7 @@ namespace measure
             try
             {
                 // Reset first so a run that throws before handle_run_assay_instrument returns
-                // still has ok in rc, which get_results then turns into cancel.
+                // still has ok in rc, which get_results then turns into break_requested.
                 rc = error.error_code.ok;
 
                 // The chip settings passed in come from dev1.asp.
@@ -113,11 +113,11 @@ namespace measure
             assayResult = this.assayResult;
 
             // An exception with rc still ok would otherwise look like success; it is reported as
-            // cancel instead, and rc is updated so later calls return the same code. A non-ok rc
+            // break_requested instead, and rc is updated so later calls return the same code. A non-ok rc
             // is kept as it is.
             if ( exception && p_rc == error.error_code.ok )
             {
-                p_rc = rc = error.error_code.cancel;
+                p_rc = rc = error.error_code.break_requested;
             }
 
         } // end get_results

@@ -343,7 +343,7 @@ namespace measure
             {
                 return false;
             }
-            if (instrument1.CheckConnection() == InstrumentError.ERR_STATUS_DISCONNECTED)
+            if (instrument1.CheckConnection() == InstrumentError.Disconnected)
             {
                 return false;
             }
@@ -643,11 +643,11 @@ namespace measure
 				while(true)
 				{
 					instrument_error = instrument1.CheckLid();
-					if (instrument_error == InstrumentError.ERR_STATUS_OK)
+					if (instrument_error == InstrumentError.Success)
 					{
 						break;
 					}
-					if (instrument_error == InstrumentError.ERR_STATUS_LID)
+					if (instrument_error == InstrumentError.LidOpened)
 					{
 						message.ShowBoth(LanguageResource.GetString("close_the_lid"));
 					}
@@ -692,7 +692,7 @@ namespace measure
 				//If the barcode reading was unsuccessful, give an error message, and stop the run
 				message.Hide();
 
-				if (instrument_error != InstrumentError.ERR_STATUS_OK)
+				if (instrument_error != InstrumentError.Success)
 				{
                     SetDeviceStatus(DeviceStatus.ERROR);
                     RunLogError("Reading barcodes failed.");
@@ -1166,7 +1166,7 @@ namespace measure
 				{
 					if (run_error == error.error_code.device_error)
 					{
-						if(this.device_error1 != InstrumentError.ERR_STATUS_DISCONNECTED)
+						if(this.device_error1 != InstrumentError.Disconnected)
 						{
                             SetDeviceStatus(DeviceStatus.ERROR);
 							message.ShowOk(LanguageResource.GetString("remove_chips_after_error"));
@@ -1216,7 +1216,7 @@ namespace measure
             // Ejection failure is logged and shown but never thrown, so callers that eject on an
             // abort path always go on to return normally.
             InstrumentError err = instrument1.EjectChips();
-            if (err != InstrumentError.ERR_STATUS_OK)
+            if (err != InstrumentError.Success)
             {
                 string instr = "?";
                 if (p != null && p.name != null) instr = p.name;
@@ -1255,7 +1255,7 @@ namespace measure
 				}
 				// A do-not-use chip is counted as present here but excluded from the run
 				// afterwards.
-				if (chip_bcs.bc_tab[Ichip1].sample_type == e_sample_type.do_not_use)
+				if (chip_bcs.bc_tab[Ichip1].sample_type == e_sample_type.dummy)
 				{
 					chip_bcs.bc_tab[Ichip1].exists = false;
 				}
@@ -1320,7 +1320,7 @@ namespace measure
 			{
 				// Only defined unknown sample chips are checked against the run history. Controls
 				// may be reused.
-				if (chip_bcs.bc_tab[chip_nro].defined && chip_bcs.bc_tab[chip_nro].sample_type == e_sample_type.unknown_qualitative)
+				if (chip_bcs.bc_tab[chip_nro].defined && chip_bcs.bc_tab[chip_nro].sample_type == e_sample_type.unknown)
 				{
                     int run_count;
 					chip_obj.run_count(chip_bcs.bc_tab[chip_nro].barcode, out run_count);
@@ -1460,7 +1460,7 @@ namespace measure
 				}
 				if (chip_bc.exists == true &&
 					chip_bc.defined == true &&
-					chip_bc.sample_type != e_sample_type.do_not_use)
+					chip_bc.sample_type != e_sample_type.dummy)
 				{
 					n_valid_barcodes += 1;
 				}
@@ -2116,7 +2116,7 @@ namespace measure
 			this.run_started = System.DateTime.Now;
 			// A fresh run number and log file are created for every run. The tree is parsed from
 			// the assay's stored XML.
-			this.assay_tree = new node(node.node_type.node_group);
+			this.assay_tree = new node(node.node_type.assay);
 
 			if (!this.get_run_number(out run_number))
 			{
@@ -2150,12 +2150,12 @@ namespace measure
 
             device_error1 = instrument1.PerformEC();
 
-            if (device_error1 == InstrumentError.ERR_STATUS_OK)
+            if (device_error1 == InstrumentError.Success)
             {
                 qec_result = e_quick_ec_result.qec_passed;
                 RunLog("quick electronic test passed");
             }
-            else if (device_error1 == InstrumentError.ERR_STATUS_EC_FAILED)
+            else if (device_error1 == InstrumentError.ElectronicsFailure)
             {
                 qec_result = e_quick_ec_result.qec_failed;
                 RunLog("quick electronic test failed");
@@ -2175,12 +2175,12 @@ namespace measure
 
             device_error1 = instrument1.PerformShortOC();
 
-            if (device_error1 == InstrumentError.ERR_STATUS_OK)
+            if (device_error1 == InstrumentError.Success)
             {
                 qoc_result = e_quick_oc_result.qoc_passed;
                 RunLog("quick optical test passed");
             }
-            else if (device_error1 == InstrumentError.ERR_STATUS_OC_FAILED)
+            else if (device_error1 == InstrumentError.OpticsFailure)
             {
                 qoc_result = e_quick_oc_result.qoc_failed;
                 RunLog("quick optical test failed");
@@ -2268,7 +2268,7 @@ namespace measure
 			assayResult = new assay_result();
 			assayResult.assay_run_id = this.run_number;
             device_error1 = instrument1.RunAssay(assay_tree, assayResult);
-            if (device_error1 == InstrumentError.ERR_STATUS_OK)
+            if (device_error1 == InstrumentError.Success)
             {
                 run_error = error.error_code.ok;
             }
@@ -2615,7 +2615,7 @@ namespace measure
         {
             //Call the instrument run function
             this.run_started = System.DateTime.Now;
-            node standby_assay_tree = new node(node.node_type.node_group);
+            node standby_assay_tree = new node(node.node_type.assay);
 
             db.assayRow assay_row;
             assay.error aerror = this.assay_obj.get_assay(assay_id, out assay_row);
@@ -2641,7 +2641,7 @@ namespace measure
 					RunLog("Standby run started");
 					InstrumentError instrument_error=instrument1.RunAssay(standby_assay_tree, assay_result1);
 					heatingMonitor.RequestStop();
-					if (instrument_error == InstrumentError.ERR_STATUS_OK)
+					if (instrument_error == InstrumentError.Success)
 					{
 						RunLog("Standby run finished");
 						standby_run_done = true;
@@ -2779,7 +2779,7 @@ namespace measure
 
 			message.Hide();
 
-			if (error != InstrumentError.ERR_STATUS_OK)
+			if (error != InstrumentError.Success)
 			{
                 SetDeviceStatus(DeviceStatus.ERROR);
                 RunLogError("Reading barcodes failed: " + error.ToString());
@@ -2816,7 +2816,7 @@ namespace measure
 
 		    message.Hide();
 
-		    if (error != InstrumentError.ERR_STATUS_OK)
+		    if (error != InstrumentError.Success)
 		    {
                 SetDeviceStatus(DeviceStatus.ERROR);
                 RunLogError("StartCleaning() failed: " + error.ToString());
@@ -2855,7 +2855,7 @@ namespace measure
                     InstrumentError error = instrument1.CheckParameters(ref p.parameters);
                     string error_str = device_error(error, p.name);
 
-                    if (error == InstrumentError.ERR_STATUS_OK)
+                    if (error == InstrumentError.Success)
                     {
                         RunLog("Save parameters succeeded");
                         tlo1.audit1.Info("Save parameters succeeded");
@@ -2891,7 +2891,7 @@ namespace measure
 		{
 			string instrument = p.name;
 			string msg = device_error(err, instrument);
-			if(err != InstrumentError.ERR_STATUS_OK)
+			if(err != InstrumentError.Success)
 			{
 				RunLog("Sled move failed: " + msg);
 				message.ShowOk(LanguageResource.GetString("sled_move_failed") + " " + msg);
@@ -2985,37 +2985,37 @@ namespace measure
 		public void move_sled(object param)
 		{
 			string dir = (string)param;
-            var pos = InstrumentSledLocation.SLED_LOCATION_BLOCK1;
+            var pos = InstrumentSledLocation.Block1;
             var homing = false;
 			// The direction is matched against localized button texts, so it must come from the
 			// same language resources. Unknown text does nothing.
 			if (dir == LanguageResource.GetString("service_block1"))
             {
-                pos = InstrumentSledLocation.SLED_LOCATION_BLOCK1;
+                pos = InstrumentSledLocation.Block1;
             }
             else if (dir == LanguageResource.GetString("service_block2"))
             {
-                pos = InstrumentSledLocation.SLED_LOCATION_BLOCK2;
+                pos = InstrumentSledLocation.Block2;
             }
             else if (dir == LanguageResource.GetString("service_block3"))
             {
-                pos = InstrumentSledLocation.SLED_LOCATION_BLOCK3;
+                pos = InstrumentSledLocation.Block3;
             }
             else if (dir == LanguageResource.GetString("service_peltier"))
             {
-                pos = InstrumentSledLocation.SLED_LOCATION_PELTIER;
+                pos = InstrumentSledLocation.Peltier;
             }
             else if (dir == LanguageResource.GetString("service_measurement"))
             {
-                pos = InstrumentSledLocation.SLED_LOCATION_MEASUREMENT;
+                pos = InstrumentSledLocation.Measurement;
             }
             else if (dir == LanguageResource.GetString("service_sealer"))
             {
-                pos = InstrumentSledLocation.SLED_LOCATION_SEALER;
+                pos = InstrumentSledLocation.Sealer;
             }
             else if (dir == LanguageResource.GetString("service_home"))
             {
-                pos = InstrumentSledLocation.SLED_LOCATION_BLOCK1;
+                pos = InstrumentSledLocation.Block1;
                 homing = true;
             }
             else
@@ -3030,7 +3030,7 @@ namespace measure
             InstrumentError err = instrument1.SledHome();
 
             //Resume normal operation
-            if (err == InstrumentError.ERR_STATUS_OK && !homing)
+            if (err == InstrumentError.Success && !homing)
             {
                 err = instrument1.MoveSled(pos);
             }
@@ -3067,29 +3067,29 @@ namespace measure
         //Return a comprehensible error message from an error code returned by the reader
         protected string device_error(InstrumentError error, string instrument)
         {
-            if (error == InstrumentError.ERR_STATUS_OK)
+            if (error == InstrumentError.Success)
             {
                 return LanguageResource.GetString("success");
             }
 
             string ret = "unknown error";
 
-            if (error == InstrumentError.ERR_STATUS_BAD_SERIAL_NUMBER)
+            if (error == InstrumentError.BadSerialNumber)
             {
                 ret = LanguageResource.GetString("error_bad_serial_number");
             }
 
-            if (error == InstrumentError.ERR_STATUS_DISCONNECTED)
+            if (error == InstrumentError.Disconnected)
             {
                 ret = LanguageResource.GetString("error_disconnected1") + " " + instrument + " " + LanguageResource.GetString("error_disconnected2");
             }
 
-            if (error == InstrumentError.ERR_STATUS_LID)
+            if (error == InstrumentError.LidOpened)
             {
                 ret = LanguageResource.GetString("error_lid_open").Replace("$", instrument);
             }
 
-            if (error == InstrumentError.ERR_STATUS_HEATER)
+            if (error == InstrumentError.Malfunction)
             {
                 // A heater error whose size is 0 after a log refresh is reported as a malfunction
                 // rather than a temperature excess.
@@ -3100,47 +3100,47 @@ namespace measure
                 return GetLocalizedTemperatureErrorMessage();
             }
 
-            if (error == InstrumentError.ERR_STATUS_INIT)
+            if (error == InstrumentError.NotInitialized)
             {
                 ret = LanguageResource.GetString("error_not_initialized");
             }
 
-            if (error == InstrumentError.ERR_STATUS_NO_PARAMETERS)
+            if (error == InstrumentError.ParametersMissing)
             {
                 ret = LanguageResource.GetString("error_parameters_missing1") + " " + instrument + " " + LanguageResource.GetString("error_parameters_missing2");
             }
 
-            if (error == InstrumentError.ERR_STATUS_SLED_JAMMED)
+            if (error == InstrumentError.SledJammed)
             {
                 ret = LanguageResource.GetString("error_sled_jammed");
             }
 
-            if (error == InstrumentError.ERR_STATUS_STOPPED)
+            if (error == InstrumentError.Stopped)
             {
                 ret = LanguageResource.GetString("error_stopped");
             }
 
-            if (error == InstrumentError.ERR_STATUS_UNSUPPORTED)
+            if (error == InstrumentError.UnsupportedVersion)
             {
                 ret = LanguageResource.GetString("error_unsupported_version");
             }
 
-            if (error == InstrumentError.ERR_STATUS_MECHANICS)
+            if (error == InstrumentError.MechanicalFailure)
             {
                 ret = LanguageResource.GetString("mechanics_malfunction1") + " " + instrument + LanguageResource.GetString("mechanics_malfunction2");
             }
 
-            if (error == InstrumentError.ERR_STATUS_EC_FAILED)
+            if (error == InstrumentError.ElectronicsFailure)
             {
                 ret = LanguageResource.GetString("electronics_malfunction1") + " " + instrument + LanguageResource.GetString("electronics_malfunction2");
             }
 
-            if (error == InstrumentError.ERR_STATUS_OC_FAILED)
+            if (error == InstrumentError.OpticsFailure)
             {
                 ret = LanguageResource.GetString("optics_malfunction1") + " " + instrument + LanguageResource.GetString("optics_malfunction2");
             }
 
-            if (error == InstrumentError.ERR_STATUS_SLED_BOUNDS)
+            if (error == InstrumentError.SledBounds)
             {
                 ret = LanguageResource.GetString("sled_bounds_error1") + " " + instrument + " " + LanguageResource.GetString("sled_bounds_error2");
             }            
@@ -3180,7 +3180,7 @@ namespace measure
 				var bc = chip_bcs.bc_tab[i];
 				// Positions whose do-not-use chip already has a barcode in the database are left
 				// unsealed. All others are sealed.
-				if(bc.defined && bc.sample_type == e_sample_type.do_not_use && DatabaseUtils.IsBarcodeInDatabase(bc.barcode))
+				if(bc.defined && bc.sample_type == e_sample_type.dummy && DatabaseUtils.IsBarcodeInDatabase(bc.barcode))
 				{
 				    sealers[i] = false;
 				}
@@ -3197,10 +3197,10 @@ namespace measure
 		{
 			// A rack where every slot is do-not-use offers a demo run. The demo is refused while
 			// the measuring block is above 42 °C.
-			if(chip_bcs.bc_tab.ToList().All(c => c.sample_type == e_sample_type.do_not_use))
+			if(chip_bcs.bc_tab.ToList().All(c => c.sample_type == e_sample_type.dummy))
 			{
 				double currTemp = 0.0;
-				((InstrumentServer)instrument1).GetHeaterTemperature(InstrumentHeaterId.HEATER_ID_MEAS, out currTemp);
+				((InstrumentServer)instrument1).GetHeaterTemperature(InstrumentHeaterId.Measurement, out currTemp);
 				if(currTemp > 42.0)
 				{
 					tlo1.audit1.Info("Demo assay was cancelled because the measuring block was still cooling down.");
@@ -3219,7 +3219,7 @@ namespace measure
 					} 
 					tlo1.audit1.Info("User chose to run a demo assay.");
 					// The demo run relabels every slot as an unknown sample with the demo lot.
-					chip_bcs.bc_tab.ToList().ForEach(c => {c.sample_type = e_sample_type.unknown_qualitative; c.lot_number = conclusion.demoLotId;});
+					chip_bcs.bc_tab.ToList().ForEach(c => {c.sample_type = e_sample_type.unknown; c.lot_number = conclusion.demoLotId;});
 				}
 			}
 			return true;

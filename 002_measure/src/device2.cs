@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Threading;
 using Belnetor.GenomEraCDX;
 using measure.Localisation;
-using lot_barcode;
+using static measure.lot_barcode;
 using measure.Database;
 using measure.conclusions;
 using log4net;
@@ -13,11 +13,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Data;
 using System.Data.SqlServerCe;
-using measure.Export;
 using System.Xml.Linq;
-using measure.Export_ods;
 using System.Text;
-using technical_properties;
 using System.Runtime.InteropServices;
 using measure.LIS;
 
@@ -72,7 +69,7 @@ namespace measure
 		/// them, and the run row must exist before StartAssay, because AssayResultHandler looks it
 		/// up by run_number.
 		/// </summary>
-		public void Run()
+		public override void Run()
 		{
 			try
 			{
@@ -150,17 +147,17 @@ namespace measure
 			});
 			GetUcDevice().Message.ShowOk(LanguageResource.GetString("cleaning_wait"),
 											okClick: okClick,
-											ok_text: LanguageResource.GetString("cleaning_interrupt"));
+											okText: LanguageResource.GetString("cleaning_interrupt"));
 			Program.LogAudit("Cleaning run started.");
 			RunLog("Cleaning run started.");
 			run_status = DeviceAssayStatus.running;
 			SetDeviceStatus(DeviceStatus.CLEANING);
-			// This call blocks until cleaning ends. E_NOT_READY is the result when the user aborts
+			// This call blocks until cleaning ends. Stopped is the result when the user aborts
 			// it through the button above.
 			InstrumentError e = instrument1.StartCleaning();
 			run_status = DeviceAssayStatus.idle;
 			GetUcDevice().Message.Hide();
-			if (e == InstrumentError.E_NOT_READY)
+			if (e == InstrumentError.Stopped)
 			{
 				instrument1.EjectChips();
 				SetDeviceStatus(DeviceStatus.CANCELLED);
@@ -170,7 +167,7 @@ namespace measure
 				throw new BreakRunException("Cleaning was stopped by user.", DeviceStatus.STANDBY);
 			}
 
-			if (e != InstrumentError.E_NO_ERROR)
+			if (e != InstrumentError.Success)
 				throw new BreakRunException("Cleaning run failed: " + device_error(e, this.usbPortParams.name), DeviceStatus.ERROR);
 			instrument1.EjectChips();
 			RunLog("Cleaning ended successfully.");
@@ -181,13 +178,13 @@ namespace measure
 		private void PreventOC()
         {
 			List<chip_barcode> chips_tab = this.chip_bcs.bc_tab.ToList();
-			if(chips_tab.Any(b => b.sample_type == e_sample_type.oc))
+			if(chips_tab.Any(b => b.sample_type == e_sample_type.optical_check))
 				throw new BreakRunException("OC runs are no longer supported.", DeviceStatus.CANCELLED);
 		}
 
         private void StartAssay()
         {
-            node assayNode = new node(node.node_type.ASSAY);
+            node assayNode = new node(node.node_type.assay);
 			// The assay is taken from the first chip that is not debug_multiplication and has an
 			// assay id. AssayIdMatchCheck has already made all non-dummy chips agree on it.
 			chip_params cp = asp.chip_tab.ToList<chip_params>().FirstOrDefault(p => (p.sample_type != e_sample_type.debug_multiplication) && (p.assay_id != ""));
@@ -226,7 +223,7 @@ namespace measure
 			e_sample_type sample_type0 = asp.chip_tab[0].sample_type;
 			e_sample_type sample_type1 = asp.chip_tab[0].sample_type;
 
-			if (asp.chip_tab.ToList<chip_params>().Any(c => c.sample_type == e_sample_type.sample)) {
+			if (asp.chip_tab.ToList<chip_params>().Any(c => c.sample_type == e_sample_type.unknown)) {
 				GetUcDevice().msiPanel1.TypeSampleInfo(asp.chip_tab);
 			}
 		}
@@ -283,13 +280,13 @@ namespace measure
 			// stamped in both cases.
 			Assay_run assayRun = context.Assay_runs.FirstOrDefault(a => a.Run_number == run_number);
 			assayRun.Run_ended = DateTime.Now;
-            assayRun.Run_finished = e == InstrumentError.E_NO_ERROR;
+            assayRun.Run_finished = e == InstrumentError.Success;
 			context.SubmitChanges();
 
 			// and clean up
 			run_status = DeviceAssayStatus.idle;
 
-            if (e == InstrumentError.E_NO_ERROR)
+            if (e == InstrumentError.Success)
                 try {
                 SetDeviceStatus(DeviceStatus.IDLE);
                 // list
@@ -328,14 +325,12 @@ namespace measure
                         cpm.ImportLot(c.Lot_id);
                         cpm.Import(c);
                         cpm.assay_id = assayRun.Assay_id;
-                        // expr2 is forced to equal expr1 before the positivity is calculated.
-                        cpm.expr2 = cpm.expr1;
 
                         // CalculateChipPositivity appends to posList, so posList.Last() is this
                         // chip's item. A failed chip stops the handling of all the others through
                         // the catch below.
                         error.error_code err = conclusion1.CalculateChipPositivity(assayResult.result_list, cpm, posList, true, asp);
-                        if (err != error.error_code.NO_ERROR) {
+                        if (err != error.error_code.ok) {
                         	throw new Exception(err.ToString());
                         }
                         chipIndexList.Add(c.Chip_position);
@@ -374,14 +369,14 @@ namespace measure
                 SetDeviceStatus(DeviceStatus.STANDBY);
             }
             else {
-                // e != InstrumentError.E_NO_ERROR
+                // e != InstrumentError.Success
                 RunLogError("Assay run failed with status: " + e.ToString());
                 GetUcDevice().ZipLogFile(directories.error_log_path);
                 var short_msg = device_error(e, instrument1.Name) + " " + LanguageResource.GetString("remove_chips_after_error");
-                if (e == InstrumentError.E_NOT_READY) {
+                if (e == InstrumentError.Stopped) {
                     SetDeviceStatus(DeviceStatus.CANCELLED);
                     GetUcDevice().Message.ShowOk(short_msg);
-                    // With E_NOT_READY the run was cancelled, and clearing standby_run_done makes
+                    // With Stopped the run was cancelled, and clearing standby_run_done makes
                     // the standby sequence run again.
                     standby_run_done = false;
                 }
@@ -470,9 +465,7 @@ namespace measure
                         context.Chips.InsertOnSubmit(c);
                         RunLog("  (new chip added to the database)");
                     }
-                    // If Run_count is null, adding 1 gives null, so a chip with a null count stays
-                    // null.
-                    c.Run_count = (short?)(c.Run_count + 1);
+                    c.Run_count = (short?)(c.Run_count.GetValueOrDefault() + 1);
                     c.Run_started = this.run_started;
                     // This submit saves the chip at once, so the next position's lookup by barcode
                     // sees it within this loop.
@@ -501,7 +494,7 @@ namespace measure
 
         private void LoadOCParamData()
         {
-            if (asp.chip_tab[0].sample_type == e_sample_type.oc) {
+            if (asp.chip_tab[0].sample_type == e_sample_type.optical_check) {
                 asp.oc_params.Load(asp.chip_tab[0].lot_id, instrument1);
             }
         }
@@ -515,7 +508,7 @@ namespace measure
 		// # OC run number check
 		private void OCRunCountCheck()
         {
-			if ((chip_bcs.bc_tab[0].sample_type == e_sample_type.oc)) {
+			if ((chip_bcs.bc_tab[0].sample_type == e_sample_type.optical_check)) {
 				var context = new DatabaseContext(DatabaseConfig.db_connection_string);
 				// More than 100 earlier chip data rows for this OC lot and serial block the run.
 				// For example, the 101st stored use blocks the next run.
@@ -533,7 +526,7 @@ namespace measure
 			if (allDummyChips) {
                 // Demo runs are refused while the regulated block is above 42 degrees. The message
                 // shows the temperature with no decimals.
-                instrument1.GetHeaterTemperature(InstrumentHeaterId.REGULATED_BLOCK_HEATER, out var temp);
+                instrument1.GetHeaterTemperature(InstrumentHeaterId.Measurement, out var temp);
                 if (temp > 42) {
                     SetDeviceStatus(DeviceStatus.CANCELLED);
                     GetUcDevice().Message.ShowOk(LanguageResource.GetString("demo_wait_temp").Replace("$", temp.ToString("f0")));
@@ -548,7 +541,7 @@ namespace measure
 
 				// Demo chips become regular samples of the demo lot. Later checks and
 				// UsedChipsCheck recognize them through demoLotId.
-				chip_bcs.bc_tab.ToList().ForEach(c => { c.sample_type = e_sample_type.sample; c.lot_number = conclusion.demoLotId; });
+				chip_bcs.bc_tab.ToList().ForEach(c => { c.sample_type = e_sample_type.unknown; c.lot_number = conclusion.demoLotId; });
 			}
 		}
 
@@ -673,7 +666,7 @@ namespace measure
 				// NotFoundException cancels with the raw message.
 				if (e.t == typeof(Analyte))
 					throw new BreakRunException(LanguageResource.GetString("error_analyte_not_found"), e.Message, DeviceStatus.CANCELLED);
-				if (e.t == typeof(Assay))
+				if (e.t == typeof(measure.Database.Assay))
 					throw new BreakRunException(LanguageResource.GetString("error_no_assay"), e.Message, DeviceStatus.CANCELLED);
 				if (e.t == typeof(lot_barcode.e_lot_type))
 					throw new BreakRunException(LanguageResource.GetString("wrong_lot_type"), e.Message, DeviceStatus.CANCELLED);
@@ -688,7 +681,7 @@ namespace measure
 		{
 			// This runs after the demo conversion, so only OC or cleaning cassettes reach the copy
 			// loop.
-			if (chip_bcs.bc_tab[0].sample_type != e_sample_type.oc && chip_bcs.bc_tab[0].sample_type != e_sample_type.cleaning) return;
+			if (chip_bcs.bc_tab[0].sample_type != e_sample_type.optical_check && chip_bcs.bc_tab[0].sample_type != e_sample_type.cleaning) return;
 			for (int i = 1; i < chip_bcs.bc_tab.Length; i++) {
 				chip_bcs.bc_tab[i].lot_number = chip_bcs.bc_tab[0].lot_number;
 				chip_bcs.bc_tab[i].sample_type = chip_bcs.bc_tab[0].sample_type;
@@ -773,7 +766,7 @@ namespace measure
             }
         }
 
-        private bool IsCassetteSampleType(chip_barcode b) => b.sample_type == e_sample_type.oc || b.sample_type == e_sample_type.cleaning;
+        private bool IsCassetteSampleType(chip_barcode b) => b.sample_type == e_sample_type.optical_check || b.sample_type == e_sample_type.cleaning;
 
         private void BarCodeCheck()
         {
@@ -785,7 +778,7 @@ namespace measure
             }
 
 			// NO EC BARCODE
-			if (chips_tab.Any(b => b.sample_type == e_sample_type.qc)) {
+			if (chips_tab.Any(b => b.sample_type == e_sample_type.electronic_control)) {
 				throw new BreakRunException("EC runs are no longer supported.", DeviceStatus.CANCELLED);
 			}
 
@@ -823,11 +816,11 @@ namespace measure
 
         void OCRunCheck()
 		{
-			if (chip_bcs.bc_tab.Skip(1).ToList().Any(b => (b.sample_type == e_sample_type.oc))) {
+			if (chip_bcs.bc_tab.Skip(1).ToList().Any(b => (b.sample_type == e_sample_type.optical_check))) {
 				throw new BreakRunException("OC barcode is in the wrong chip.", DeviceStatus.ERROR);
 			}
 
-			if (chip_bcs.bc_tab[0].sample_type == e_sample_type.oc) {
+			if (chip_bcs.bc_tab[0].sample_type == e_sample_type.optical_check) {
 				var context = new DatabaseContext(DatabaseConfig.db_connection_string);
 				Lot lot = context.Lots.FirstOrDefault(l => l.Lot_id == chip_bcs.bc_tab[0].lot_number);
             }
@@ -866,7 +859,7 @@ namespace measure
 					SetDeviceStatus(DeviceStatus.STOPPING);
 				}
 			});
-			GetUcDevice().Message.ShowOk(LanguageResource.GetString("reading_barcodes"), okClick: okClick, ok_text: LanguageResource.GetString("cancel"));
+			GetUcDevice().Message.ShowOk(LanguageResource.GetString("reading_barcodes"), okClick: okClick, okText: LanguageResource.GetString("cancel"));
 
 			// read barcodes
 			RunLog("reading barcodes");
@@ -876,10 +869,10 @@ namespace measure
 			InstrumentError e = instrument1.ReadBarcodes(chip_bcs);
 			run_status = DeviceAssayStatus.idle;
 			GetUcDevice().Message.Hide();
-			if (e == InstrumentError.E_NOT_READY)
+			if (e == InstrumentError.Stopped)
 				throw new BreakRunException("Barcode reading was stopped by user.", DeviceStatus.STANDBY);
 
-			if (e != InstrumentError.E_NO_ERROR) {
+			if (e != InstrumentError.Success) {
 				throw new BreakRunException(LanguageResource.GetString("read_barcodes_failed") + " " + device_error(e, this.usbPortParams.name), DeviceStatus.ERROR);
 			}
 
@@ -895,7 +888,7 @@ namespace measure
 				chip_barcode.error e = b.decode (b.barcode);
 				// Only overflow and invalid decodes stop the run. Other decode errors go through,
 				// to be judged by BarCodeCheck.
-				if (e == chip_barcode.error.DECODE_OVERFLOW || e == chip_barcode.error.DECODE_NOT_VALID) {
+				if (e == chip_barcode.error.wrong_string_length || e == chip_barcode.error.unknown_sample_type) {
 					throw new BreakRunException ("Decoding barcodes failed.", DeviceStatus.ERROR);
 				}
 			});
@@ -909,9 +902,9 @@ namespace measure
 			// or resets.
 			do {
 				e = instrument1.CheckLid();
-				if (e == InstrumentError.E_NO_ERROR) {
+				if (e == InstrumentError.Success) {
 					return;
-				} else if (e == InstrumentError.E_LID_OPEN) {
+				} else if (e == InstrumentError.LidOpened) {
 					GetUcDevice().Message.ShowBoth(LanguageResource.GetString("close_the_lid"));
 				} else {
 					throw new BreakRunException("Error while checking the lid: " + device_error(e, this.usbPortParams.name), DeviceStatus.ERROR);

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Threading;
 using Microsoft.Win32;
 using RemoteInstruments;
-using RemoteInstruments.EventLog;
+using static RemoteInstruments.EventLog;
 using Belnetor.GenomEraCDX;
 
 namespace measure {
@@ -80,24 +80,24 @@ namespace measure {
 		/// </summary>
 		public InstrumentError PerformEC() {
 			if (test_rows == null)
-				return(InstrumentError.SUCCESS);
+				return(InstrumentError.Success);
 			if(test_rows[0].electronics_check)
-				return InstrumentError.SUCCESS;
-			return InstrumentError.EC_RESULT_OUT_OF_RANGE;
+				return InstrumentError.Success;
+			return InstrumentError.ElectronicsFailure;
 		}
 
 		public InstrumentError PerformShortOC()
 		{
 			if (test_rows == null)
-				return (InstrumentError.SUCCESS);
+				return (InstrumentError.Success);
 			if (test_rows[0].optics_check)
-				return InstrumentError.SUCCESS;
-			return InstrumentError.OC_RESULT_OUT_OF_RANGE;
+				return InstrumentError.Success;
+			return InstrumentError.OpticsFailure;
 		}
 
 		public InstrumentError EjectChips()
 		{
-			return InstrumentError.SUCCESS;
+			return InstrumentError.Success;
 		}
 
 		bool connected = false;
@@ -106,8 +106,8 @@ namespace measure {
 		/// </summary>
 		public InstrumentError CheckConnection() {
 			if (connected)
-				return InstrumentError.SUCCESS;
-			return InstrumentError.NO_CONNECTION;
+				return InstrumentError.Success;
+			return InstrumentError.Disconnected;
 		}
 		private UInt32 m_serial_number = 0;
 		/// <summary>
@@ -119,12 +119,12 @@ namespace measure {
 			unsavedResults.result_list = new List<result>();
 			unsavedResults.assay_run_id = "0";
 			connected = true;
-			return InstrumentError.SUCCESS;
+			return InstrumentError.Success;
 		}
 
 		public InstrumentError CheckParameters(ref string parameters) {
 			parameters = "<?xml version=\"1.0\" encoding=\"utf-16\"?>";
-			return InstrumentError.SUCCESS;
+			return InstrumentError.Success;
 		}
 		bool startup_called = false;
 		public Boolean IsReady { get {
@@ -133,7 +133,7 @@ namespace measure {
 			} }
 		public InstrumentError StartUp() {
 			startup_called = true;
-			return InstrumentError.SUCCESS;
+			return InstrumentError.Success;
 		}
 		public void Dispose() {
 
@@ -142,7 +142,7 @@ namespace measure {
 			stop_asked = true;
 		}
 		public InstrumentError CheckLid() {
-			return InstrumentError.SUCCESS;
+			return InstrumentError.Success;
 		}
 
 		/// <summary>
@@ -185,10 +185,10 @@ namespace measure {
 				bc.bc_tab[2].exists = false;
 				bc.bc_tab[3].exists = false;
 			}
-			bc.bc_tab[0].sample_type = e_sample_type.sample_type_NONE;
-			bc.bc_tab[1].sample_type = e_sample_type.sample_type_NONE;
-			bc.bc_tab[2].sample_type = e_sample_type.ITC_FIVE;
-			bc.bc_tab[3].sample_type = e_sample_type.ITC_FIVE;
+			bc.bc_tab[0].sample_type = e_sample_type.unknown;
+			bc.bc_tab[1].sample_type = e_sample_type.unknown;
+			bc.bc_tab[2].sample_type = e_sample_type.electronic_control;
+			bc.bc_tab[3].sample_type = e_sample_type.electronic_control;
 			bc.bc_tab[0].defined = false;
 			bc.bc_tab[1].defined = true;
 			bc.bc_tab[2].defined = true;
@@ -199,10 +199,10 @@ namespace measure {
 			bc.bc_tab[3].barcode = "0000112386";
 			if (read_barcode_fails)
 			{
-				bc.bc_tab[0].sample_type = e_sample_type.sample_type_NONE;
-				bc.bc_tab[1].sample_type = e_sample_type.sample_type_NONE;
-				bc.bc_tab[2].sample_type = e_sample_type.sample_type_NONE;
-				bc.bc_tab[3].sample_type = e_sample_type.sample_type_NONE;
+				bc.bc_tab[0].sample_type = e_sample_type.unknown;
+				bc.bc_tab[1].sample_type = e_sample_type.unknown;
+				bc.bc_tab[2].sample_type = e_sample_type.unknown;
+				bc.bc_tab[3].sample_type = e_sample_type.unknown;
 				bc.bc_tab[0].barcode = ""; bc.bc_tab[1].barcode = ""; bc.bc_tab[2].barcode = ""; bc.bc_tab[3].barcode = "";
 
 				bc.bc_tab[0].barcode = random_barcode();
@@ -220,10 +220,10 @@ namespace measure {
 				bc.bc_tab[1].defined = false;
 				bc.bc_tab[2].defined = false;
 				bc.bc_tab[3].defined = false;
-				bc.bc_tab[0].sample_type = e_sample_type.sample_type_NONE;
-				bc.bc_tab[1].sample_type = e_sample_type.sample_type_NONE;
-				bc.bc_tab[2].sample_type = e_sample_type.ITC_FIVE;
-				bc.bc_tab[3].sample_type = e_sample_type.ITC_FIVE;
+				bc.bc_tab[0].sample_type = e_sample_type.unknown;
+				bc.bc_tab[1].sample_type = e_sample_type.unknown;
+				bc.bc_tab[2].sample_type = e_sample_type.electronic_control;
+				bc.bc_tab[3].sample_type = e_sample_type.electronic_control;
 				bc.bc_tab[0].barcode = "";
 				bc.bc_tab[1].barcode = "";
 				bc.bc_tab[2].barcode = "";
@@ -239,10 +239,10 @@ namespace measure {
 			}
 			if (read_barcode_fails_without_1_and_2)
 			{
-				bc.bc_tab[0].sample_type = e_sample_type.sample_type_NONE;
-				bc.bc_tab[1].sample_type = e_sample_type.ATCC_25922;
-				bc.bc_tab[2].sample_type = e_sample_type.ATCC_25922;
-				bc.bc_tab[3].sample_type = e_sample_type.ATCC_25922;
+				bc.bc_tab[0].sample_type = e_sample_type.unknown;
+				bc.bc_tab[1].sample_type = e_sample_type.unknown;
+				bc.bc_tab[2].sample_type = e_sample_type.unknown;
+				bc.bc_tab[3].sample_type = e_sample_type.unknown;
 				bc.bc_tab[0].defined = true;
 				bc.bc_tab[1].defined = true;
 				bc.bc_tab[2].defined = true;
@@ -254,10 +254,10 @@ namespace measure {
 			}
 			if (read_barcode_fails_without_1_and_2_and_noise)
 			{
-				bc.bc_tab[0].sample_type = e_sample_type.sample_type_NONE;
-				bc.bc_tab[1].sample_type = e_sample_type.sample_type_NONE;
-				bc.bc_tab[2].sample_type = e_sample_type.sample_type_NONE;
-				bc.bc_tab[3].sample_type = e_sample_type.sample_type_NONE;
+				bc.bc_tab[0].sample_type = e_sample_type.unknown;
+				bc.bc_tab[1].sample_type = e_sample_type.unknown;
+				bc.bc_tab[2].sample_type = e_sample_type.unknown;
+				bc.bc_tab[3].sample_type = e_sample_type.unknown;
 				bc.bc_tab[0].defined = true;
 				bc.bc_tab[1].defined = false;
 				bc.bc_tab[2].defined = false;
@@ -269,10 +269,10 @@ namespace measure {
 			}
 			if (read_barcode_fails_without_1_and_2_and_noise_and_nobar)
 			{
-				bc.bc_tab[0].sample_type = e_sample_type.ITC_FIVE;
-				bc.bc_tab[1].sample_type = e_sample_type.ITC_FIVE;
-				bc.bc_tab[2].sample_type = e_sample_type.ITC_FIVE;
-				bc.bc_tab[3].sample_type = e_sample_type.ITC_FIVE;
+				bc.bc_tab[0].sample_type = e_sample_type.electronic_control;
+				bc.bc_tab[1].sample_type = e_sample_type.electronic_control;
+				bc.bc_tab[2].sample_type = e_sample_type.electronic_control;
+				bc.bc_tab[3].sample_type = e_sample_type.electronic_control;
 				bc.bc_tab[0].defined = true;
 				bc.bc_tab[1].defined = true;
 				bc.bc_tab[2].defined = true;
@@ -289,10 +289,10 @@ namespace measure {
 				bc.bc_tab[1].defined = true;
 				bc.bc_tab[2].defined = true;
 				bc.bc_tab[3].defined = true;
-				bc.bc_tab[0].sample_type = e_sample_type.ITC_FIVE;
-				bc.bc_tab[1].sample_type = e_sample_type.ITC_FIVE;
-				bc.bc_tab[2].sample_type = e_sample_type.ITC_FIVE;
-				bc.bc_tab[3].sample_type = e_sample_type.ITC_FIVE;
+				bc.bc_tab[0].sample_type = e_sample_type.electronic_control;
+				bc.bc_tab[1].sample_type = e_sample_type.electronic_control;
+				bc.bc_tab[2].sample_type = e_sample_type.electronic_control;
+				bc.bc_tab[3].sample_type = e_sample_type.electronic_control;
 				bc.bc_tab[0].barcode = "0000112316";
 				bc.bc_tab[1].barcode = "0000112326";
 				bc.bc_tab[2].barcode = "0000112336";
@@ -330,9 +330,7 @@ namespace measure {
 					bc.bc_tab[chipArrayPosition].defined = true;
 					bc.bc_tab[chipArrayPosition].barcode = tr.chip_barcode;
 					bc.bc_tab[chipArrayPosition].exists = tr.chip_exists;
-					// Always writes slot 0, not slot i, so only the first slot's sample type is
-					// cleared.
-					bc.bc_tab[0].sample_type = e_sample_type.sample_type_NONE;
+					bc.bc_tab[chipArrayPosition].sample_type = e_sample_type.unknown;
 				}
 				// A missing first chip marks all four slots as missing.
 				if (!test_rows[0].chip_exists)
@@ -352,9 +350,9 @@ namespace measure {
 			{
 				Thread.Sleep(1000);
 				if (stop_asked)
-					return InstrumentError.OPERATION_ABORTED;
+					return InstrumentError.Stopped;
 			}
-			return InstrumentError.SUCCESS;
+			return InstrumentError.Success;
 		}
 
 
@@ -364,6 +362,7 @@ namespace measure {
 		/// </summary>
 		public InstrumentError RunAssay(node assay, assay_result result)
 		{
+			run_counter++;
 			result.result_list = new List<result>();
 			if (test_rows == null)
 				return this.RunAssay_old(assay, result);
@@ -431,9 +430,9 @@ namespace measure {
 			for(int i = 0; i < this.assay_run_time; i++) {
 				Thread.Sleep(1000);
 				if (stop_asked)
-					return InstrumentError.OPERATION_ABORTED;
+					return InstrumentError.Stopped;
 			}
-			return InstrumentError.SUCCESS;
+			return InstrumentError.Success;
 		}
 
 		private bool stop_asked = false;
@@ -473,43 +472,43 @@ namespace measure {
 			for(int i = 0; i < this.assay_run_time; i++) {
 				Thread.Sleep(1000);
 				if(stop_asked)
-					return InstrumentError.OPERATION_ABORTED;
+					return InstrumentError.Stopped;
 			}
 			m_monitor.HandleLogEntry("Instrument is idle.");
-			return InstrumentError.SUCCESS;
+			return InstrumentError.Success;
 		}
 
 		public InstrumentError OpenClutch() {
-			return InstrumentError.SUCCESS;
+			return InstrumentError.Success;
 		}
 
 		public InstrumentError CloseClutch() {
-			return InstrumentError.SUCCESS;
+			return InstrumentError.Success;
 		}
 
 		public InstrumentError MoveSled(int xSteps, int ySteps) {
-			return InstrumentError.SUCCESS;
+			return InstrumentError.Success;
 		}
 
 		public InstrumentError MoveSled(InstrumentSledLocation destination) {
-			return InstrumentError.SUCCESS;
+			return InstrumentError.Success;
 		}
 
 		public InstrumentError SledHome() {
-			return InstrumentError.SUCCESS;
+			return InstrumentError.Success;
 		}
 
 		public InstrumentError GetHeaterTemperature(InstrumentHeaterId heater, out double temperature) {
 			temperature = 100.0;
-			return InstrumentError.SUCCESS;
+			return InstrumentError.Success;
 		}
 
 		public InstrumentError MoveSealerToSealingPosition() {
-			return InstrumentError.SUCCESS;
+			return InstrumentError.Success;
 		}
 
 		public InstrumentError SealerHome() {
-			return InstrumentError.SUCCESS;
+			return InstrumentError.Success;
 		}
 
 		public bool LidCheckEnabled
@@ -543,7 +542,7 @@ namespace measure {
 		/// </summary>
 		public InstrumentError StartCleaning() {
 			Thread.Sleep(5000);
-			return InstrumentError.SUCCESS;
+			return InstrumentError.Success;
 		}
 
 		public void AbortCleaning() {
@@ -567,6 +566,45 @@ namespace measure {
 		public bool[] SealedPositions
 		{
 			set { }
+		}
+
+		private uint run_counter = 0;
+		private readonly InstrumentSettings m_settings = new InstrumentSettings();
+		// The parameters' leakage must lie in the range the device layer accepts (1500 to 8000).
+		private readonly InstrumentParameters m_parameters = new InstrumentParameters() { LeakageTbEu = 1500 };
+		private readonly sim_Analyser m_analyser = new sim_Analyser();
+
+		public InstrumentSettings Settings { get { return m_settings; } }
+
+		public InstrumentParameters Parameters { get { return m_parameters; } }
+
+		public IAnalyser Device { get { return m_analyser; } }
+
+		/// <summary>
+		/// The simulator keeps no instrument log to collect.
+		/// </summary>
+		public void CollectLog() {
+		}
+
+		public uint GetRunCounter() {
+			return run_counter;
+		}
+
+		/// <summary>
+		/// Answers the analyser calls: the chassis is at its set temperature (tenths of a degree).
+		/// </summary>
+		private class sim_Analyser : IAnalyser {
+			public ushort TempControlGetTemperature() {
+				return new InstrumentSettings().ChassisTemperature;
+			}
+			public void SetLed(AnalyserConstant colour) {
+			}
+			public ushort GetInterfaceVersion() {
+				return (ushort)AnalyserConstant.FirmwareVersion;
+			}
+			public ushort GetImplementationVersion() {
+				return 0;
+			}
 		}
 
 	} // class

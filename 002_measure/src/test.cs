@@ -6,9 +6,9 @@ namespace measure
     class test
     {
         private top_level_object tlo1;
-        private device dev1;
+        private IDevice dev1;
 
-        public test(top_level_object p_god, device p_dev)
+        public test(top_level_object p_god, IDevice p_dev)
         {
             tlo1            = p_god;    
             dev1            = p_dev;            
@@ -374,7 +374,7 @@ namespace measure
                 var res_multiplex = test_conclusion.calculate_positivity_multiplex(t.s1, t.n1, t.s2, t.n2, t.s3, t.n3, is_control_signal_ok, chip_params1, out s1, out n1, out ch_control_sum, out res1, is_ignore_control_limits);
                 // A case counts as failed either when the QC result is anything but QC_OK or when
                 // either conclusion differs from the expected one.
-                if (res_multiplex != ENUM_QC_RESULT.QC_OK ||  res1.conclusion != t.conc || res1.conclusion2 != t.conc2)
+                if (res_multiplex != error.error_code.ok ||  res1.conclusion != t.conc || res1.conclusion2 != t.conc2)
                 {
                     dev1.RunLog("test " + index.ToString() + " failed!");
                     return false;
@@ -450,7 +450,7 @@ namespace measure
                 bool is_ignore_control_limits = false;
                 bool is_control_signal_ok = true;
                 var res_multiplex = test_conclusion.calculate_positivity_multiplex(t.s1, t.n1, t.s2, t.n2, t.s3, t.n3, is_control_signal_ok, chip_params1, out s1, out n1, out ch_control_sum, out res1, is_ignore_control_limits);
-                if (res_multiplex != ENUM_QC_RESULT.QC_OK || res1.conclusion != t.conc || res1.conclusion2 != t.conc2)
+                if (res_multiplex != error.error_code.ok || res1.conclusion != t.conc || res1.conclusion2 != t.conc2)
                 {
                     dev1.RunLog("test " + index.ToString() + " failed!");
                     return false;
@@ -528,7 +528,7 @@ namespace measure
                 bool is_ignore_control_limits = false;
                 bool is_control_signal_ok = true;
                 var res_multiplex = test_conclusion.calculate_positivity_multiplex(t.s1, t.n1, t.s2, t.n2, t.s3, t.n3, is_control_signal_ok, chip_params1, out s1, out n1, out ch_control_sum, out res1, is_ignore_control_limits);
-                if (res_multiplex != ENUM_QC_RESULT.QC_OK || res1.conclusion != t.conc || res1.conclusion2 != t.conc2)
+                if (res_multiplex != error.error_code.ok || res1.conclusion != t.conc || res1.conclusion2 != t.conc2)
                 {
                     dev1.RunLog("test " + index.ToString() + " failed!");
                     return false;

@@ -55,6 +55,10 @@ namespace measure.ConnectionLog
         public void AddEntry(string entry, DeviceBase device)
         {
         }
+
+        public void AddEntry(string entry)
+        {
+        }
     }
 
     internal class DefaultLogger : IConnectionLogger

@@ -6,6 +6,7 @@ namespace measure.ConnectionLog
         /// The log entry is tied to the device it concerns.
         /// </summary>
         void AddEntry(string entry, DeviceBase device);
+        void AddEntry(string entry);
         void AddToConnected(string serial);
         /// <summary>
         /// Tells whether this serial was recorded earlier through AddToConnected.
