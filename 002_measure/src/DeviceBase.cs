@@ -609,7 +609,13 @@ namespace measure
 
     protected void create_instrument()
     {
-      instrument1 = new InstrumentServer(ftdi1, Program.TLOInstance.log, previousSessionKey);
+      if (System.Configuration.ConfigurationSettings.AppSettings["simulate_hw"] == "1")
+      {
+        instrument1 = new sim_InstrumentServer(Program.TLOInstance.log);
+        ((sim_InstrumentServer)instrument1).set_serial_number((uint)n_device);
+      }
+      else
+        instrument1 = new InstrumentServer(ftdi1, Program.TLOInstance.log, previousSessionKey);
       instrument1.LogMonitor = logMonitor;
     }
 
