@@ -345,7 +345,7 @@ namespace measure
     {
       // This requires usbPortParams to be set. The parameters read from the database are checked
       // by parsing them locally before they are sent to the instrument.
-      if (db_device1.get_params(usbPortParams.instrument_serial_number, out usbPortParams.parameters) == DatabaseConnectType.NoError)
+      if (db_device1.get_params(usbPortParams.instrument_serial_number, out usbPortParams.parameters) == db_device.error.ok)
       {
         Belnetor.GenomEraCDX.InstrumentParameters tmpp = new Belnetor.GenomEraCDX.InstrumentParameters();
         if (tmpp.ReadFromString(usbPortParams.parameters))

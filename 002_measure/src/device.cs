@@ -2260,7 +2260,7 @@ namespace measure
 
 			// The run is recorded as started before the instrument runs the assay, so an
 			// interrupted run still leaves a record.
-			if (this.assay_run_obj.add_started_run(this) != assay_run.error.ok)
+			if (this.assay_run_obj.add_started_run(this) != assay_run.assay_run_error.ok)
 			{
 				return error.error_code.unknown_error;
 			}

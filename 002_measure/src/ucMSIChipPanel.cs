@@ -417,7 +417,7 @@ namespace measure
         }
 
         /// <summary>
-        /// The inspection type enters lot mode. A barcode that already holds a lot loads its
+        /// The unknown (sample) type enters lot mode. A barcode that already holds a lot loads its
         /// analytes and locks the field, while an empty lot is left open for typing. Other sample
         /// types hide every edit field.
         /// </summary>
@@ -425,7 +425,7 @@ namespace measure
         {
             ClearAllEditContols();
             this.chipBarcode = chipBarcode;
-            if (chipBarcode.sample_type == e_sample_type.inspection)
+            if (chipBarcode.sample_type == e_sample_type.unknown)
             {
                 lotNumberTextBox.Text = chipBarcode.lot_number;
                 SetEditMode(EditMode.Lot);
@@ -451,14 +451,14 @@ namespace measure
         }
 
         /// <summary>
-        /// Only inspection samples get the sample and QC fields. On entry every analyte must still
+        /// Only unknown (sample) chips get the sample and QC fields. On entry every analyte must still
         /// have an unknown user sample type, otherwise an exception is thrown partway through, with
         /// events still muted.
         /// </summary>
         public void SetChipParams(chip_params chipParams)
         {
             this.chipParams = chipParams;
-            if (chipParams.sample_type != e_sample_type.inspection)
+            if (chipParams.sample_type != e_sample_type.unknown)
             {
                 if (chipParams.sample_type == e_sample_type.dummy)
                 {
