@@ -612,7 +612,8 @@ namespace measure
       if (System.Configuration.ConfigurationSettings.AppSettings["simulate_hw"] == "1")
       {
         instrument1 = new sim_InstrumentServer(Program.TLOInstance.log);
-        ((sim_InstrumentServer)instrument1).set_serial_number((uint)n_device);
+        // Instrument serial numbers have eight digits (the LIS file name and the QC status read them).
+        ((sim_InstrumentServer)instrument1).set_serial_number((uint)(10000000 + n_device));
       }
       else
         instrument1 = new InstrumentServer(ftdi1, Program.TLOInstance.log, previousSessionKey);
