@@ -81,7 +81,7 @@ namespace measure
             {
                 lotCodesTyped = null;
                 sampleInfoRunNumber = dev.run_number;
-                titleLabel.Text = LanguageResource.GetString("run_number") + " " + dev.run_number;
+                titleLabel.Text = LanguageResource.GetString("graph_run_number") + " " + dev.run_number;
                 ucOkCancel1.buttonOk.Text = LanguageResource.GetString("save");
                 ucOkCancel1.buttonCancel.Visible = false;
                 for (int i = 0; i < chipCount; i++)

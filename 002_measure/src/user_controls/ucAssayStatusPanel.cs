@@ -35,8 +35,8 @@ namespace measure.user_controls
         public void StartAssay(Device2 dev)
         {
             this.dev = dev;
-            runLabel.Text = LanguageResource.GetString("run_number") + " " + dev.run_number + "\r\n" +
-                LanguageResource.GetString("assay") + " " + dev.runningAssayId;
+            runLabel.Text = LanguageResource.GetString("graph_run_number") + " " + dev.run_number + "\r\n" +
+                LanguageResource.GetString("assay_code") + " " + dev.runningAssayId;
             ShowElapsed();
             timer.Start();
         }
