@@ -160,6 +160,11 @@ namespace measure
             // Must run before any window is created, which is why it comes ahead of the splash
             // screen.
             Application.SetCompatibleTextRenderingDefault(false);
+
+            // Under Mono the thread that first uses WinForms receives the quit that
+            // Application.Exit posts from the shutdown thread, so this thread, whose message loop
+            // waits for it, starts WinForms before the splash thread does.
+            Application.DoEvents();
         }
 
         public class ThreadExceptionHandler

@@ -366,7 +366,7 @@ namespace measure
                                 }
                                 else
                                 {
-                                    ConnectionLog.ConnectionLogger.Current.AddEntry($"FTDI open by usb serial number failed. Serial: {serial_number}", null);
+                                    ConnectionLog.ConnectionLogger.Current.AddEntry($"FTDI open by usb serial number failed. Serial: {serial_number}");
                                     Program.LogInfo("usb port open failed");
                                     ftdi2.close();
                                     ftdi2 = null;
@@ -383,7 +383,7 @@ namespace measure
                 }
                 catch (Exception ex)
                 {
-                    ConnectionLog.ConnectionLogger.Current.AddEntry("Exception in usb thread: " + ex, null);
+                    ConnectionLog.ConnectionLogger.Current.AddEntry("Exception in usb thread: " + ex);
                     Program.LogError("exception in usb thread: " + ex.ToString());
                 }
             }
@@ -727,7 +727,7 @@ namespace measure
                         // stays unbound and the scan thread tries the instrument again.
                         if (ftdi2.open_serial_number(sn) != ftdi.error.ok)
                         {
-                            ConnectionLog.ConnectionLogger.Current.AddEntry("USB open failed at main form initialisation.", null);
+                            ConnectionLog.ConnectionLogger.Current.AddEntry("USB open failed at main form initialisation.");
                             show_main_win_message(measure.Localisation.LanguageResource.GetString("usb_port_open_failed"));
                             ftdi2.close();
                             continue;

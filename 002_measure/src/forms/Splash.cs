@@ -7,34 +7,45 @@ namespace measure.forms
 {
     /// <summary>
     /// Start-up screen, run on its own thread while Program.StartAll builds the main window. It
-    /// closes itself when Program.AllLoaded is raised. It stays subscribed, because StartAll raises
-    /// the event a second time when start-up fails.
+    /// closes itself when Program.AllLoaded is raised.
     /// </summary>
     public class Splash : Form
     {
         private Label lbName;
         private Label lbLoading;
-        private volatile bool allLoaded = false;
+        private static volatile bool allLoaded = false;
+        private static Splash current;
+
+        /// <summary>
+        /// StartAll raises AllLoaded without a null check, so the handler is attached as soon as
+        /// the splash thread first touches this class, before the window (slow to make) exists. It
+        /// stays attached, because StartAll raises the event a second time when start-up fails.
+        /// </summary>
+        static Splash()
+        {
+            Program.AllLoaded += Program_AllLoaded;
+        }
 
         public Splash()
         {
             InitializeComponent();
             lbName.Text = LanguageResource.GetString("application_name") + " " + Application.ProductVersion;
             lbLoading.Text = LanguageResource.GetString("loading");
-            Program.AllLoaded += Program_AllLoaded;
+            current = this;
         }
 
         /// <summary>
         /// Raised on the start-up thread; the close is passed to the splash thread. Before the
         /// window exists, OnShown closes it instead; after it has closed there is nothing to do.
         /// </summary>
-        private void Program_AllLoaded()
+        private static void Program_AllLoaded()
         {
             allLoaded = true;
+            Splash splash = current;
             try
             {
-                if (IsHandleCreated)
-                    BeginInvoke(new Action(Close));
+                if (splash != null && splash.IsHandleCreated)
+                    splash.BeginInvoke(new Action(splash.Close));
             }
             catch (InvalidOperationException)
             {
