@@ -1,0 +1,185 @@
+using System;
+using System.Data.SqlServerCe;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using measure.Localisation;
+using Xunit;
+using MagicTabControl = Crownwood.DotNetMagic.Controls.TabControl;
+
+namespace measure.Tests
+{
+    /// <summary>
+    /// The main program started as Program.Main starts it, on a fresh database made from the
+    /// schema the build uses: the splash screen on its own thread, Program.StartAll, then a message
+    /// loop on the start-up thread. StartAll shows the main window, whose Shown handler opens the
+    /// login dialog before StartAll returns. The loop after it is the test's own (Main's Application.Run returns on
+    /// the quit that Application.Exit posts, and under Mono that reaches only the thread that first
+    /// used WinForms in the process); the test ends it once the program has quit.
+    /// </summary>
+    public sealed class RunningProgram : IDisposable
+    {
+        public readonly string Database = Path.Combine(Path.GetTempPath(), "measure-" + Guid.NewGuid() + ".sdf");
+        public readonly Thread SplashThread;
+        public readonly Thread UiThread;
+        volatile bool loopEnds;
+
+        public main_form MainForm { get { return Program.TLOInstance.main_form1; } }
+
+        public RunningProgram()
+        {
+            string folder = AppDomain.CurrentDomain.BaseDirectory;
+            Directory.SetCurrentDirectory(folder);
+            string schema = Path.Combine(folder, "..", "..", "..", "..", "..", "002_measure", "db", "schema.sql");
+            using (SqlCeConnection connection = new SqlCeConnection("Data Source = " + Database))
+            {
+                connection.Open();
+                new SqlCeCommand(File.ReadAllText(schema), connection).ExecuteNonQuery();
+            }
+            DatabaseConfig.db_connection_string = "Data Source = " + Database + ";";
+            // No instrument attached.
+            Environment.SetEnvironmentVariable("FTD2XX_DEVICES", null);
+
+            ManualResetEvent splashShown = new ManualResetEvent(false);
+            SplashThread = new Thread(() =>
+            {
+                forms.Splash splash = new forms.Splash();
+                splash.Shown += (s, e) => splashShown.Set();
+                Application.Run(splash);
+            }) { IsBackground = true };
+            SplashThread.Start();
+            Assert.True(splashShown.WaitOne(30000), "splash shown");
+
+            UiThread = new Thread(() =>
+            {
+                Program.StartAll();
+                while (!loopEnds)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                }
+            }) { IsBackground = true };
+            top_level_object before = Program.TLOInstance;
+            UiThread.SetApartmentState(ApartmentState.STA);
+            UiThread.Start();
+            Assert.True(SpinWait.SpinUntil(() => Program.TLOInstance != before && MainForm != null && MainForm.IsHandleCreated, 60000), "main window made");
+        }
+
+        public T OnUi<T>(Func<T> f)
+        {
+            return (T)MainForm.Invoke(f);
+        }
+
+        /// <summary>The open form the condition picks, once it is there.</summary>
+        public Form WaitForForm(Func<Form, bool> which)
+        {
+            Form form = null;
+            Assert.True(SpinWait.SpinUntil(() => (form = OnUi(() => Application.OpenForms.Cast<Form>().FirstOrDefault(which))) != null, 30000));
+            return form;
+        }
+
+        public static Control Find(Control parent, string name)
+        {
+            return parent.Controls.Find(name, true).Single();
+        }
+
+        /// <summary>Clicks on the program's thread without waiting, as a click that opens a dialog must.</summary>
+        public void Click(Control parent, string button)
+        {
+            MainForm.BeginInvoke(new Action(() => ((Button)Find(parent, button)).PerformClick()));
+        }
+
+        /// <summary>Quits as the user does: Quit on the main menu, then Yes in close_form.</summary>
+        public void Quit()
+        {
+            Click(MainForm.uc_main_menu1, "quitButton");
+            Form closeForm = WaitForForm(f => f is close_form);
+            Click(closeForm, "btYes");
+            Assert.True(SpinWait.SpinUntil(() => MainForm.IsDisposed && !MainForm.IsShutdownThreadAlive, 60000), "main window closed");
+        }
+
+        public void Dispose()
+        {
+            if (Program.TLOInstance == null || MainForm == null)
+                return;
+            if (!MainForm.IsDisposed && !MainForm.IsShutdownThreadAlive)
+                MainForm.Invoke(new Action(MainForm.StartShutdown));
+            SpinWait.SpinUntil(() => MainForm.IsDisposed, 60000);
+            loopEnds = true;
+            UiThread.Join(10000);
+            UserCredentials.logout();
+            File.Delete(Database);
+        }
+    }
+
+    public class StartTests
+    {
+        [Fact]
+        public void StartsToTheMainWindowWithTheLoginOverItOnAFreshDatabase()
+        {
+            using (RunningProgram program = new RunningProgram())
+            {
+                Assert.True(program.SplashThread.Join(30000), "splash closed on AllLoaded");
+                main_form main = program.MainForm;
+                Form login = program.WaitForForm(f => f is frmLogin);
+
+                Assert.True(program.OnUi(() => main.Visible && login.Visible));
+                Assert.StartsWith(LanguageResource.GetString("application_name") + " ", program.OnUi(() => main.Text));
+                // No instrument is attached: the main menu is the only tab.
+                MagicTabControl tabs = main.Controls.OfType<MagicTabControl>().Single();
+                Assert.Equal(new[] { LanguageResource.GetString("main_menu") },
+                    program.OnUi(() => tabs.TabPages.Cast<Crownwood.DotNetMagic.Controls.TabPage>().Select(p => p.Title).ToArray()));
+                Assert.True(program.OnUi(() => main.Bounds.Contains(login.Bounds)), "login over the main window");
+
+                // The start-up updates ran on the database: the demo lot is installed, and the
+                // backup reminder set the backup date of a workstation with no runs.
+                using (SqlCeConnection connection = new SqlCeConnection("Data Source = " + program.Database))
+                {
+                    connection.Open();
+                    Assert.Equal(1L, Convert.ToInt64(new SqlCeCommand("SELECT COUNT(*) FROM lot WHERE lot_id = '" + conclusions.conclusion.demoLotId + "'", connection).ExecuteScalar()));
+                    DateTime backup = Convert.ToDateTime(new SqlCeCommand("SELECT last_backup_date FROM configuration", connection).ExecuteScalar());
+                    Assert.True((DateTime.Now - backup).TotalMinutes < 5);
+                }
+            }
+        }
+
+        [Fact]
+        public void LogsInByRoleRefusesAWrongPasswordAndQuitsThroughCloseForm()
+        {
+            using (RunningProgram program = new RunningProgram())
+            {
+                main_form main = program.MainForm;
+                uc_main_menu menu = main.uc_main_menu1;
+                string[] buttons = { "bt_assay_manager", "bt_settings", "bt_service", "bt_parameters", "bt_quality_control" };
+
+                Form login = program.WaitForForm(f => f is frmLogin);
+                program.OnUi(() => RunningProgram.Find(login, "tbUserName").Text = "admin");
+                program.OnUi(() => RunningProgram.Find(login, "tbPassword").Text = "admin123");
+                program.Click(login, "btLogin");
+                Form refused = program.WaitForForm(f => f.GetType().Name == "MessageBoxForm");
+                Assert.Equal(UserCredentials.role.NO_ROLE, UserCredentials.userRole);
+                Assert.False(program.OnUi(() => buttons.Any(b => RunningProgram.Find(menu, b).Visible)));
+                program.OnUi(() => { refused.Close(); return 0; });
+                // The refusal clears the password once the message is closed.
+                Assert.True(SpinWait.SpinUntil(() => program.OnUi(() => RunningProgram.Find(login, "tbPassword").Text == ""), 30000));
+
+                program.OnUi(() => RunningProgram.Find(login, "tbPassword").Text = "Admin123");
+                program.Click(login, "btLogin");
+                Assert.True(SpinWait.SpinUntil(() => program.OnUi(() => !login.Visible), 30000), "login closed");
+                Assert.Equal(UserCredentials.role.BELNETOR_ADMIN, UserCredentials.userRole);
+                Assert.Equal("admin", program.OnUi(() => RunningProgram.Find(menu, "lb_login").Text));
+                Assert.True(program.OnUi(() => buttons.All(b => RunningProgram.Find(menu, b).Visible)));
+
+                Thread usbScan = (Thread)typeof(main_form).GetField("usb_scan_thread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
+                Assert.True(usbScan.IsAlive);
+                program.Quit();
+                Assert.False(main.IsShutdownThreadAlive);
+                Assert.False(usbScan.IsAlive);
+                Assert.DoesNotContain(Program.TLOInstance.device_tab1.get_device_handle_list(),
+                    handle => Program.TLOInstance.device_tab1.thread_is_running(handle));
+            }
+        }
+    }
+}
