@@ -91,10 +91,10 @@ namespace measure.Tests
             MainForm.BeginInvoke(new Action(() => ((Button)Find(parent, button)).PerformClick()));
         }
 
-        /// <summary>Quits as the user does: Quit on the main menu, then Yes in close_form.</summary>
-        public void Quit()
+        /// <summary>Quits as the user does: Quit (on the main menu or the login dialog), then Yes in close_form.</summary>
+        public void Quit(Control quitOn, string quitButton)
         {
-            Click(MainForm.uc_main_menu1, "quitButton");
+            Click(quitOn, quitButton);
             Form closeForm = WaitForForm(f => f is close_form);
             Click(closeForm, "btYes");
             Assert.True(SpinWait.SpinUntil(() => MainForm.IsDisposed && !MainForm.IsShutdownThreadAlive, 60000), "main window closed");
@@ -146,7 +146,7 @@ namespace measure.Tests
         }
 
         [Fact]
-        public void LogsInByRoleRefusesAWrongPasswordAndQuitsThroughCloseForm()
+        public void LogsInByRoleRefusesAWrongPasswordLogsOutAndQuitsThroughCloseForm()
         {
             using (RunningProgram program = new RunningProgram())
             {
@@ -172,9 +172,14 @@ namespace measure.Tests
                 Assert.Equal("admin", program.OnUi(() => RunningProgram.Find(menu, "lb_login").Text));
                 Assert.True(program.OnUi(() => buttons.All(b => RunningProgram.Find(menu, b).Visible)));
 
+                program.Click(menu, "logoutButton");
+                login = program.WaitForForm(f => f is frmLogin);
+                Assert.Equal(UserCredentials.role.NO_ROLE, UserCredentials.userRole);
+                Assert.False(program.OnUi(() => buttons.Any(b => RunningProgram.Find(menu, b).Visible)));
+
                 Thread usbScan = (Thread)typeof(main_form).GetField("usb_scan_thread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
                 Assert.True(usbScan.IsAlive);
-                program.Quit();
+                program.Quit(login, "btQuit");
                 Assert.False(main.IsShutdownThreadAlive);
                 Assert.False(usbScan.IsAlive);
                 Assert.DoesNotContain(Program.TLOInstance.device_tab1.get_device_handle_list(),
