@@ -41,12 +41,16 @@ namespace measure
             dataGridView1.Rows.Clear();
 
             // Only instruments that are currently connected get a row. The hidden third column
-            // keeps the name as loaded, so later code can tell which names were edited.
+            // keeps the name as loaded, so later code can tell which names were edited. Mono's
+            // grid raises CellValueChanged while Rows.Add fills a row, before the third column is
+            // set, so the name check is not listening while the rows are added.
+            dataGridView1.CellValueChanged -= dataGridView1_CellValueChanged;
             foreach (var device in device_table) { 
                 
                 if (tlo.device_tab1.FindConnectedInstrument(device.serial_number) != null)
                 dataGridView1.Rows.Add(new object[]{device.name, device.serial_number, device.name});
             }
+            dataGridView1.CellValueChanged += dataGridView1_CellValueChanged;
             
             row = tlo.conf.row;            
 
