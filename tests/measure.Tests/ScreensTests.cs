@@ -270,6 +270,20 @@ namespace measure.Tests
                 Ok(program, editor);
                 Assert.True(SpinWait.SpinUntil(() => item("jdoe")?.SubItems[2].Text == "Jane", 30000));
 
+                // A new password is saved in the login's encoding; a weak one is refused.
+                program.OnUi(() => item("jdoe").Selected = true);
+                program.Click(users, "btnResetPassword");
+                editor = Shown<ucEditUser>(program);
+                SetText(program, editor, "password", "weak");
+                SetText(program, editor, "password_confirm", "weak");
+                Ok(program, editor);
+                Assert.Equal(LanguageResource.GetString("error_password_not_valid"), Answer(program, DialogResult.OK));
+                SetText(program, editor, "password", "Xyz9#abc");
+                SetText(program, editor, "password_confirm", "Xyz9#abc");
+                Ok(program, editor);
+                Assert.True(SpinWait.SpinUntil(() => !program.OnUi(() => editor.Visible), 30000));
+                Assert.Equal(frmLogin.EncodePassword("Xyz9#abc"), Scalar("SELECT password FROM [user] WHERE user_name = 'jdoe'"));
+
                 program.OnUi(() => item("jdoe").Selected = true);
                 program.Click(users, "btnDeleteUser");
                 editor = Shown<ucEditUser>(program);
