@@ -21,7 +21,7 @@ namespace measure.Tests
     /// </summary>
     public sealed class RunningProgram : IDisposable
     {
-        public readonly string Database = Path.Combine(Path.GetTempPath(), "measure-" + Guid.NewGuid() + ".sdf");
+        public readonly string Database = NewDatabase();
         public readonly Thread SplashThread;
         public readonly Thread UiThread;
         volatile bool loopEnds;
@@ -30,15 +30,7 @@ namespace measure.Tests
 
         public RunningProgram()
         {
-            string folder = AppDomain.CurrentDomain.BaseDirectory;
-            Directory.SetCurrentDirectory(folder);
-            string schema = Path.Combine(folder, "..", "..", "..", "..", "..", "002_measure", "db", "schema.sql");
-            using (SqlCeConnection connection = new SqlCeConnection("Data Source = " + Database))
-            {
-                connection.Open();
-                new SqlCeCommand(File.ReadAllText(schema), connection).ExecuteNonQuery();
-            }
-            DatabaseConfig.db_connection_string = "Data Source = " + Database + ";";
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
             // No instrument attached.
             Environment.SetEnvironmentVariable("FTD2XX_DEVICES", null);
 
@@ -65,6 +57,20 @@ namespace measure.Tests
             UiThread.SetApartmentState(ApartmentState.STA);
             UiThread.Start();
             Assert.True(SpinWait.SpinUntil(() => Program.TLOInstance != before && MainForm != null && MainForm.IsHandleCreated, 60000), "main window made");
+        }
+
+        /// <summary>A fresh temp database made from the build's schema, made the program's database.</summary>
+        public static string NewDatabase()
+        {
+            string database = Path.Combine(Path.GetTempPath(), "measure-" + Guid.NewGuid() + ".sdf");
+            string schema = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "002_measure", "db", "schema.sql");
+            using (SqlCeConnection connection = new SqlCeConnection("Data Source = " + database))
+            {
+                connection.Open();
+                new SqlCeCommand(File.ReadAllText(schema), connection).ExecuteNonQuery();
+            }
+            DatabaseConfig.db_connection_string = "Data Source = " + database + ";";
+            return database;
         }
 
         public T OnUi<T>(Func<T> f)
