@@ -1,0 +1,226 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlServerCe;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using measure.conclusions;
+using measure.Database;
+using measure.Localisation;
+using Xunit;
+
+namespace measure.Tests
+{
+    /// <summary>
+    /// The program's database layer on a fresh database made from the build's schema (one per
+    /// test, deleted after it).
+    /// </summary>
+    public class DatabaseTests : IDisposable
+    {
+        readonly string database = RunningProgram.NewDatabase();
+
+        public void Dispose()
+        {
+            UserCredentials.logout();
+            if (Directory.Exists(Path.GetDirectoryName(directories.assayInstallPath)))
+                Directory.Delete(Path.GetDirectoryName(directories.assayInstallPath), true);
+            File.Delete(database);
+        }
+
+        static string UpdateDatabase()
+        {
+            return (string)typeof(Program).GetMethod("UpdateDatabase", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+        }
+
+        object Scalar(string sql)
+        {
+            using (SqlCeConnection connection = new SqlCeConnection(DatabaseConfig.db_connection_string))
+            {
+                connection.Open();
+                return new SqlCeCommand(sql, connection).ExecuteScalar();
+            }
+        }
+
+        /// <summary>An assay file and an analyte file in their install folders, written as the assay manager exports them.</summary>
+        static void WriteInstallFiles(string assayName, string analyteName, DateTime updated)
+        {
+            Directory.CreateDirectory(directories.assayInstallPath);
+            Directory.CreateDirectory(directories.analyteInstallPath);
+            db.assayRow assayRow = new db.assayDataTable().AddassayRow("91", assayName, "", "<assay />", updated, updated, "test");
+            new assay(DatabaseConfig.db_connection_string, null).save_assay_to_xml_file(Path.Combine(directories.assayInstallPath, "91.as"), assayRow);
+            db.analyteRow analyteRow = new db.analyteDataTable().AddanalyteRow("991", analyteName, "S1", "", "", updated, updated, "test", 1, 1, 0, "", "", "");
+            new analyte(DatabaseConfig.db_connection_string).save_to_xml_file(Path.Combine(directories.analyteInstallPath, "991.an"), analyteRow);
+        }
+
+        static string InstalledNames()
+        {
+            string assayName, analyteName;
+            Assert.Equal(assay.error.ok, new assay(DatabaseConfig.db_connection_string, null).get_assay_name("91", out assayName));
+            Assert.Equal(analyte.error.ok, new analyte(DatabaseConfig.db_connection_string).get_analyte_name("991", out analyteName));
+            return assayName + ", " + analyteName;
+        }
+
+        /// <summary>A run as Device2.AddNewRunToDatabase makes it, its end time at its start.</summary>
+        static Assay_run NewRun(string runNumber, DateTime started, bool finished)
+        {
+            return new Assay_run { Assay_run_id = Guid.NewGuid(), Assay_id = "98", Run_number = runNumber, Created_date = started,
+                Run_started = started, Run_ended = started, Updated_date = started, Operator_name = "admin", Instrument_name = "GE",
+                Instrument_serial_number = "12345678", Notes = "???", Updated_by = "admin", Run_finished = finished, Oc_parameters = "" };
+        }
+
+        [Fact]
+        public void StartupUpdatesAFreshDatabaseAndInstallsTheAssayAndAnalyteFiles()
+        {
+            string schema = (string)Scalar("SELECT group_concat(sql, ';') FROM sqlite_master");
+            WriteInstallFiles("Test assay", "Test analyte", new DateTime(2020, 1, 1));
+
+            Assert.Equal(LanguageResource.GetString("database_update_successful") + ":\r\nAnalytes: Test analyte*\r\nAssays: Test assay*", UpdateDatabase());
+
+            // The schema is at the v3 widths: the migrations changed nothing.
+            Assert.Equal(schema, Scalar("SELECT group_concat(sql, ';') FROM sqlite_master"));
+            Assert.Equal(3L, Convert.ToInt64(Scalar("SELECT db_version FROM configuration")));
+            Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM lot WHERE lot_id = '" + conclusion.demoLotId + "'")));
+            Assert.Equal("Test assay, Test analyte", InstalledNames());
+        }
+
+        /// <summary>
+        /// Device2.AddNewRunToDatabase's and AssayResultHandler's database steps (the instrument and
+        /// the conclusions left out), on the demo lot of one analyte.
+        /// </summary>
+        [Fact]
+        public void ARunIsStoredAsTheRunPathStoresItAndReadBack()
+        {
+            AssayInstaller.InstallDemoLot();
+            DateTime started = DateTime.Now;
+            analyte analytes = new analyte(DatabaseConfig.db_connection_string);
+            analytes.table.AddanalyteRow("998", "Demo analyte", "S1", "", "", started, started, "admin", 1, 1, 0, "", "", "");
+            analytes.update();
+            DatabaseContext context = DatabaseConfig.GetNewContext();
+            string runNumber = DatabaseUtils.GetNextRunNumber();
+            Assay_run run = NewRun(runNumber, started, false);
+            context.Assay_runs.InsertOnSubmit(run);
+            context.Chips.InsertOnSubmit(new Chip { Barcode = "9999800011", Lot_id = conclusion.demoLotId, Serial_number = "0001", Sample_type = 1, Run_count = 1, Run_started = started });
+            context.SubmitChanges();
+            Chip_data chip = new Chip_data { Chip_result_id = Guid.NewGuid(), Assay_run_id = run.Assay_run_id, Created_date = started, Updated_date = started, Updated_by = "admin", Notes = "" };
+            new chip_params { lot_id = conclusion.demoLotId, sample_name = "Sample 1", chip_position = 1, chip_serial_number = "0001", defined = true }.Export(chip);
+            context.Chip_datas.InsertOnSubmit(chip);
+            context.SubmitChanges();
+
+            // The result handler: the run ended, its signals (chip 2 has no chip data), the conclusion.
+            context = DatabaseConfig.GetNewContext();
+            run = context.Assay_runs.FirstOrDefault(a => a.Run_number == runNumber);
+            run.Run_ended = started.AddMinutes(30);
+            run.Run_finished = true;
+            context.SubmitChanges();
+            Device2.SaveResultList(run, new List<result> {
+                new result { chip = 1, label = 1, cycle = 1, signal = 10.5, label_name = "FAM", valid_result = true },
+                new result { chip = 1, label = 1, cycle = 2, signal = 20.5, label_name = "FAM", valid_result = true },
+                new result { chip = 2, label = 1, cycle = 1, signal = 99, label_name = "FAM", valid_result = true } });
+            pos_item pos = new pos_item(e_user_sample_type.unknown_qualitative, e_positivity.positive, e_positivity.not_defined, e_conclusion.positive, e_qc_result.QC_no_result, "+") { label1_value = 3.25 };
+            chip = run.Chip_datas.Single();
+            pos.Export(chip);
+            Assay_run_result result = DatabaseUtils.CreateAssayRunResult(chip);
+            Assert.Equal("Demo analyte", result.Analyte1_name);
+            pos.Export(result);
+            context.Assay_run_results.InsertOnSubmit(result);
+            context.SubmitChanges();
+
+            // Read back through LINQ, as the reports and the result text do.
+            Assay_run stored = conclusion.GetAssayRun(DatabaseConfig.GetNewContext(), new assay_result { assay_run_id = runNumber });
+            Assert.Equal(true, stored.Run_finished);
+            Chip_data storedChip = stored.Chip_datas.Single();
+            Assert.Equal(new object[] { "Sample 1", (short)1, (short)e_conclusion.positive, "+" },
+                new object[] { storedChip.Sample_name, storedChip.Chip_position, storedChip.Result, storedChip.Pallura });
+            Assert.Equal(new[] { 10.5, 20.5 }, DatabaseUtils.ReconstructResultList(storedChip).OrderBy(r => r.cycle).Select(r => r.signal));
+            Assert.Equal((int)e_positivity.positive, storedChip.Assay_run_results.Single().Label1_conclusion);
+
+            // Read back through the typed adapters, as the older run code and the QC reports do.
+            db.assay_runDataTable runs = new db.assay_runDataTable();
+            Assert.Equal(1, new dbTableAdapters.assay_runTableAdapter().FillWhere(runs, "run_number = '" + runNumber + "';"));
+            Assert.True(runs[0].run_finished);
+            Assert.Equal(run.Assay_run_id, runs[0].assay_run_id);
+            Assert.Equal(30, (runs[0].run_ended - runs[0].run_started).TotalMinutes, 3);
+            db.chip_dataRow chipRow = new chip_data(DatabaseConfig.db_connection_string).find_chip_data(runs[0], 1);
+            Assert.Equal("Sample 1", chipRow.sample_name);
+            Assert.Equal(20.5, new assay_run_data(null).find_assay_run_data(runs[0].assay_run_id.ToString(), 1, 1, 2).Signal);
+            Assert.Null(new assay_run_data(null).find_assay_run_data(runs[0].assay_run_id.ToString(), 2, 1, 1));
+            db.assay_run_resultRow resultRow = new assay_run_result(null).table.Single(r => r.result_id == chipRow.chip_result_id);
+            Assert.Equal(new object[] { 3.25, (int)e_positivity.positive }, new object[] { resultRow.label1_value, resultRow.label1_conclusion });
+        }
+
+        [Fact]
+        public void InstallersTakeOnlyNewOrNewerFilesAndTheDemoLotStays()
+        {
+            WriteInstallFiles("Old assay", "Old analyte", new DateTime(2020, 1, 1));
+            UpdateDatabase();
+
+            // The next start finds the same files: nothing is installed, the demo lot is kept.
+            Assert.Equal("", UpdateDatabase());
+            Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM lot WHERE lot_id = '" + conclusion.demoLotId + "'")));
+
+            WriteInstallFiles("New assay", "New analyte", new DateTime(2021, 1, 1));
+            Assert.Equal(LanguageResource.GetString("database_update_successful") + ":\r\nAnalytes: New analyte\r\nAssays: New assay", UpdateDatabase());
+            Assert.Equal("New assay, New analyte", InstalledNames());
+
+            WriteInstallFiles("Older assay", "Older analyte", new DateTime(2019, 1, 1));
+            Assert.Equal("", UpdateDatabase());
+            Assert.Equal("New assay, New analyte", InstalledNames());
+        }
+
+        [Fact]
+        public void AUserLogsInByNameInAnyCaseAndEncodedPasswordAndAWrongPasswordGetsNoRole()
+        {
+            string connection = DatabaseConfig.db_connection_string;
+            UserCredentials.AcquireRole("ADMIN", frmLogin.EncodePassword("Admin123"), connection);
+            Assert.Equal(UserCredentials.role.BELNETOR_ADMIN, UserCredentials.userRole);
+            Assert.Equal("admin", UserCredentials.userName);
+            Assert.Equal(UserCredentials.roleID, new user(null).find_user("Admin").role_id);
+
+            // After that login, a wrong password or name gets no role, in the user editor and in the login.
+            Assert.Equal(UserCredentials.role.NO_ROLE, UserCredentials.get_role_in_edit_user("admin", frmLogin.EncodePassword("admin123"), connection));
+            UserCredentials.AcquireRole("admin", frmLogin.EncodePassword("admin123"), connection);
+            Assert.Equal(UserCredentials.role.NO_ROLE, UserCredentials.userRole);
+            Assert.Equal(UserCredentials.role.NO_ROLE, UserCredentials.get_role("nobody", frmLogin.EncodePassword("Admin123"), connection));
+        }
+
+        [Fact]
+        public void RunNumbersCountOnThroughTheDayPastTheStoredRunsAndRestartOnANewDay()
+        {
+            string today = DateTime.Now.ToString("yyyyMMdd");
+            Assert.Equal(today + "-01", DatabaseUtils.GetNextRunNumber());
+            Assert.Equal(today + "-02", DatabaseUtils.GetNextRunNumber());
+
+            DatabaseContext context = DatabaseConfig.GetNewContext();
+            context.Assay_runs.InsertOnSubmit(NewRun(today + "-07", DateTime.Now, true));
+            context.SubmitChanges();
+            Assert.Equal(today + "-08", DatabaseUtils.GetNextRunNumber());
+
+            // A counter left from an earlier day starts again from the day's stored runs.
+            Scalar("UPDATE counter SET counter_date = '2020-01-01 10:00:00', counter_number = 50");
+            Assert.Equal(today + "-08", DatabaseUtils.GetNextRunNumber());
+        }
+
+        /// <summary>The archive screen's "last N runs" filter (slip 2: the range runs from the oldest to the newest of them).</summary>
+        [Fact]
+        public void TheLastRunsFilterSelectsTheNewestFinishedRuns()
+        {
+            DatabaseContext context = DatabaseConfig.GetNewContext();
+            DateTime now = DateTime.Now;
+            for (int i = 1; i <= 3; i++)
+                context.Assay_runs.InsertOnSubmit(NewRun("20200101-0" + i, now.AddHours(i - 4), true));
+            context.SubmitChanges();
+
+            List<SqlCeParameter> parameters;
+            string where = new query_options(null) { scope = true, last_runs = true, run_amount = 2 }.where_string(null, false, out parameters, report.report_type.raw);
+            using (SqlCeConnection connection = new SqlCeConnection(DatabaseConfig.db_connection_string))
+            {
+                connection.Open();
+                SqlCeDataReader reader = new SqlCeCommand("SELECT run_number FROM assay_run" + where + " ORDER BY run_number", connection).ExecuteReader();
+                List<string> selected = new List<string>();
+                while (reader.Read())
+                    selected.Add(reader.GetString(0));
+                Assert.Equal(new[] { "20200101-02", "20200101-03" }, selected);
+            }
+        }
+    }
+}
