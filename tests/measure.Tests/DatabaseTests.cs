@@ -200,15 +200,30 @@ namespace measure.Tests
             Assert.Equal(today + "-08", DatabaseUtils.GetNextRunNumber());
         }
 
-        /// <summary>The archive screen's "last N runs" filter (slip 2: the range runs from the oldest to the newest of them).</summary>
+        /// <summary>
+        /// The archive screen's "last N runs" filter (slip 2: the range runs from the oldest to the
+        /// newest of them), and its QC variant, which counts only runs with a control result.
+        /// </summary>
         [Fact]
         public void TheLastRunsFilterSelectsTheNewestFinishedRuns()
         {
             DatabaseContext context = DatabaseConfig.GetNewContext();
             DateTime now = DateTime.Now;
-            for (int i = 1; i <= 3; i++)
-                context.Assay_runs.InsertOnSubmit(NewRun("20200101-0" + i, now.AddHours(i - 4), true));
+            for (int i = 1; i <= 4; i++)
+            {
+                Assay_run run = NewRun("20200101-0" + i, now.AddHours(i - 5), true);
+                context.Assay_runs.InsertOnSubmit(run);
+                // Runs 1 and 3 hold a control chip (passed, failed), run 2 a sample (no QC result), run 4 an electronic check.
+                short qc = (short)(i == 1 ? e_qc_result.QC_passed : i == 2 ? e_qc_result.QC_no_result : e_qc_result.QC_failed);
+                context.Chip_datas.InsertOnSubmit(new Chip_data { Chip_result_id = Guid.NewGuid(), Assay_run_id = run.Assay_run_id, Chip_position = 1, Sample_name = "",
+                    Sample_type = (short)(i == 4 ? e_sample_type.electronic_control : e_sample_type.unknown), Qc_result = qc, Created_date = now, Updated_date = now, Updated_by = "admin" });
+            }
             context.SubmitChanges();
+            string first, last;
+            assay_run.GetLatestNRunNumbers(3, out first, out last, true);
+            Assert.Equal("20200101-01 20200101-04", first + " " + last);
+            assay_run.GetLatestNRunNumbers(2, out first, out last, true);
+            Assert.Equal("20200101-03 20200101-04", first + " " + last);
 
             List<SqlCeParameter> parameters;
             string where = new query_options(null) { scope = true, last_runs = true, run_amount = 2 }.where_string(null, false, out parameters, report.report_type.raw);
@@ -219,7 +234,7 @@ namespace measure.Tests
                 List<string> selected = new List<string>();
                 while (reader.Read())
                     selected.Add(reader.GetString(0));
-                Assert.Equal(new[] { "20200101-02", "20200101-03" }, selected);
+                Assert.Equal(new[] { "20200101-03", "20200101-04" }, selected);
             }
         }
     }
