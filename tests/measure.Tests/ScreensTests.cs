@@ -184,23 +184,10 @@ namespace measure.Tests
             }
         }
 
-        static string FreshDatabase()
-        {
-            string file = Path.Combine(Path.GetTempPath(), "measure-" + Guid.NewGuid() + ".sdf");
-            string schema = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "002_measure", "db", "schema.sql");
-            using (SqlCeConnection connection = new SqlCeConnection("Data Source = " + file))
-            {
-                connection.Open();
-                new SqlCeCommand(File.ReadAllText(schema), connection).ExecuteNonQuery();
-            }
-            DatabaseConfig.db_connection_string = "Data Source = " + file + ";";
-            return file;
-        }
-
         [Fact]
         public void AnAssayExportedToAFileIsImportedIntoAFreshDatabase()
         {
-            string first = FreshDatabase();
+            string first = RunningProgram.NewDatabase();
             string file = Path.Combine(Path.GetTempPath(), "assay-" + Guid.NewGuid() + ".as");
             string second = null;
             try
@@ -221,7 +208,7 @@ namespace measure.Tests
                 // The file is encrypted: the assay's text does not stand in it.
                 Assert.DoesNotContain("protocol_name", File.ReadAllText(file));
 
-                second = FreshDatabase();
+                second = RunningProgram.NewDatabase();
                 string id;
                 assays = new assay(DatabaseConfig.db_connection_string, null);
                 Assert.Equal(assay.error.ok, assays.read_assay_from_xml_file(file, out id));
