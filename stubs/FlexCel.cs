@@ -343,6 +343,8 @@ namespace FlexCel.XlsAdapter
         public override void SetCellValue(int row, int col, object value)
         {
             ICell c = Cell(row, col, true);
+            // A value replaces a formula the cell held (NPOI would keep the formula).
+            if (c.CellType == CellType.Formula) c.SetCellType(CellType.Blank);
             if (value == null || value is DBNull)
             {
                 c.SetBlank();

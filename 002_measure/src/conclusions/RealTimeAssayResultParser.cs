@@ -53,7 +53,7 @@ namespace measure.conclusions
 
         public enum ReportType
         {
-            RvCt, Ct, SimpleRv, Lot_ratio
+            RvCt, Ct, SimpleRv
         };
 
         /// <summary>

@@ -57,7 +57,7 @@ namespace measure.LIS.AnalyteAdaptors
                 double[] ctList = null;
                 // Only Ct and lot-ratio reports need Ct values; for SimpleRv the list stays null
                 // and is never read.
-                if (analyteMap.reportType == RealTimeAssayResultParser.ReportType.Ct ||  analyteMap.reportType == RealTimeAssayResultParser.ReportType.Lot_ratio ) {
+                if (analyteMap.reportType == RealTimeAssayResultParser.ReportType.Ct ||  analyteMap.reportType == RealTimeAssayResultParser.ReportType.RvCt ) {
                     ctList = GetCtList(lot, analyteMap);
                 }
 
@@ -86,10 +86,10 @@ namespace measure.LIS.AnalyteAdaptors
                         {
                             // A failed channel gets zero placeholders in the same shape as a real
                             // value, so the columns stay aligned.
-                            if (res == conclusions.e_conclusion.failed) { values.Add(analyteMap.reportType == RealTimeAssayResultParser.ReportType.Lot_ratio ? ("0.0/0.0" ) : ("0.0") ); continue; }
+                            if (res == conclusions.e_conclusion.failed) { values.Add(analyteMap.reportType == RealTimeAssayResultParser.ReportType.RvCt ? ("0.0/0.0" ) : ("0.0") ); continue; }
                             
                             values.Add( 
-                                (analyteMap.reportType == RealTimeAssayResultParser.ReportType.Lot_ratio ?
+                                (analyteMap.reportType == RealTimeAssayResultParser.ReportType.RvCt ?
                                 Math.Round(double.Parse(ct_base?.ToString() ?? ""), 1).ToString("f1", System.Globalization.NumberFormatInfo.InvariantInfo) + "/" :
                                 "")
                                 + Math.Round(ctList[i], 1).ToString("f1", System.Globalization.NumberFormatInfo.InvariantInfo)
