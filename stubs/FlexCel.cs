@@ -940,6 +940,9 @@ namespace FlexCel.Render
         {
             stream = outStream;
             document = new PdfDocument();
+            // Under Mono PDFsharp's deflate streams end unfinished, which viewers report as damaged.
+            document.Options.NoCompression = true;
+            document.Options.CompressContentStreams = false;
             document.Info.Title = Path.GetFileName(file.ActiveFileName ?? "");
         }
 

@@ -49,6 +49,8 @@ namespace measure
             nud_run_amount.Value = 10;
             dtp_begin.Value = DateTime.Today.AddMonths(-1);
             dtp_end.Value = DateTime.Today;
+            dtp_begin.Format = DateTimePickerFormat.Short;
+            dtp_end.Format = DateTimePickerFormat.Short;
             Row(ref y, rb_all_runs);
             Row(ref y, rb_latest_run);
             Row(ref y, rb_last_runs, nud_run_amount);
