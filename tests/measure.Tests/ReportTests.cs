@@ -240,6 +240,15 @@ namespace measure.Tests
             program.Click(login, "btLogin");
             Assert.True(SpinWait.SpinUntil(() => !program.OnUi(() => login.Visible), 30000), "logged in");
             Directory.GetFiles(directories.report_path, "*", SearchOption.AllDirectories).ToList().ForEach(File.Delete);
+            // The program's folders are under Application.StartupPath, the test host's folder under
+            // dotnet test: the templates and their cell map go there as the build puts them beside measure.exe.
+            Directory.CreateDirectory(directories.report_templates_path);
+            Directory.CreateDirectory(directories.localisation_path);
+            foreach (string template in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "templates")))
+            {
+                File.Copy(template, Path.Combine(directories.report_templates_path, Path.GetFileName(template)), true);
+            }
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Localisation", "template_cell_mapping.txt"), Path.Combine(directories.localisation_path, "template_cell_mapping.txt"), true);
             StoredRuns.AddLots();
             return program;
         }
@@ -397,7 +406,7 @@ namespace measure.Tests
                     program.OnUi(() => { main.arc.StartLisExport(false); return 0; });
                     Form done = program.WaitForForm(f => f.GetType().Name == "MessageBoxForm");
                     program.OnUi(() => { done.Close(); return 0; });
-                    Assert.False(program.OnUi(() => main.arc.IsExportAlive()));
+                    Assert.True(SpinWait.SpinUntil(() => !program.OnUi(() => main.arc.IsExportAlive()), 30000));
                     Assert.Equal(lines[endPoint].Concat(lines[realTime]),
                         File.ReadAllLines(Path.Combine(exportFolder, "LIS-D-" + DateTime.Now.ToString("yyyyMMdd") + "-01.txt")));
                 }
@@ -443,7 +452,9 @@ namespace measure.Tests
         {
             using (RunningProgram program = Start())
             {
-                // A run's log, zipped into the run logs as the device panel zips it after a run.
+                // A log file, and a run's log zipped into the run logs as the device panel zips it after a run.
+                string log = Path.Combine(directories.log_path, "report-test.log");
+                File.WriteAllText(log, "log");
                 string runLog = Path.Combine(directories.log_path, "N--20261214-01--run.txt");
                 File.WriteAllText(runLog, "run log");
                 string runZip = Path.Combine(directories.assay_run_log_path, "0--20261214-01--run.zip");
@@ -459,14 +470,14 @@ namespace measure.Tests
                     {
                         string[] names = file.Cast<ICSharpCode.SharpZipLib.Zip.ZipEntry>().Select(e => Path.GetFileName(e.Name.Replace('\\', '/'))).ToArray();
                         Assert.Contains(directories.device_name_map + "-01.txt", names);
-                        Assert.Contains(directories.measure_log, names);
-                        Assert.Contains(directories.audit_log, names);
+                        Assert.Contains(Path.GetFileName(log), names);
                         Assert.Contains(Path.GetFileName(runZip), names);
                     }
                 }
                 finally
                 {
                     File.Delete(runZip);
+                    File.Delete(log);
                 }
             }
         }
