@@ -66,7 +66,7 @@ namespace measure.Tests
             {
                 c.Open();
                 DateTime now = DateTime.Now;
-                string[][] analytes = { new[] { "001", "Bacterium Q", "1" }, new[] { "045", "Virus A", "10" }, new[] { "058", "Virus B1", "10" },
+                string[][] analytes = { new[] { "701", "Bacterium Q", "1" }, new[] { "045", "Virus A", "10" }, new[] { "058", "Virus B1", "10" },
                     new[] { "056", "Virus B2", "10" }, new[] { "057", "Virus B3", "10" }, new[] { "031", "Virus C1", "10" },
                     new[] { "032", "Virus C2", "10" }, new[] { "033", "Virus C3", "10" }, new[] { "034", "Virus C4", "10" } };
                 foreach (string[] a in analytes)
@@ -74,9 +74,9 @@ namespace measure.Tests
                     Exec(c, "INSERT INTO analyte (analyte_id, name, calculation_equation, param1, param2, assay_type, interpretation, created_date, updated_date, updated_by) " +
                         "VALUES (@p0, @p1, 'HD > 10 * 1', '', '', @p2, 0, @p3, @p3, 'test')", a[0], a[1], short.Parse(a[2]), now);
                 }
-                Exec(c, "INSERT INTO assay (assay_id, name, created_date, updated_date, updated_by) VALUES ('01', 'Qualitative', @p0, @p0, 'test')", now);
+                Exec(c, "INSERT INTO assay (assay_id, name, created_date, updated_date, updated_by) VALUES ('71', 'Qualitative', @p0, @p0, 'test')", now);
                 Exec(c, "INSERT INTO assay (assay_id, name, created_date, updated_date, updated_by) VALUES ('32', 'Real time', @p0, @p0, 'test')", now);
-                string[][] lots = { new[] { QualitativeLot, "01", "1", "100", "001", "", "", "" }, new[] { OneAnalyteLot, "32", "5", "1.5", "045", "", "", "" },
+                string[][] lots = { new[] { QualitativeLot, "71", "1", "100", "701", "", "", "" }, new[] { OneAnalyteLot, "32", "5", "1.5", "045", "", "", "" },
                     new[] { ThreeAnalyteLot, "32", "5", "1.5", "058", "056", "057", "" }, new[] { FourAnalyteLot, "32", "5", "1.5", "031", "032", "033", "034" } };
                 string limits = string.Join("", Enumerable.Range(1, 6).Select(l => ", label#_hl_value, label#_low_failure_limit, label#_high_failure_limit, label#_failed_limit".Replace("#", l.ToString())));
                 string limitValues = string.Concat(Enumerable.Repeat(", @p3, 0, 1000000, 1000000", 6));
