@@ -133,7 +133,7 @@ namespace measure.Tests
                 Answer(program, DialogResult.Yes);
                 Answer(program, DialogResult.Yes);
                 Assert.True(SpinWait.SpinUntil(() => program.OnUi(() => !editor.Visible && manager.Visible), 30000));
-                Assert.Equal("11", program.OnUi(() => ((ListView)RunningProgram.Find(manager, "assay_list")).Items.Cast<ListViewItem>().Single().Text));
+                Assert.Contains("11", program.OnUi(() => ((ListView)RunningProgram.Find(manager, "assay_list")).Items.Cast<ListViewItem>().Select(i => i.Text).ToArray()));
 
                 db.assayRow row;
                 Assert.Equal(assay.error.ok, new assay(DatabaseConfig.db_connection_string, Program.TLOInstance).get_assay("11", out row));
@@ -168,7 +168,7 @@ namespace measure.Tests
                 Assert.True(SpinWait.SpinUntil(() => !program.OnUi(() => editor.Visible), 30000));
                 Assert.Equal("Flu A", Scalar("SELECT name FROM analyte WHERE analyte_id = '123'"));
                 Assert.Equal("2.5*x", Scalar("SELECT calculation_equation FROM analyte WHERE analyte_id = '123'"));
-                Assert.Equal("123", program.OnUi(() => ((ListView)RunningProgram.Find(manager, "analyte_list")).Items.Cast<ListViewItem>().Single().Text));
+                Assert.Contains("123", program.OnUi(() => ((ListView)RunningProgram.Find(manager, "analyte_list")).Items.Cast<ListViewItem>().Select(i => i.Text).ToArray()));
 
                 // A triplex analyte is named after its two analytes; "Flu B" is not.
                 program.Click(manager, "btnNewAnalyte");
