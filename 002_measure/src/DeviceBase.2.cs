@@ -92,7 +92,7 @@ namespace measure
         GetUcDevice().Message.ShowOk(LanguageResource.GetString("error_no_assay"));
         return error.error_code.ok;
       }
-      node assay_tree = new node(node.node_type.assay);
+      node assay_tree = new node(node.node_type.assay_run);
       assay_tree.read_assay_from_string(assay.Xml_data);
 
       // The remaining time counts down from the assay's last recorded duration, 3000 s when none

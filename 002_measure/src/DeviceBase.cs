@@ -287,7 +287,7 @@ namespace measure
 
         run_started = DateTime.Now;
 
-        node assay_root = new node(node.node_type.assay);
+        node assay_root = new node(node.node_type.assay_run);
         assay_root.read_assay_from_string(assay.Xml_data);
 
         assay_result assayResult = new assay_result();
@@ -576,8 +576,8 @@ namespace measure
     {
       assay_result connectResult = null;
       InstrumentError connectError = InstrumentError.Disconnected;
-      // Connect blocks, so it runs on its own thread while this thread waits in wait_user_click.
-      // The loop retries until it succeeds or a reset or exit is requested.
+      // Connect blocks, so it runs on its own thread while this thread waits for it, returning
+      // early on a reset or exit. The loop retries until it succeeds or a reset or exit is requested.
       Thread connectThread = new Thread(() =>
       {
         try
@@ -595,14 +595,16 @@ namespace measure
           RunLog("Instrument connect exception: " + e.Message);
         }
 
-        // Always signals, whether the connect succeeded, failed or threw, so that the waiting
-        // device thread wakes up. wait_user_click also returns early on reset or exit, and
-        // connectError is then read while the connect thread may still be running.
+        // Always signals, whether the connect succeeded, failed or threw. On reset or exit the
+        // wait below returns early, and connectError is then read while the connect thread may
+        // still be running.
         set_last_click(DeviceClick.ok);
       });
       connectThread.Start();
       
-      wait_user_click();
+      // The wait is on the thread itself: a connect that ends at once (the simulator's) signals
+      // before wait_user_click would start, and wait_user_click clears that click.
+      while (!connectThread.Join(1000) && !exit_loop && !do_reset) { }
 
       return connectError;
     }

@@ -2116,7 +2116,7 @@ namespace measure
 			this.run_started = System.DateTime.Now;
 			// A fresh run number and log file are created for every run. The tree is parsed from
 			// the assay's stored XML.
-			this.assay_tree = new node(node.node_type.assay);
+			this.assay_tree = new node(node.node_type.assay_run);
 
 			if (!this.get_run_number(out run_number))
 			{
@@ -2615,7 +2615,7 @@ namespace measure
         {
             //Call the instrument run function
             this.run_started = System.DateTime.Now;
-            node standby_assay_tree = new node(node.node_type.assay);
+            node standby_assay_tree = new node(node.node_type.assay_run);
 
             db.assayRow assay_row;
             assay.error aerror = this.assay_obj.get_assay(assay_id, out assay_row);

@@ -184,7 +184,7 @@ namespace measure
 
         private void StartAssay()
         {
-            node assayNode = new node(node.node_type.assay);
+            node assayNode = new node(node.node_type.assay_run);
 			// The assay is taken from the first chip that is not debug_multiplication and has an
 			// assay id. AssayIdMatchCheck has already made all non-dummy chips agree on it.
 			chip_params cp = asp.chip_tab.ToList<chip_params>().FirstOrDefault(p => (p.sample_type != e_sample_type.debug_multiplication) && (p.assay_id != ""));

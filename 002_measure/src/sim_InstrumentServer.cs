@@ -498,8 +498,11 @@ namespace measure {
 			return InstrumentError.Success;
 		}
 
+		/// <summary>
+		/// The heaters are at the chassis set temperature (tenths of a degree), as in standby.
+		/// </summary>
 		public InstrumentError GetHeaterTemperature(InstrumentHeaterId heater, out double temperature) {
-			temperature = 100.0;
+			temperature = m_settings.ChassisTemperature / 10.0;
 			return InstrumentError.Success;
 		}
 

@@ -84,6 +84,27 @@ namespace measure
             assayResultPanel1.Hide();
         }
 
+        /// <summary>
+        /// Under Mono a control that is hidden when its parent's window is made gets no window of
+        /// its own, and its InvokeRequired is then false on every thread, so the panels the device
+        /// thread shows (message, lot scan, sample info, results) would be built on that thread.
+        /// Their windows are made here, on the program's thread, with their parent's.
+        /// </summary>
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            CreateHandles(this);
+        }
+
+        private static void CreateHandles(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                IntPtr handle = c.Handle;
+                CreateHandles(c);
+            }
+        }
+
         private void StartPanelAndLabelVisible(bool isVisible)
         {
             startAssayLabel.Visible = isVisible;
