@@ -354,10 +354,11 @@ namespace measure
                 HandleLISReporting();
 
                 GetUcDevice().ZipLogFile(directories.assay_run_log_path);
-                GetUcDevice().ShowScreenResultsWithColors(strReportMtx);
                 ucDevice2.SaveAutomaticReport(directories.automatic_report_path + @"\Report-" + run_number + ".pdf", strReportMtx);
+                GetUcDevice().ShowScreenResultsWithColors(strReportMtx);
                 // This waits for the user to acknowledge the results before the queued call
-                // returns.
+                // returns. The results are shown only now, after the report is written: the wait
+                // forgets a click made before it starts.
                 wait_user_click();
             } catch (Exception e2) {
                 Program.LogError(e2);
