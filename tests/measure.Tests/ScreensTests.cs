@@ -298,13 +298,44 @@ namespace measure.Tests
                     Answer(program, DialogResult.OK);
 
                     Assert.Equal(spanish, LanguageResource.GetCurrentCulture);
-                    Properties.Settings.Default.Reload();
-                    Assert.Equal("es", Properties.Settings.Default.AppLanguage);
+                    // Stored in the user's settings, which the next start reads.
+                    Assert.Equal("es", new Properties.Settings().AppLanguage);
                 }
                 finally
                 {
                     LanguageResource.SetCulture(LanguageResource.cultures[0]);
                 }
+            }
+        }
+
+        [Fact]
+        public void AnInstrumentIsRenamed()
+        {
+            using (SimulatedInstrument instrument = new SimulatedInstrument())
+            {
+                RunningProgram program = instrument.Program;
+                instrument.LogIn("admin", "Admin123");
+                instrument.WaitFor(DeviceStatus.STANDBY);
+                string serial = instrument.Device.usbPortParams.instrument_serial_number;
+
+                // The saved LIS separator the screen shows (Mono's settings file can hold it empty).
+                Properties.Settings.Default.LisSeparatorChar = ';';
+                // Back on the main menu's tab.
+                program.OnUi(() => program.MainForm.Controls.OfType<Crownwood.DotNetMagic.Controls.TabControl>().Single().SelectedIndex = 0);
+                program.Click(program.MainForm.uc_main_menu1, "bt_settings");
+                ucSettings settings = Shown<ucSettings>(program);
+                program.Click(settings, "btnGeneralConfiguration");
+                ucGeneralConfiguration configuration = Shown<ucGeneralConfiguration>(program);
+                DataGridView names = (DataGridView)RunningProgram.Find(configuration, "dataGridView1");
+                // The connected instrument is listed under its stored name.
+                Assert.Equal(new object[] { Scalar("SELECT name FROM device WHERE serial_number = '" + serial + "'"), serial },
+                    program.OnUi(() => new[] { names[0, 0].Value, names[1, 0].Value }));
+                program.OnUi(() => names[0, 0].Value = "Lab A");
+                SetText(program, configuration, "lisExportFolderTextBox", Path.GetTempPath());
+                Ok(program, configuration);
+
+                Assert.True(SpinWait.SpinUntil(() => "Lab A".Equals(Scalar("SELECT name FROM device WHERE serial_number = '" + serial + "'")), 30000), "name stored");
+                Assert.True(SpinWait.SpinUntil(() => program.OnUi(() => instrument.Device.GetTabPage().Title) == "Lab A", 30000), "tab renamed");
             }
         }
 
