@@ -300,6 +300,8 @@ namespace measure.Tests
                     Assert.Equal(spanish, LanguageResource.GetCurrentCulture);
                     // Stored in the user's settings, which the next start reads.
                     Assert.Equal("es", new Properties.Settings().AppLanguage);
+                    // The settings the switch did not change are stored with their values.
+                    Assert.Equal(';', new Properties.Settings().LisSeparatorChar);
                 }
                 finally
                 {
@@ -318,8 +320,6 @@ namespace measure.Tests
                 instrument.WaitFor(DeviceStatus.STANDBY);
                 string serial = instrument.Device.usbPortParams.instrument_serial_number;
 
-                // The saved LIS separator the screen shows (Mono's settings file can hold it empty).
-                Properties.Settings.Default.LisSeparatorChar = ';';
                 // Back on the main menu's tab.
                 program.OnUi(() => program.MainForm.Controls.OfType<Crownwood.DotNetMagic.Controls.TabControl>().Single().SelectedIndex = 0);
                 program.Click(program.MainForm.uc_main_menu1, "bt_settings");

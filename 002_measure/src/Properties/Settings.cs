@@ -21,8 +21,15 @@ namespace measure.Properties {
             }
         }
         
+        // Mono writes a setting that still holds its default value as an empty value, which reads
+        // back as empty text, false or 0 at the next start; so each value is set to itself first.
+        // The defaults stand in the attributes of Settings.Designer.cs: Mono saves no user.config
+        // while app.config holds user settings values.
         public override void Save() {
             lock (this) {
+                foreach (global::System.Configuration.SettingsProperty p in Properties) {
+                    base[p.Name] = base[p.Name];
+                }
                 base.Save();
             }
         }
