@@ -239,6 +239,13 @@ namespace measure.Tests
             program.OnUi(() => RunningProgram.Find(login, "tbPassword").Text = "Admin123");
             program.Click(login, "btLogin");
             Assert.True(SpinWait.SpinUntil(() => !program.OnUi(() => login.Visible), 30000), "logged in");
+            PrepareFolders();
+            StoredRuns.AddLots();
+            return program;
+        }
+
+        static void PrepareFolders()
+        {
             Directory.GetFiles(directories.report_path, "*", SearchOption.AllDirectories).ToList().ForEach(File.Delete);
             // The program's folders are under Application.StartupPath, the test host's folder under
             // dotnet test: the templates and their cell map go there as the build puts them beside measure.exe.
@@ -249,8 +256,40 @@ namespace measure.Tests
                 File.Copy(template, Path.Combine(directories.report_templates_path, Path.GetFileName(template)), true);
             }
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Localisation", "template_cell_mapping.txt"), Path.Combine(directories.localisation_path, "template_cell_mapping.txt"), true);
-            StoredRuns.AddLots();
-            return program;
+        }
+
+        [Fact]
+        public void AFinishedRunOnTheSimulatorWritesItsPdfReportAndItsLisFile()
+        {
+            using (SimulatedInstrument instrument = new SimulatedInstrument())
+            {
+                PrepareFolders();
+                instrument.LogIn("admin", "Admin123");
+                // Lot 00001 of the shipped qualitative assay 01 and analyte 001 (as in DeviceTests).
+                SimulatedInstrument.SaveLot("100001010010000000999999500000000099999900099958");
+                instrument.UseTestRows(
+                    new object[] { "0000100011", 800, 1000, 0, 1000, 1000, 1000 },
+                    new object[] { "0000100021", 200, 1000, 0, 1000, 1000, 1000 },
+                    new object[] { "0000100031", 800, 1000, 0, 1000, 1000, 1000 },
+                    new object[] { "0000100041", 200, 1000, 0, 1000, 1000, 1000 });
+                instrument.WaitFor(DeviceStatus.STANDBY);
+                instrument.Start();
+                user_controls.AssayResultPanel results = instrument.Device.GetUcDevice().Controls.OfType<user_controls.AssayResultPanel>().Single();
+                Assert.True(SpinWait.SpinUntil(() => instrument.Program.OnUi(() => results.Visible), 30000), "results shown");
+                string run = new DatabaseContext(DatabaseConfig.db_connection_string).Assay_runs.Single(a => a.Assay_id == "01").Run_number;
+
+                List<string> texts = PdfTexts(Path.Combine(directories.automatic_report_path, "Report-" + run + ".pdf")).Select(t => t.Trim()).ToList();
+                Assert.Contains("Run number:".PadRight(20) + run, texts);
+                Assert.Equal(new[] { "+ POSITIVE", "- NEGATIVE", "+ POSITIVE", "- NEGATIVE" }, texts.Where(t => t.EndsWith("POSITIVE") || t.EndsWith("NEGATIVE")));
+
+                string lis = Path.Combine(directories.automatic_lis_report_path, LISFileWriter.ParseFilename(true, instrument.Device.instrument1, run));
+                string[][] lines = File.ReadAllLines(lis).Select(l => LisFields(l, Properties.Settings.Default.LisSeparatorChar)).ToArray();
+                Assert.Equal(new[] { "1", "2", "3", "4" }, lines.Select(l => l[4]));
+                Assert.All(lines, l => Assert.Equal(run, l[1]));
+
+                instrument.Program.Click(results, "buttonOk");
+                instrument.WaitFor(DeviceStatus.STANDBY);
+            }
         }
 
         [Fact]
