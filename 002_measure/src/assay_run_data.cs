@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Data.SqlServerCe;
 using log4net;
 using static measure.db;
@@ -34,40 +35,18 @@ namespace measure
 		{
 			try
 			{
-				table.Clear();
-				foreach (result r in result_list)
+				foreach (int chip in result_list.Select(r => r.chip).Distinct())
 				{
-					chip_dataRow chip_row = chip_data1.find_chip_data(run_row, r.chip);
+					chip_dataRow chip_row = chip_data1.find_chip_data(run_row, chip);
 					if (chip_row == null)
 						continue;
-					assay_run_dataRow t_row = table.Newassay_run_dataRow();
-					t_row.created_date = DateTime.Now;
-					t_row.updated_by = UserCredentials.userName;
-					t_row.updated_date = t_row.created_date;
-					t_row.assay_run_id = run_row.assay_run_id;
-					t_row.data_id = chip_row.chip_result_id;
-					t_row.valid_result = r.valid_result ? 1 : 0;
-					t_row.Signal = r.signal;
-					t_row.Cycle = r.cycle;
-					t_row.Chi = r.chip;
-					t_row.label_name = r.label_name;
-					t_row.Lab = r.label;
-					t_row.Block1 = r.block1;
-					t_row.Block2 = r.block2;
-					t_row.Block3 = r.block3;
-					t_row.Cic = r.cir;
-					t_row.Conveyor = r.conveyor;
-					t_row.Effi = r.effi;
-					t_row.EmF = r.emf;
-					t_row.Etime = r.etime;
-					t_row.ExF = r.exf;
-					t_row.Light = r.light;
-					t_row.Measure = r.measure;
-					t_row.Peltier = r.peltier;
-					t_row.Sealer = r.sealer;
-					table.Addassay_run_dataRow(t_row);
+					Database.DatabaseUtils.AddAssayRunDataObjects(new Database.Chip_data
+					{
+						Assay_run_id = run_row.assay_run_id,
+						Chip_result_id = chip_row.chip_result_id,
+						Chip_position = chip_row.chip_position
+					}, result_list);
 				}
-				adapter.Update(table);
 			}
 			catch (Exception e)
 			{
