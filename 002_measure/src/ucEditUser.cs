@@ -203,11 +203,6 @@ namespace measure
 
         private void delete_user()
         {
-            if (!row.Isbuiltin_accountNull() && row.builtin_account)
-            {
-                MessageBox.Show(this.Parent, LanguageResource.GetString("error_builtin_user"));
-                return;
-            }
             if (MessageBox.Show(this.Parent, LanguageResource.GetString("delete_user_question"),
                     LanguageResource.GetString("question"), MessageBoxButtons.YesNo,
                     MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) != DialogResult.Yes)
