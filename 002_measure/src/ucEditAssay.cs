@@ -798,7 +798,8 @@ namespace measure
                 {
                     string xml = "";
                     assay_tree.write_assay_to_string(ref xml);
-                    File.WriteAllText(save_file_dialog.FileName, xml);
+                    // The text declares utf-16, as written through a StringBuilder.
+                    File.WriteAllText(save_file_dialog.FileName, xml, System.Text.Encoding.Unicode);
                 }
                 catch (Exception ex)
                 {

@@ -126,6 +126,18 @@ namespace measure.Tests
                 MenuItem(program, editor, "copyToolStripMenuItem1", protocol);
                 MenuItem(program, editor, "pasteToolStripMenuItem1", run);
 
+                // Saved to a file, and below loaded from it into a new assay's editor.
+                string saved = Path.Combine(Path.GetTempPath(), "assay-" + Guid.NewGuid() + ".xml");
+                int nodes = program.OnUi(() => root.GetNodeCount(true));
+                Action<ucEditAssay, string, string> file = (on, button, action) =>
+                {
+                    program.Click(on, button);
+                    Form dialog = program.WaitForForm(f => f.GetType().Name == "DialogForm");
+                    program.OnUi(() => Descendants(dialog).OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = saved);
+                    program.OnUi(() => { Descendants(dialog).OfType<Button>().Single(b => b.Text.Replace("&", "") == action).PerformClick(); return 0; });
+                };
+                file(editor, "saveToFileButton", "Save");
+
                 SetText(program, editor, "assay_code", "11");
                 SetText(program, editor, "assay_name", "Goto and call");
                 Ok(program, editor);
@@ -148,6 +160,13 @@ namespace measure.Tests
                 Assert.Equal(new[] { node.node_type.goto_block, node.node_type.call }, new[] { readGoto.type, readCall.type });
                 Assert.Equal(new[] { "measure", "15" }, new[] { readGoto.get_attribute("target"), readGoto.get_attribute("heat_time") });
                 Assert.Equal(new[] { "P1", "40" }, new[] { readCall.get_attribute("protocol"), readCall.get_attribute("cycle_count") });
+
+                program.Click(manager, "btnNewAssay");
+                editor = Shown<ucEditAssay>(program);
+                file(editor, "loadToFileButton", "Open");
+                tree = (TreeView)RunningProgram.Find(editor, "tree");
+                Assert.True(SpinWait.SpinUntil(() => program.OnUi(() => tree.Nodes[0].GetNodeCount(true)) == nodes, 30000), "tree loaded");
+                File.Delete(saved);
             }
         }
 
