@@ -321,6 +321,10 @@ namespace measure.Tests
                     Assert.Equal("es", new Properties.Settings().AppLanguage);
                     // The settings the switch did not change are stored with their values.
                     Assert.Equal(';', new Properties.Settings().LisSeparatorChar);
+                    // The texts are the Spanish ones, and the English ones again after switching back.
+                    Assert.Equal("Iniciar sesión", LanguageResource.GetString("login"));
+                    LanguageResource.SetCulture(LanguageResource.cultures[0]);
+                    Assert.Equal("Log in", LanguageResource.GetString("login"));
                 }
                 finally
                 {
