@@ -95,7 +95,7 @@ namespace measure
             this.existingLotDataGridView.ReadOnly = true;
             this.existingLotDataGridView.RowHeadersVisible = false;
             this.existingLotDataGridView.RowHeadersWidthSizeMode = System.Windows.Forms.DataGridViewRowHeadersWidthSizeMode.DisableResizing;
-            this.existingLotDataGridView.RowTemplate.Height = 15;
+            this.existingLotDataGridView.RowTemplate.Height = 16;
             this.existingLotDataGridView.RowTemplate.ReadOnly = true;
             this.existingLotDataGridView.RowTemplate.Resizable = System.Windows.Forms.DataGridViewTriState.False;
             this.existingLotDataGridView.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
