@@ -57,6 +57,19 @@ namespace measure
             tlo.log.Error(e.Message + "\r\n" + e.StackTrace);
         }
 
+        /// <summary>
+        /// Opens a file or folder in the program the desktop gives it. Away from Windows that is
+        /// xdg-open, which Mono's own shell execute does not start, on the path with its
+        /// backslashes as slashes.
+        /// </summary>
+        public static void OpenWithDesktop(string path)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                System.Diagnostics.Process.Start(path);
+            else
+                System.Diagnostics.Process.Start("xdg-open", "\"" + path.Replace('\\', '/') + "\"");
+        }
+
         public static void LogInfo(string s)
         {
             if (tlo == null)

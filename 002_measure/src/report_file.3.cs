@@ -55,7 +55,7 @@ namespace measure
 			{
 				try	// Windows internal bug.  Sometimes the "Process" command fails randomly with nonsense error messages.
 				{
-					Process.Start(file_name);
+					Program.OpenWithDesktop(file_name);
 				}
 				catch (Exception ex)
 				{

@@ -572,7 +572,7 @@ namespace measure
             {
                 try
                 {
-                    System.Diagnostics.Process.Start(filename);
+                    Program.OpenWithDesktop(filename);
 
                 }
                 catch (Exception e)

@@ -111,7 +111,7 @@ namespace measure
         /// show the windos explorer with the report directory
         /// </summary>
         private void buttonShowReportFiles_Click(object sender, EventArgs e)
-        {System.Diagnostics.Process.Start(directories.report_path);
+        {Program.OpenWithDesktop(directories.report_path);
          }
 
         /// <summary>
