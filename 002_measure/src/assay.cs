@@ -168,7 +168,14 @@ namespace measure
             }
             else
             {
-                res = encryption.Decrypt(textFromFile, encryption.strKey);
+                try
+                {
+                    res = encryption.Decrypt(textFromFile, encryption.strKey);
+                }
+                catch
+                {
+                    return error.xml_read_failed;
+                }
             }
 
             stream = new StringReader(res);

@@ -234,6 +234,10 @@ namespace measure.Tests
                 Assert.Equal("12", id);
                 Assert.Equal(assay.error.ok, new assay(DatabaseConfig.db_connection_string, null).get_assay("12", out row));
                 Assert.Equal(new[] { "Exported", "one protocol", "<assay><protocol protocol_name=\"P1\" /></assay>" }, new[] { row.name, row.description, row.xml_data });
+
+                // A file that is not an assay export is refused as one that does not read.
+                File.WriteAllText(file, "not an assay");
+                Assert.Equal(assay.error.xml_read_failed, assays.read_assay_from_xml_file(file, out id));
             }
             finally
             {
