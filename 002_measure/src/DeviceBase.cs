@@ -998,7 +998,7 @@ namespace measure
     protected void SetSealedPositions()
     {
       bool[] sealedPositions = new bool[4];
-      // Every position starts as sealed. Only defined CARTRIDGE barcodes that are already in the
+      // Every position starts as sealed. Only defined dummy barcodes that are already in the
       // database are marked as not sealed.
       sealedPositions = sealedPositions.ToList().ConvertAll<bool>(b => true).ToArray();
 

@@ -11,7 +11,7 @@ namespace measure
     public partial class assay_run_data
     {
         /// <summary>
-        /// Kept only so existing references still compile; the type is marked obsolete.
+        /// What add_run_data returns.
         /// </summary>
         [Obsolete]
         public enum error { ok, record_not_found, db_exception };

@@ -55,7 +55,7 @@ namespace measure.LIS.AnalyteAdaptors
                 var analyteMap = RealTimeAssayResultParser.GetAnalyteMap(lot);
 
                 double[] ctList = null;
-                // Only Ct and lot-ratio reports need Ct values; for SimpleRv the list stays null
+                // Only Ct and RvCt reports need Ct values; for SimpleRv the list stays null
                 // and is never read.
                 if (analyteMap.reportType == RealTimeAssayResultParser.ReportType.Ct ||  analyteMap.reportType == RealTimeAssayResultParser.ReportType.RvCt ) {
                     ctList = GetCtList(lot, analyteMap);
