@@ -15,9 +15,6 @@ namespace measure
   /// </summary>
   public abstract partial class DeviceBase
   {
-    protected DateTime time_mark;
-    protected double estimated_time;
-
     public abstract void Run();
 
     /// in instrument thread context
@@ -66,66 +63,25 @@ namespace measure
 
     public bool run_assay(device.assay_start_type start_type)
     {
-      // Only the first existing chip that has a barcode starts the run, since one assay tree
-      // covers the whole rack. Returns false and ejects when no such chip exists.
-      chip_params cp = asp.chip_tab.FirstOrDefault(c => c.exists && !c.missing_barcode);
-      if (cp == null)
-      {
-        eject_chips();
-        return false;
-      }
-      run_assay(cp.assay_id, start_type);
+      run_assay_sequence_instrument(start_type);
       return true;
     }
 
     public error.error_code run_assay(string assay_id, device.assay_start_type start_type1)
     {
-      // A fresh run number and log file are created for every run. The tree is parsed from the
-      // assay's stored XML.
-      run_started = DateTime.Now;
-      run_number = DatabaseUtils.GetNextRunNumber();
-      GetUcDevice().CreateNewLogFile(run_number);
-
-      measure.Database.Assay assay = new DatabaseContext(DatabaseConfig.db_connection_string).Assays.FirstOrDefault(a => a.Assay_id == assay_id);
-      if (assay == null)
-      {
-        GetUcDevice().Message.ShowOk(LanguageResource.GetString("error_no_assay"));
-        return error.error_code.ok;
-      }
-      node assay_tree = new node(node.node_type.assay_run);
-      assay_tree.read_assay_from_string(assay.Xml_data);
-
-      // The remaining time counts down from the assay's last recorded duration, 3000 s when none
-      // is known.
-      estimated_time = assay_run.LastAssayDurationInSeconds(assay_id);
-      if (estimated_time == 0)
-        estimated_time = 3000;
-      time_mark = DateTime.Now;
-
-      run_status = DeviceAssayStatus.running;
-      assay_result assayResult;
-      error.error_code run_error = handle_run_assay_instrument(assay_tree, asp, out assayResult);
-      run_status = DeviceAssayStatus.idle;
-      handle_result(assayResult, run_error, error.error_msg(run_error));
+      // Run takes the assay from the chips' barcodes.
+      run_assay_sequence_instrument(start_type1);
       return error.error_code.ok;
     }
 
     public error.error_code handle_run_assay_instrument(node assay_tree, assay_params asp, out assay_result assayResult)
     {
-      Program.TLOInstance.audit1.Info(LanguageResource.GetString("assay_run_started") + " " + usbPortParams.name);
-      RunLog("Assay run started in " + usbPortParams.name);
-
       assayResult = new assay_result();
       assayResult.assay_run_id = this.run_number;
-      InstrumentError device_error1 = instrument1.RunAssay(assay_tree, assayResult);
-      error.error_code run_error = device_error1 == InstrumentError.Success ? error.error_code.ok : error.error_code.device_error;
-
-      Program.TLOInstance.audit1.Info(LanguageResource.GetString("assay_run_stopped_result") + " " + usbPortParams.name + " " + device_error(device_error1, usbPortParams.name));
-      RunLog("Assay run finished, result: " + device_error(device_error1, usbPortParams.name));
-      return run_error;
+      return instrument1.RunAssay(assay_tree, assayResult) == InstrumentError.Success ? error.error_code.ok : error.error_code.device_error;
     }
 
-    //The method that deals with the result of the assay.
+    //Device2 deals with the result of its assay in AssayResultHandler.
     public void handle_result(assay_result assayResult, error.error_code error1, string error_msg)
     {
     }
@@ -136,13 +92,12 @@ namespace measure
       GetUcDevice().AutosaveSampleInfo();
     }
 
-    //Update the remaining run time, based on how much time has passed since the beginning of the assay
+    //The remaining run time: the assay's last recorded duration less the time since the run started
     public double remaining_assay_time_s()
     {
-      double t_remaining = estimated_time - (DateTime.Now - time_mark).TotalSeconds;
-      if (t_remaining < 0.0)
-        t_remaining = 0.0;
-      return t_remaining;
+      if (GetDeviceStatus() != DeviceStatus.RUNNING)
+        return 0.0;
+      return Math.Max(0.0, assay_run.LastAssayDurationInSeconds(asp.chip_tab.First(c => !string.IsNullOrEmpty(c.assay_id)).assay_id) - (DateTime.Now - run_started).TotalSeconds);
     }
 
     public bool port_active()
@@ -304,25 +259,21 @@ namespace measure
       }
 
       RunLog("adding multiplex independent test assays");
-      chipParams.ma_interpretation = assay.e_multiplex_assay_interpretation.independent;
       test_data.get_test_data_multiplex_independent(out chipParams, out test_list_mpx);
       SetTestChip(chipParams, "11", "00011");
       add_test_data_to_db_multiplex_sub(test_list_mpx);
 
       RunLog("adding multiplex both must be positive test assays");
-      chipParams.ma_interpretation = assay.e_multiplex_assay_interpretation.both_positive;
       test_data.get_test_data_multiplex_both_positive(out chipParams, out test_list_mpx);
       SetTestChip(chipParams, "12", "00012");
       add_test_data_to_db_multiplex_sub(test_list_mpx);
 
       RunLog("adding multiplex both must be positive special test assays");
-      chipParams.ma_interpretation = assay.e_multiplex_assay_interpretation.both_special;
       test_data.get_test_data_multiplex_either_positive(out chipParams, out test_list_mpx);
       SetTestChip(chipParams, "13", "00013");
       add_test_data_to_db_multiplex_sub(test_list_mpx);
 
       RunLog("adding multiplex either must be positive test assays");
-      chipParams.ma_interpretation = assay.e_multiplex_assay_interpretation.either_positive;
       test_data.get_test_data_multiplex_either_positive(out chipParams, out test_list_mpx);
       SetTestChip(chipParams, "14", "00014");
       add_test_data_to_db_multiplex_sub(test_list_mpx);
