@@ -1,20 +1,18 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using measure.conclusions;
 
 namespace measure
 {
     /// <summary>
-    /// Manual sample info screen of the older device class: per chip position the lot number, the
-    /// sample name and a QC mark, filled from the barcodes and read back into the chip params.
+    /// Manual sample info screen of the older device class: per chip position the lot number and the
+    /// sample name, filled from the barcodes and read back into the chip params.
     /// </summary>
     public class ucManualSampleIDInfo : UserControl
     {
         private const int chipCount = 4;
         private readonly TextBox[] lotBoxes = new TextBox[chipCount];
         private readonly TextBox[] sampleNameBoxes = new TextBox[chipCount];
-        private readonly ComboBox[] qcBoxes = new ComboBox[chipCount];
         private readonly user_controls.ucOkCancel ucOkCancel1 = new user_controls.ucOkCancel();
 
         public ucManualSampleIDInfo()
@@ -24,16 +22,12 @@ namespace measure
                 Controls.Add(new Label() { Text = (i + 1).ToString() + ".", Location = new Point(10, 15 + i * 40), Size = new Size(30, 25) });
                 lotBoxes[i] = new TextBox() { Location = new Point(45, 12 + i * 40), Size = new Size(90, 25), MaxLength = 5 };
                 sampleNameBoxes[i] = new TextBox() { Location = new Point(145, 12 + i * 40), Size = new Size(300, 25), MaxLength = 50 };
-                qcBoxes[i] = new ComboBox() { Location = new Point(455, 12 + i * 40), Size = new Size(80, 25), DropDownStyle = ComboBoxStyle.DropDownList };
-                qcBoxes[i].Items.AddRange(new object[] { "", "QC+", "QC-" });
                 Controls.Add(lotBoxes[i]);
                 Controls.Add(sampleNameBoxes[i]);
-                Controls.Add(qcBoxes[i]);
             }
             ucOkCancel1.Location = new Point(250, 180);
             Controls.Add(ucOkCancel1);
             Size = new Size(560, 230);
-            set_qc();
         }
 
         private void InvokeAction(Action a)
@@ -76,7 +70,7 @@ namespace measure
             InvokeAction(() =>
             {
                 for (int i = 0; i < chipCount; i++)
-                    lotBoxes[i].Enabled = sampleNameBoxes[i].Enabled = qcBoxes[i].Enabled = i < n_chips && chip_bcs.bc_tab[i].exists;
+                    lotBoxes[i].Enabled = sampleNameBoxes[i].Enabled = i < n_chips && chip_bcs.bc_tab[i].exists;
             });
         }
 
@@ -100,9 +94,11 @@ namespace measure
             });
         }
 
+        /// <summary>
+        /// This screen has no QC marks to set.
+        /// </summary>
         public void set_qc()
         {
-            InvokeAction(() => Array.ForEach(qcBoxes, b => b.SelectedIndex = 0));
         }
 
         public void get_chip_info(int n_chips, chip_params[] chip_tab, chip_barcodes chip_bcs)
@@ -114,8 +110,6 @@ namespace measure
                     chip_bcs.bc_tab[i].lot_number = chip_tab[i].lot_id = lotBoxes[i].Text.Trim();
                     chip_tab[i].sample_name = sampleNameBoxes[i].Text;
                     chip_tab[i].manual_sample_info = true;
-                    if (qcBoxes[i].SelectedIndex > 0)
-                        chip_tab[i].user_sample_type = qcBoxes[i].SelectedIndex == 1 ? e_user_sample_type.positive_ctrl : e_user_sample_type.negative_ctrl;
                 }
             });
         }
