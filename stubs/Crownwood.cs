@@ -9,14 +9,7 @@ namespace Crownwood.DotNetMagic.Controls
 {
     public enum OfficeStyle
     {
-        SoftWhite,
-        LightWhite,
-        DarkWhite,
-        SoftEnhanced,
-        LightEnhanced,
-        DarkEnhanced,
-        Light,
-        Dark
+        DarkWhite = 2
     }
 
     public class TabControl : System.Windows.Forms.TabControl

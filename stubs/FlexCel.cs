@@ -1,5 +1,5 @@
 // Stand-in for FlexCel (TMS FlexCel Studio for .NET: FlexCel.Core, FlexCel.XlsAdapter, FlexCel.Render,
-// FlexCel.Pdf, FlexCel.Report), a commercial spreadsheet engine that can't be had here.
+// FlexCel.Pdf), a commercial spreadsheet engine that can't be had here.
 // XlsFile reads and writes real .xls files through NPOI (HSSF); FlexCelPdfExport writes a real PDF
 // of the active sheet's cells through PDFsharp (fonts: Debian's DejaVu files); FlexCelPrintDocument
 // is a PrintDocument drawing the same pages. Only the members the projects call are here; all
@@ -22,9 +22,9 @@ namespace FlexCel.Core
 
     public enum TFlxBorderStyle { None, Thin, Medium, Dashed, Dotted, Thick, Double, Hair }
 
-    public enum TXlsSheetVisible { Visible, Hidden, VeryHidden }
+    public enum TXlsSheetVisible { Visible, Hidden }
 
-    public enum TObjectType { Undefined, Group, Line, Rectangle, Oval, Arc, Chart, Text, Button, Picture, Polygon, CheckBox, OptionButton, Edit, Label, Dialog, Spinner, ScrollBar, ListBox, GroupBox, ComboBox, Comment, MicrosoftOfficeDrawing }
+    public enum TObjectType { Undefined, Group, Rectangle, Chart, Text, Picture, Polygon, Comment }
 
     public class TFlxFont
     {
@@ -104,7 +104,6 @@ namespace FlexCel.Core
     {
         internal List<TShapeProperties> children = new List<TShapeProperties>();
         public string ObjectPath;
-        public string ShapeName;
         public TObjectType ObjectType;
 
         public int ChildrenCount
@@ -192,8 +191,7 @@ namespace FlexCel.Core
         public abstract string ActiveSheetByName { get; set; }
         public abstract string SheetName { get; set; }
         public abstract string ActiveFileName { get; }
-        public abstract bool AllowOverwritingFiles { get; set; }
-        public abstract TXlsSheetVisible SheetVisible { get; set; }
+        public abstract TXlsSheetVisible SheetVisible { set; }
         public abstract TProtection Protection { get; }
 
         public abstract void SetCellValue(int row, int col, object value);
@@ -248,15 +246,12 @@ namespace FlexCel.XlsAdapter
                 Workbook = new HSSFWorkbook(fs);
             }
             this.fileName = fileName;
-            AllowOverwritingFiles = allowOverwritingFiles;
         }
 
         internal ISheet Sheet
         {
             get { return Workbook.GetSheetAt(activeSheet - 1); }
         }
-
-        public override bool AllowOverwritingFiles { get; set; }
 
         public override int ActiveSheet
         {
@@ -290,17 +285,7 @@ namespace FlexCel.XlsAdapter
 
         public override TXlsSheetVisible SheetVisible
         {
-            get
-            {
-                if (Workbook.IsSheetVeryHidden(activeSheet - 1)) return TXlsSheetVisible.VeryHidden;
-                return Workbook.IsSheetHidden(activeSheet - 1) ? TXlsSheetVisible.Hidden : TXlsSheetVisible.Visible;
-            }
-            set
-            {
-                SheetState state = value == TXlsSheetVisible.Visible ? SheetState.Visible
-                    : value == TXlsSheetVisible.Hidden ? SheetState.Hidden : SheetState.VeryHidden;
-                Workbook.SetSheetHidden(activeSheet - 1, state);
-            }
+            set { Workbook.SetSheetHidden(activeSheet - 1, value == TXlsSheetVisible.Visible ? SheetState.Visible : SheetState.Hidden); }
         }
 
         public override TProtection Protection
@@ -635,7 +620,6 @@ namespace FlexCel.XlsAdapter
         {
             TShapeProperties p = new TShapeProperties();
             p.ObjectPath = path;
-            p.ShapeName = shape.ShapeName ?? "";
             p.ObjectType = shape is HSSFComment ? TObjectType.Comment
                 : shape is HSSFTextbox ? TObjectType.Text
                 : shape is HSSFPicture ? TObjectType.Picture
@@ -698,13 +682,9 @@ namespace FlexCel.XlsAdapter
             }
         }
 
-        /// <summary>Writes the workbook; an existing file is replaced only when AllowOverwritingFiles is set.</summary>
+        /// <summary>Writes the workbook; an existing file is replaced.</summary>
         public override void Save(string fileName)
         {
-            if (!AllowOverwritingFiles && File.Exists(fileName))
-            {
-                throw new IOException("File \"" + fileName + "\" already exists.");
-            }
             using (FileStream fs = new FileStream(fileName, FileMode.Create, FileAccess.Write))
             {
                 Workbook.Write(fs);
@@ -721,7 +701,7 @@ namespace FlexCel.Pdf
     /// <summary>Serves Debian's DejaVu Sans files (fonts-dejavu-core) for every font the sheets name.</summary>
     public class DejaVuFontResolver : IFontResolver
     {
-        public static string FontFolder = "/usr/share/fonts/truetype/dejavu";
+        private static string FontFolder = "/usr/share/fonts/truetype/dejavu";
 
         static readonly object sync = new object();
 
@@ -747,14 +727,6 @@ namespace FlexCel.Pdf
         {
             return File.ReadAllBytes(Path.Combine(FontFolder, faceName + ".ttf"));
         }
-    }
-}
-
-namespace FlexCel.Report
-{
-    /// <summary>Template-driven report runs are not used by the projects; the namespace is imported only.</summary>
-    public static class ReportNamespace
-    {
     }
 }
 

@@ -30,13 +30,11 @@ namespace Microsoft.SharePoint.Client
     {
         internal readonly List<ListItem> pending = new List<ListItem>();
 
-        public string Url { get; private set; }
         public ICredentials Credentials { get; set; }
         public Web Web { get; private set; }
 
         public ClientContext(string webFullUrl)
         {
-            Url = webFullUrl;
             Web = new Web(this);
         }
 
@@ -45,7 +43,7 @@ namespace Microsoft.SharePoint.Client
         {
             int count = pending.Count;
             pending.Clear();
-            throw new WebException("SharePoint site \"" + Url + "\" cannot be reached: no SharePoint server is available to this build ("
+            throw new WebException("The SharePoint site cannot be reached: no SharePoint server is available to this build ("
                 + count + " queued list item change(s) not sent).", WebExceptionStatus.ConnectFailure);
         }
 
@@ -76,7 +74,7 @@ namespace Microsoft.SharePoint.Client
 
         public List GetByTitle(string title)
         {
-            return new List(context, title);
+            return new List(context);
         }
     }
 
@@ -87,12 +85,10 @@ namespace Microsoft.SharePoint.Client
     public class List
     {
         readonly ClientContext context;
-        public string Title { get; private set; }
 
-        internal List(ClientContext context, string title)
+        internal List(ClientContext context)
         {
             this.context = context;
-            Title = title;
         }
 
         public ListItem AddItem(ListItemCreationInformation parameters)
@@ -113,7 +109,6 @@ namespace Microsoft.SharePoint.Client
 
         public object this[string fieldName]
         {
-            get { return fieldValues[fieldName]; }
             set { fieldValues[fieldName] = value; }
         }
 

@@ -383,11 +383,7 @@ namespace System.Data.SqlServerCe
     [Flags]
     public enum ResultSetOptions
     {
-        None = 0,
-        Updatable = 1,
-        Scrollable = 2,
-        Sensitive = 4,
-        Insensitive = 8
+        Scrollable = 2
     }
 
     // Reads one row at a time from SQLite's reader; each getter converts the row's value to the

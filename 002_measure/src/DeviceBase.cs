@@ -5,7 +5,6 @@ using System.Globalization;
 using System.Threading;
 using System.Text;
 using FlexCel.Core;
-using FlexCel.Report;
 using FlexCel.XlsAdapter;
 using FlexCel.Render;
 using System.Data;

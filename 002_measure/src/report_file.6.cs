@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
 using FlexCel.Core;
-using FlexCel.Report;
 using measure.conclusions;
 using System.Data.SqlServerCe;
 using measure;
