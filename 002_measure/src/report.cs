@@ -1031,11 +1031,13 @@ namespace measure
 
                             // A report_file that is full is saved at once and dropped from the
                             // list. The next matching row then makes get_report_file create a new
-                            // file with the same type, assay type and lot.
+                            // file with the same type, assay type and lot. Its name takes the part
+                            // number after the run number, so a later part of the same run does
+                            // not replace it.
                             if (rf.too_many_rows(rat))
                             {
                                 // save and remove page
-                                rf.save_and_close(start_viewer, run_number, auto_print);
+                                rf.save_and_close(start_viewer, run_number + "-" + (full_report_files.Count + 1), auto_print);
                                 report_file_list.Remove(rf);
                                 full_report_files.Add(rf);
                                 rf = null;
