@@ -14,7 +14,8 @@ namespace measure.Tests
     /// <summary>
     /// Plays the instrument's end of the packet link on a listed FTDI device: checks each
     /// command's CRC, answers with the counter and reply size the command expects, and keeps the
-    /// assay instructions it is sent. Addresses asked for are answered with the function number.
+    /// assay instructions it is sent; an added one is answered with the program counter after it.
+    /// Addresses asked for are answered with the function number.
     /// </summary>
     class InstrumentDouble : FTDI
     {
@@ -56,7 +57,7 @@ namespace measure.Tests
                 if (function == 254)
                     Program[args[0] + 256 * args[1]] = args.Skip(2).ToArray();
                 if (function == 246 || function == 250)
-                    value = (uint)Program.Count - (function == 246 ? 1u : 0u);
+                    value = (uint)Program.Count;
                 if (function == 254)
                     value = (uint)(args[0] + 256 * args[1]);
                 reply.Add(0);

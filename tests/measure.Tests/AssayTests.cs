@@ -44,6 +44,16 @@ namespace measure.Tests
                 Assert.Equal(0, device.BadCommands);
                 Assert.True(program.Count > 100);
                 Assert.All(program, i => Assert.True(i[0] <= (byte)AssayOpCode.Exit || i[0] == (byte)AssayArgType.Immediate));
+                // Every jump to an address has been given its destination in place of the placeholder's 0,
+                // but the calls of the routines the instrument session lays down ahead of the parse
+                // (exception handler, block and sealing routines): each after the move of its return
+                // address, the next slot.
+                for (int n = 1; n < program.Count; n++)
+                {
+                    bool call = program[n - 1].Take(7).SequenceEqual(new byte[] { (byte)AssayOpCode.Move, (byte)AssayArgType.Immediate, 4 }.Concat(BitConverter.GetBytes(n + 1)));
+                    if ((program[n][0] == (byte)AssayOpCode.Jump || program[n][0] == (byte)AssayOpCode.JumpTrue) && program[n].Length == 5)
+                        Assert.True(call || BitConverter.ToUInt16(program[n], 3) != 0, "jump at " + n);
+                }
                 // Sealing sets the four seal-position registers from the mask, and no others.
                 var seals = program.Where(i => i.Length == 5 && i[0] == (byte)AssayOpCode.Move && i[4] >= (byte)AssayRegister.SealPos0 && i[4] < (byte)AssayArgType.RegCount);
                 Assert.Equal(new byte[] { 1, 0, 1, 1 }, seals.Select(i => i[3]));

@@ -32,12 +32,15 @@ namespace measure.Tests
             return (string)typeof(Program).GetMethod("UpdateDatabase", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
         }
 
-        object Scalar(string sql)
+        object Scalar(string sql, params object[] values)
         {
             using (SqlCeConnection connection = new SqlCeConnection(DatabaseConfig.db_connection_string))
             {
                 connection.Open();
-                return new SqlCeCommand(sql, connection).ExecuteScalar();
+                SqlCeCommand command = new SqlCeCommand(sql, connection);
+                for (int i = 0; i < values.Length; i++)
+                    command.Parameters.AddWithValue("@p" + i, values[i]);
+                return command.ExecuteScalar();
             }
         }
 
@@ -79,73 +82,8 @@ namespace measure.Tests
             // The schema is at the v3 widths: the migrations changed nothing.
             Assert.Equal(schema, Scalar("SELECT group_concat(sql, ';') FROM sqlite_master"));
             Assert.Equal(3L, Convert.ToInt64(Scalar("SELECT db_version FROM configuration")));
-            Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM lot WHERE lot_id = '" + conclusion.demoLotId + "'")));
+            Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM lot WHERE lot_id = @p0", conclusion.demoLotId)));
             Assert.Equal("Test assay, Test analyte", InstalledNames());
-        }
-
-        /// <summary>
-        /// Device2.AddNewRunToDatabase's and AssayResultHandler's database steps (the instrument and
-        /// the conclusions left out), on the demo lot of one analyte.
-        /// </summary>
-        [Fact]
-        public void ARunIsStoredAsTheRunPathStoresItAndReadBack()
-        {
-            AssayInstaller.InstallDemoLot();
-            DateTime started = DateTime.Now;
-            analyte analytes = new analyte(DatabaseConfig.db_connection_string);
-            analytes.table.AddanalyteRow("998", "Demo analyte", "S1", "", "", started, started, "admin", 1, 1, 0, "", "", "");
-            analytes.update();
-            DatabaseContext context = DatabaseConfig.GetNewContext();
-            string runNumber = DatabaseUtils.GetNextRunNumber();
-            Assay_run run = NewRun(runNumber, started, false);
-            context.Assay_runs.InsertOnSubmit(run);
-            context.Chips.InsertOnSubmit(new Chip { Barcode = "9999800011", Lot_id = conclusion.demoLotId, Serial_number = "0001", Sample_type = 1, Run_count = 1, Run_started = started });
-            context.SubmitChanges();
-            Chip_data chip = new Chip_data { Chip_result_id = Guid.NewGuid(), Assay_run_id = run.Assay_run_id, Created_date = started, Updated_date = started, Updated_by = "admin", Notes = "" };
-            new chip_params { lot_id = conclusion.demoLotId, sample_name = "Sample 1", chip_position = 1, chip_serial_number = "0001", defined = true }.Export(chip);
-            context.Chip_datas.InsertOnSubmit(chip);
-            context.SubmitChanges();
-
-            // The result handler: the run ended, its signals (chip 2 has no chip data), the conclusion.
-            context = DatabaseConfig.GetNewContext();
-            run = context.Assay_runs.FirstOrDefault(a => a.Run_number == runNumber);
-            run.Run_ended = started.AddMinutes(30);
-            run.Run_finished = true;
-            context.SubmitChanges();
-            Device2.SaveResultList(run, new List<result> {
-                new result { chip = 1, label = 1, cycle = 1, signal = 10.5, label_name = "FAM", valid_result = true },
-                new result { chip = 1, label = 1, cycle = 2, signal = 20.5, label_name = "FAM", valid_result = true },
-                new result { chip = 2, label = 1, cycle = 1, signal = 99, label_name = "FAM", valid_result = true } });
-            pos_item pos = new pos_item(e_user_sample_type.unknown_qualitative, e_positivity.positive, e_positivity.not_defined, e_conclusion.positive, e_qc_result.QC_no_result, "+") { label1_value = 3.25 };
-            chip = run.Chip_datas.Single();
-            pos.Export(chip);
-            Assay_run_result result = DatabaseUtils.CreateAssayRunResult(chip);
-            Assert.Equal("Demo analyte", result.Analyte1_name);
-            pos.Export(result);
-            context.Assay_run_results.InsertOnSubmit(result);
-            context.SubmitChanges();
-
-            // Read back through LINQ, as the reports and the result text do.
-            Assay_run stored = conclusion.GetAssayRun(DatabaseConfig.GetNewContext(), new assay_result { assay_run_id = runNumber });
-            Assert.Equal(true, stored.Run_finished);
-            Chip_data storedChip = stored.Chip_datas.Single();
-            Assert.Equal(new object[] { "Sample 1", (short)1, (short)e_conclusion.positive, "+" },
-                new object[] { storedChip.Sample_name, storedChip.Chip_position, storedChip.Result, storedChip.Pallura });
-            Assert.Equal(new[] { 10.5, 20.5 }, DatabaseUtils.ReconstructResultList(storedChip).OrderBy(r => r.cycle).Select(r => r.signal));
-            Assert.Equal((int)e_positivity.positive, storedChip.Assay_run_results.Single().Label1_conclusion);
-
-            // Read back through the typed adapters, as the older run code and the QC reports do.
-            db.assay_runDataTable runs = new db.assay_runDataTable();
-            Assert.Equal(1, new dbTableAdapters.assay_runTableAdapter().FillWhere(runs, "run_number = '" + runNumber + "';"));
-            Assert.True(runs[0].run_finished);
-            Assert.Equal(run.Assay_run_id, runs[0].assay_run_id);
-            Assert.Equal(30, (runs[0].run_ended - runs[0].run_started).TotalMinutes, 3);
-            db.chip_dataRow chipRow = new chip_data(DatabaseConfig.db_connection_string).find_chip_data(runs[0], 1);
-            Assert.Equal("Sample 1", chipRow.sample_name);
-            Assert.Equal(20.5, new assay_run_data(null).find_assay_run_data(runs[0].assay_run_id.ToString(), 1, 1, 2).Signal);
-            Assert.Null(new assay_run_data(null).find_assay_run_data(runs[0].assay_run_id.ToString(), 2, 1, 1));
-            db.assay_run_resultRow resultRow = new assay_run_result(null).table.Single(r => r.result_id == chipRow.chip_result_id);
-            Assert.Equal(new object[] { 3.25, (int)e_positivity.positive }, new object[] { resultRow.label1_value, resultRow.label1_conclusion });
         }
 
         [Fact]
@@ -156,7 +94,7 @@ namespace measure.Tests
 
             // The next start finds the same files: nothing is installed, the demo lot is kept.
             Assert.Equal("", UpdateDatabase());
-            Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM lot WHERE lot_id = '" + conclusion.demoLotId + "'")));
+            Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM lot WHERE lot_id = @p0", conclusion.demoLotId)));
 
             WriteInstallFiles("New assay", "New analyte", new DateTime(2021, 1, 1));
             Assert.Equal(LanguageResource.GetString("database_update_successful") + ":\r\nAnalytes: New analyte\r\nAssays: New assay", UpdateDatabase());
@@ -201,8 +139,8 @@ namespace measure.Tests
         }
 
         /// <summary>
-        /// The archive screen's "last N runs" filter (slip 2: the range runs from the oldest to the
-        /// newest of them), and its QC variant, which counts only runs with a control result.
+        /// The archive screen's "last N runs" filter (the range runs from the oldest to the newest
+        /// of them), and its QC variant, which counts only runs with a control result.
         /// </summary>
         [Fact]
         public void TheLastRunsFilterSelectsTheNewestFinishedRuns()

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Data.SqlServerCe;
 using System.IO;
@@ -7,6 +8,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using measure.conclusions;
+using measure.LIS;
 using measure.Localisation;
 using measure.user_controls;
 using Xunit;
@@ -127,12 +129,15 @@ namespace measure.Tests
             while (!SpinWait.SpinUntil(() => !shown(), 2000));
         }
 
-        public int Count(string sql)
+        public int Count(string sql, params object[] values)
         {
             using (SqlCeConnection connection = new SqlCeConnection("Data Source = " + Program.Database))
             {
                 connection.Open();
-                return Convert.ToInt32(new SqlCeCommand(sql, connection).ExecuteScalar());
+                SqlCeCommand command = new SqlCeCommand(sql, connection);
+                for (int i = 0; i < values.Length; i++)
+                    command.Parameters.AddWithValue("@p" + i, values[i]);
+                return Convert.ToInt32(command.ExecuteScalar());
             }
         }
 
@@ -207,7 +212,19 @@ namespace measure.Tests
                 Assert.Equal(800, instrument.Count("SELECT d.signal FROM assay_run_data d JOIN chip_data c ON c.chip_result_id = d.data_id " +
                     "WHERE c.chip_position = 1 AND d.lab = 1 AND d.cycle = 1"));
                 Assert.Equal(new[] { e_conclusion.positive, e_conclusion.negative, e_conclusion.borderline, e_conclusion.pcr_inhibition },
-                    Enumerable.Range(1, 4).Select(p => (e_conclusion)instrument.Count("SELECT result FROM chip_data WHERE chip_position = " + p)).ToArray());
+                    Enumerable.Range(1, 4).Select(p => (e_conclusion)instrument.Count("SELECT result FROM chip_data WHERE chip_position = @p0", p)).ToArray());
+
+                // The run's PDF report and LIS file are written before the results are shown.
+                string run = new Database.DatabaseContext(DatabaseConfig.db_connection_string).Assay_runs.Single().Run_number;
+                List<string> texts = ReportTests.PdfTexts(Path.Combine(directories.automatic_report_path, "Report-" + run + ".pdf")).Select(t => t.Trim()).ToList();
+                Assert.Contains("Run number:".PadRight(20) + run, texts);
+                // Each chip's result follows its analyte, Target.
+                Assert.Equal(new[] { "+ POSITIVE", "- NEGATIVE", "? BORDERLINE", "! PCR INHIBITION" }, texts.Where((t, i) => i > 0 && texts[i - 1] == "Target"));
+                string lis = Path.Combine(directories.automatic_lis_report_path, LISFileWriter.ParseFilename(true, instrument.Device.instrument1, run));
+                string[][] lines = File.ReadAllLines(lis).Select(l => ReportTests.LisFields(l, Properties.Settings.Default.LisSeparatorChar)).ToArray();
+                // A line a chip of a valid conclusion: not the PCR-inhibited chip 4.
+                Assert.Equal(new[] { "1", "2", "3" }, lines.Select(l => l[4]));
+                Assert.All(lines, l => Assert.Equal(run, l[1]));
 
                 instrument.Program.Click(results, "buttonOk");
                 instrument.WaitFor(DeviceStatus.STANDBY);

@@ -101,25 +101,6 @@ namespace measure.Tests
         }
 
         [Fact]
-        public void TestQueryListsTheSignalsOfEachWholeChipOfTheFinishedRuns()
-        {
-            SignalParser p = new SignalParser();
-            GEDatabaseAdapter assayAdapter = new GEDatabaseAdapter();
-            assayAdapter.SetTopRowCount(600);
-            assayAdapter.AddColumn("assay_run.run_number");
-            p.Run(assayAdapter, db.ConnectionString);
-            DataTable table = p.GetResultTable(new string[] { "run_number", "chip_result_id" });
-
-            Assert.Equal(new[] { "12-01", "12-01", "12-02" }, table.Rows.Cast<DataRow>().Select(r => (string)r["run_number"]));
-            for (int chip = 0; chip < 3; chip++)
-                for (int i = 0; i < 11; i++)
-                    Assert.Equal(chipSignals[chip][i], double.Parse((string)table.Rows[chip][2 + i]), 3);
-            // The chip with five rows is left out as invalid; the first run holds two chips.
-            Assert.Equal(5, p.invalidChips.Single().Length);
-            Assert.Equal(2, p.GetChipCount(p.mainTable.Rows[0]));
-        }
-
-        [Fact]
         public void MainFormOpensAndItsTestQueryFillsTheTextBox()
         {
             Type program = typeof(MainForm).Assembly.GetType("Belnetor.DatabaseMiner.Program");
@@ -131,10 +112,13 @@ namespace measure.Tests
                 string[] lines = ((TextBox)typeof(MainForm).GetField("textBox1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form))
                     .Text.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
 
+                // The chip with five rows is left out as invalid.
                 Assert.Equal("ROW COUNT: 3", lines[0]);
-                Assert.Equal(4, lines.Length);
-                Assert.StartsWith("12-02|", lines[3]);
-                Assert.Equal(13, lines[3].Split('|').Length);
+                string[][] rows = lines.Skip(1).Select(l => l.Split('|')).ToArray();
+                Assert.Equal(new[] { "12-01", "12-01", "12-02" }, rows.Select(r => r[0]));
+                for (int chip = 0; chip < 3; chip++)
+                    for (int i = 0; i < 11; i++)
+                        Assert.Equal(chipSignals[chip][i], double.Parse(rows[chip][2 + i]), 3);
             }
         }
 

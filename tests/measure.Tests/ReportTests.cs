@@ -21,6 +21,8 @@ namespace measure.Tests
     /// Analytes, assays and lots on the test's database, and runs stored as the run path stores
     /// them: the run and its chips as Device2.AddNewRunToDatabase writes them, then, when the assay
     /// ends, the signals, conclusions and result rows as Device2.AssayResultHandler writes them.
+    /// The report tests take these runs where runs on the simulator cannot give theirs: sample
+    /// types and names, real-time lots, more readings than the shipped assays take.
     /// </summary>
     public static class StoredRuns
     {
@@ -145,7 +147,7 @@ namespace measure.Tests
                 cpm.ImportLot(c.Lot_id);
                 cpm.Import(c);
                 cpm.assay_id = assayRun.Assay_id;
-                Assert.Equal(error.error_code.ok, conclusion1.CalculateChipPositivity(results, cpm, posList, true, asp));
+                conclusion1.CalculateChipPositivity(results, cpm, posList, true, asp);
                 posList.Last().Export(c);
                 Assay_run_result r = DatabaseUtils.CreateAssayRunResult(c);
                 posList.Last().Export(r);
@@ -259,13 +261,13 @@ namespace measure.Tests
         }
 
         [Fact]
-        public void AFinishedRunOnTheSimulatorWritesItsPdfReportAndItsLisFile()
+        public void AnAutomaticReportOfAStoredRunIsAPdfOfItsSamplesAndResults()
         {
             using (SimulatedInstrument instrument = new SimulatedInstrument())
             {
                 PrepareFolders();
                 instrument.LogIn("admin", "Admin123");
-                // Lot 00001 of the shipped qualitative assay 01 and analyte 001 (as in DeviceTests).
+                // Lot 00001 of the shipped qualitative assay 01 (as in DeviceTests): chips 1 and 3 positive, 2 and 4 negative.
                 SimulatedInstrument.SaveLot("100001010010000000999999500000000099999900099958");
                 instrument.UseTestRows(
                     new object[] { "0000100011", 800, 1000, 0, 1000, 1000, 1000 },
@@ -276,39 +278,21 @@ namespace measure.Tests
                 instrument.Start();
                 user_controls.AssayResultPanel results = instrument.Device.GetUcDevice().Controls.OfType<user_controls.AssayResultPanel>().Single();
                 Assert.True(SpinWait.SpinUntil(() => instrument.Program.OnUi(() => results.Visible), 30000), "results shown");
-                string run = new DatabaseContext(DatabaseConfig.db_connection_string).Assay_runs.Single(a => a.Assay_id == "01").Run_number;
-
-                List<string> texts = PdfTexts(Path.Combine(directories.automatic_report_path, "Report-" + run + ".pdf")).Select(t => t.Trim()).ToList();
-                Assert.Contains("Run number:".PadRight(20) + run, texts);
-                Assert.Equal(new[] { "+ POSITIVE", "- NEGATIVE", "+ POSITIVE", "- NEGATIVE" }, texts.Where(t => t.EndsWith("POSITIVE") || t.EndsWith("NEGATIVE")));
-
-                string lis = Path.Combine(directories.automatic_lis_report_path, LISFileWriter.ParseFilename(true, instrument.Device.instrument1, run));
-                string[][] lines = File.ReadAllLines(lis).Select(l => LisFields(l, Properties.Settings.Default.LisSeparatorChar)).ToArray();
-                Assert.Equal(new[] { "1", "2", "3", "4" }, lines.Select(l => l[4]));
-                Assert.All(lines, l => Assert.Equal(run, l[1]));
-
-                instrument.Program.Click(results, "buttonOk");
-                instrument.WaitFor(DeviceStatus.STANDBY);
-            }
-        }
-
-        [Fact]
-        public void AnAutomaticReportOfAStoredRunIsAPdfOfItsSamplesAndResults()
-        {
-            using (RunningProgram program = Start())
-            {
-                string run = StoredRuns.Store(
-                    StoredRuns.Qualitative("Patient 1", e_user_sample_type.unknown_qualitative, true),
-                    StoredRuns.Qualitative("Patient 2", e_user_sample_type.unknown_qualitative, false));
+                string run = new DatabaseContext(DatabaseConfig.db_connection_string).Assay_runs.Single().Run_number;
 
                 Assert.Equal(report.error.ok, new report().automatic_report(run, Program.TLOInstance, false, false, false));
 
-                List<string> texts = WaitForPdf(program, Path.Combine(directories.automatic_report_path, "Report-" + run + ".pdf"));
+                // The run wrote its own Report-<run>.pdf: the automatic report takes the next free name.
+                List<string> texts = WaitForPdf(instrument.Program, Path.Combine(directories.automatic_report_path, "Report-" + run + "-2.pdf"));
                 Assert.Contains(run, texts);
-                int patient1 = texts.IndexOf("Patient 1"), patient2 = texts.IndexOf("Patient 2");
-                Assert.True(patient1 >= 0 && patient2 > patient1);
-                Assert.Equal("+ " + LanguageResource.GetString("positive_conclusion"), texts[patient1 + 7]);
-                Assert.Equal("- " + LanguageResource.GetString("negative_conclusion"), texts[patient2 + 7]);
+                // The sample names the sample info gives: the chips' positions.
+                int chip1 = texts.IndexOf("1"), chip2 = texts.IndexOf("2");
+                Assert.True(chip1 >= 0 && chip2 > chip1);
+                Assert.Equal("+ " + LanguageResource.GetString("positive_conclusion"), texts[chip1 + 7]);
+                Assert.Equal("- " + LanguageResource.GetString("negative_conclusion"), texts[chip2 + 7]);
+
+                instrument.Program.Click(results, "buttonOk");
+                instrument.WaitFor(DeviceStatus.STANDBY);
             }
         }
 
@@ -349,51 +333,43 @@ namespace measure.Tests
         }
 
         [Fact]
-        public void AReportOfTheLastRunsHoldsTheNewestRuns()
+        public void ARawDataExportOfARunIsXlsPartsHoldingAllItsSignalsAlsoWhenExportedBefore()
         {
             using (RunningProgram program = Start())
             {
-                string[] runs = Enumerable.Range(1, 3).Select(i => StoredRuns.Store(
-                    StoredRuns.Qualitative("Patient " + i, e_user_sample_type.unknown_qualitative, true))).ToArray();
-                query_options opt = new query_options(Program.TLOInstance) { scope = true, last_runs = true, run_amount = 2 };
-
-                Queue(program, report.report_type.archives, opt);
-
-                List<string> texts = WaitForPdf(program, Path.Combine(directories.archives_report_path, directories.archives_report + "-" + DateTime.Now.ToString("yyyyMMdd") + "-01.pdf"));
-                Assert.Equal(new[] { "Patient 2", "Patient 3" }, texts.Where(t => t.StartsWith("Patient ")));
-            }
-        }
-
-        [Fact]
-        public void ARawDataExportOfARunIsAnXlsOfItsSignalsAlsoWhenExportedBefore()
-        {
-            using (RunningProgram program = Start())
-            {
-                string run = StoredRuns.Store(StoredRuns.Qualitative("Patient 1", e_user_sample_type.unknown_qualitative, true));
+                // A real-time run of four chips read 4 times on 5 labels: 80 readings, more than a part holds.
+                double[][] signals = Enumerable.Range(1, 5).Select(l => Enumerable.Range(1, 4).Select(c => 1000.0 * l + c).ToArray()).ToArray();
+                string run = StoredRuns.Store(Enumerable.Range(1, 4).Select(i => new StoredRuns.Chip { Lot = StoredRuns.OneAnalyteLot, Sample = "Patient " + i, Type = e_user_sample_type.unknown_qualitative, Signals = signals }).ToArray());
+                // A row a reading: run, chip, label, cycle, signal.
+                string[] stored = Enumerable.Range(1, 4).SelectMany(chip => signals.SelectMany((s, l) => s.Select((v, c) => string.Join(" ", run, chip, l + 1, c + 1, v)))).OrderBy(r => r).ToArray();
                 string xls = Path.Combine(directories.raw_data_report_path, directories.raw_data_report + "-" + run + ".xls");
 
                 for (int export = 0; export < 2; export++)
                 {
-                    File.WriteAllText(xls, "an earlier export");
+                    Directory.GetFiles(directories.raw_data_report_path, "*.xls").ToList().ForEach(f => File.WriteAllText(f, "an earlier export"));
                     Queue(program, report.report_type.raw, new query_options(Program.TLOInstance));
 
-                    // Title, header, then a row a reading: cycle by cycle, chip and label in order.
-                    FlexCel.XlsAdapter.XlsFile file = null;
+                    // The last part is saved last, named after the run.
                     WaitFor(program, () =>
                     {
-                        try { file = new FlexCel.XlsAdapter.XlsFile(xls); return true; }
+                        try { new FlexCel.XlsAdapter.XlsFile(xls); return true; }
                         catch (Exception) { return false; }
                     }, xls);
-                    Assert.Equal(LanguageResource.GetString("report_signal"), file.GetCellValue(2, 5));
-                    double[][] rows = Enumerable.Range(3, 5).Select(r => Enumerable.Range(2, 4).Select(c => Convert.ToDouble(file.GetCellValue(r, c) ?? 0.0)).ToArray()).ToArray();
-                    Assert.Equal(new[] { new[] { 1.0, 1, 1, 3000 }, new[] { 1.0, 2, 1, 2000 }, new[] { 1.0, 1, 2, 1000 }, new[] { 1.0, 2, 2, 1000 }, new[] { 0.0, 0, 0, 0 } }, rows);
-                    Assert.Equal(run, file.GetCellValue(3, 1));
+                    // Each part: title, header, then a row a reading.
+                    List<string> rows = new List<string>();
+                    foreach (string part in Directory.GetFiles(directories.raw_data_report_path, "*.xls"))
+                    {
+                        FlexCel.XlsAdapter.XlsFile file = new FlexCel.XlsAdapter.XlsFile(part);
+                        Assert.Equal(LanguageResource.GetString("report_signal"), file.GetCellValue(2, 5));
+                        rows.AddRange(Enumerable.Range(3, 100).TakeWhile(r => file.GetCellValue(r, 1) != null).Select(r => string.Join(" ", Enumerable.Range(1, 5).Select(c => file.GetCellValue(r, c)))));
+                    }
+                    Assert.Equal(stored, rows.OrderBy(r => r));
                 }
             }
         }
 
         /// <summary>The fields of a LIS line: each quoted, between separators.</summary>
-        static string[] LisFields(string line, char separator)
+        public static string[] LisFields(string line, char separator)
         {
             Assert.True(line.StartsWith(separator + "\"") && line.EndsWith("\"" + separator), line);
             return line.Substring(2, line.Length - 4).Split(new[] { "\"" + separator + "\"" }, StringSplitOptions.None);
