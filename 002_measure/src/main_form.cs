@@ -145,6 +145,9 @@ namespace measure
 
             update_direct_command();
 
+            // The instruments found now connect on their threads and name their tabs through
+            // BeginInvoke, which needs the window's handle before Program shows the window.
+            CreateHandle();
             scan_usb_devices();
         }
 

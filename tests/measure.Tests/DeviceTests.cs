@@ -145,7 +145,7 @@ namespace measure.Tests
         /// Sets appSettings simulate_hw (null removes it) in the configuration the program reads:
         /// Mono's, held in memory from the test's configuration file.
         /// </summary>
-        static void SetSimulateHw(string value)
+        internal static void SetSimulateHw(string value)
         {
             object system = typeof(ConfigurationManager).GetProperty("ConfigurationSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             Configuration config = (Configuration)system.GetType().GetProperty("Configuration", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(system);
@@ -179,6 +179,36 @@ namespace measure.Tests
                 instrument.WaitFor(DeviceStatus.STANDBY);
                 Assert.True(instrument.Device.standby_run_done);
                 Assert.True(SpinWait.SpinUntil(() => instrument.Program.OnUi(() => instrument.Device.GetTabPage().Title) == instrument.Device.instrument1.Name, 10000), "tab named after the instrument");
+            }
+        }
+
+        [Fact]
+        public void AnInstrumentAttachedAtStartIsNamedOnItsTabAfterTheDatabaseUpdateMessage()
+        {
+            // The shipped files in the install folders make the start show the database update
+            // message; the instrument connects and reaches standby while it is open.
+            string shipped = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "install"), install = Path.GetDirectoryName(directories.assayInstallPath);
+            foreach (string file in Directory.GetFiles(shipped, "*", SearchOption.AllDirectories))
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(install, file.Substring(shipped.Length + 1))));
+                File.Copy(file, Path.Combine(install, file.Substring(shipped.Length + 1)), true);
+            }
+            SimulatedInstrument.SetSimulateHw("1");
+            try
+            {
+                using (RunningProgram program = new RunningProgram("Ge000001"))
+                {
+                    Device2 device = Program.TLOInstance.device_tab1.get_device(0);
+                    Assert.True(SpinWait.SpinUntil(() => device.GetDeviceStatus() == DeviceStatus.STANDBY, 60000), "standby");
+                    Form message = program.WaitForForm(f => f.GetType().Name == "MessageBoxForm");
+                    program.OnUi(() => { message.Close(); return 0; });
+                    Assert.True(SpinWait.SpinUntil(() => program.OnUi(() => device.GetTabPage().Title) == device.instrument1.Name, 10000), "tab named after the instrument");
+                }
+            }
+            finally
+            {
+                SimulatedInstrument.SetSimulateHw(null);
+                Directory.Delete(install, true);
             }
         }
 

@@ -28,11 +28,11 @@ namespace measure.Tests
 
         public main_form MainForm { get { return Program.TLOInstance.main_form1; } }
 
-        public RunningProgram()
+        public RunningProgram(string devices = null)
         {
             Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
-            // No instrument attached.
-            Environment.SetEnvironmentVariable("FTD2XX_DEVICES", null);
+            // The instruments attached at start: none unless given.
+            Environment.SetEnvironmentVariable("FTD2XX_DEVICES", devices);
 
             ManualResetEvent splashShown = new ManualResetEvent(false);
             SplashThread = new Thread(() =>
@@ -144,7 +144,9 @@ namespace measure.Tests
                 using (SqlCeConnection connection = new SqlCeConnection("Data Source = " + program.Database))
                 {
                     connection.Open();
-                    Assert.Equal(1L, Convert.ToInt64(new SqlCeCommand("SELECT COUNT(*) FROM lot WHERE lot_id = '" + conclusions.conclusion.demoLotId + "'", connection).ExecuteScalar()));
+                    SqlCeCommand demoLots = new SqlCeCommand("SELECT COUNT(*) FROM lot WHERE lot_id = @lot", connection);
+                    demoLots.Parameters.AddWithValue("@lot", conclusions.conclusion.demoLotId);
+                    Assert.Equal(1L, Convert.ToInt64(demoLots.ExecuteScalar()));
                     DateTime backup = Convert.ToDateTime(new SqlCeCommand("SELECT last_backup_date FROM configuration", connection).ExecuteScalar());
                     Assert.True((DateTime.Now - backup).TotalMinutes < 5);
                 }
