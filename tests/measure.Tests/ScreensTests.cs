@@ -72,12 +72,15 @@ namespace measure.Tests
             return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
         }
 
-        static object Scalar(string sql)
+        static object Scalar(string sql, params object[] values)
         {
             using (SqlCeConnection connection = new SqlCeConnection(DatabaseConfig.db_connection_string))
             {
                 connection.Open();
-                return new SqlCeCommand(sql, connection).ExecuteScalar();
+                SqlCeCommand command = new SqlCeCommand(sql, connection);
+                for (int i = 0; i < values.Length; i++)
+                    command.Parameters.AddWithValue("@p" + i, values[i]);
+                return command.ExecuteScalar();
             }
         }
 
@@ -355,13 +358,13 @@ namespace measure.Tests
                 ucGeneralConfiguration configuration = Shown<ucGeneralConfiguration>(program);
                 DataGridView names = (DataGridView)RunningProgram.Find(configuration, "dataGridView1");
                 // The connected instrument is listed under its stored name.
-                Assert.Equal(new object[] { Scalar("SELECT name FROM device WHERE serial_number = '" + serial + "'"), serial },
+                Assert.Equal(new object[] { Scalar("SELECT name FROM device WHERE serial_number = @p0", serial), serial },
                     program.OnUi(() => new[] { names[0, 0].Value, names[1, 0].Value }));
                 program.OnUi(() => names[0, 0].Value = "Lab A");
                 SetText(program, configuration, "lisExportFolderTextBox", Path.GetTempPath());
                 Ok(program, configuration);
 
-                Assert.True(SpinWait.SpinUntil(() => "Lab A".Equals(Scalar("SELECT name FROM device WHERE serial_number = '" + serial + "'")), 30000), "name stored");
+                Assert.True(SpinWait.SpinUntil(() => "Lab A".Equals(Scalar("SELECT name FROM device WHERE serial_number = @p0", serial)), 30000), "name stored");
                 Assert.True(SpinWait.SpinUntil(() => program.OnUi(() => instrument.Device.GetTabPage().Title) == "Lab A", 30000), "tab renamed");
             }
         }
