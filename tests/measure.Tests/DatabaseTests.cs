@@ -32,18 +32,6 @@ namespace measure.Tests
             return (string)typeof(Program).GetMethod("UpdateDatabase", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
         }
 
-        object Scalar(string sql, params object[] values)
-        {
-            using (SqlCeConnection connection = new SqlCeConnection(DatabaseConfig.db_connection_string))
-            {
-                connection.Open();
-                SqlCeCommand command = new SqlCeCommand(sql, connection);
-                for (int i = 0; i < values.Length; i++)
-                    command.Parameters.AddWithValue("@p" + i, values[i]);
-                return command.ExecuteScalar();
-            }
-        }
-
         /// <summary>An assay file and an analyte file in their install folders, written as the assay manager exports them.</summary>
         static void WriteInstallFiles(string assayName, string analyteName, DateTime updated)
         {
@@ -74,15 +62,15 @@ namespace measure.Tests
         [Fact]
         public void StartupUpdatesAFreshDatabaseAndInstallsTheAssayAndAnalyteFiles()
         {
-            string schema = (string)Scalar("SELECT group_concat(sql, ';') FROM sqlite_master");
+            string schema = (string)RunningProgram.Scalar("SELECT group_concat(sql, ';') FROM sqlite_master");
             WriteInstallFiles("Test assay", "Test analyte", new DateTime(2020, 1, 1));
 
             Assert.Equal(LanguageResource.GetString("database_update_successful") + ":\r\nAnalytes: Test analyte*\r\nAssays: Test assay*", UpdateDatabase());
 
             // The schema is at the v3 widths: the migrations changed nothing.
-            Assert.Equal(schema, Scalar("SELECT group_concat(sql, ';') FROM sqlite_master"));
-            Assert.Equal(3L, Convert.ToInt64(Scalar("SELECT db_version FROM configuration")));
-            Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM lot WHERE lot_id = @p0", conclusion.demoLotId)));
+            Assert.Equal(schema, RunningProgram.Scalar("SELECT group_concat(sql, ';') FROM sqlite_master"));
+            Assert.Equal(3L, Convert.ToInt64(RunningProgram.Scalar("SELECT db_version FROM configuration")));
+            Assert.Equal(1L, Convert.ToInt64(RunningProgram.Scalar("SELECT COUNT(*) FROM lot WHERE lot_id = @p0", conclusion.demoLotId)));
             Assert.Equal("Test assay, Test analyte", InstalledNames());
         }
 
@@ -94,7 +82,7 @@ namespace measure.Tests
 
             // The next start finds the same files: nothing is installed, the demo lot is kept.
             Assert.Equal("", UpdateDatabase());
-            Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM lot WHERE lot_id = @p0", conclusion.demoLotId)));
+            Assert.Equal(1L, Convert.ToInt64(RunningProgram.Scalar("SELECT COUNT(*) FROM lot WHERE lot_id = @p0", conclusion.demoLotId)));
 
             WriteInstallFiles("New assay", "New analyte", new DateTime(2021, 1, 1));
             Assert.Equal(LanguageResource.GetString("database_update_successful") + ":\r\nAnalytes: New analyte\r\nAssays: New assay", UpdateDatabase());
@@ -134,7 +122,7 @@ namespace measure.Tests
             Assert.Equal(today + "-08", DatabaseUtils.GetNextRunNumber());
 
             // A counter left from an earlier day starts again from the day's stored runs.
-            Scalar("UPDATE counter SET counter_date = '2020-01-01 10:00:00', counter_number = 50");
+            RunningProgram.Scalar("UPDATE counter SET counter_date = '2020-01-01 10:00:00', counter_number = 50");
             Assert.Equal(today + "-08", DatabaseUtils.GetNextRunNumber());
         }
 

@@ -97,16 +97,6 @@ namespace measure.Tests
             Assert.Equal(lot.error.ok, lot.SaveToDatabase(lotBarcode));
         }
 
-        /// <summary>Logs in through the login dialog that is open over the main window.</summary>
-        public void LogIn(string user, string password)
-        {
-            Form login = Program.WaitForForm(f => f is frmLogin);
-            Program.OnUi(() => RunningProgram.Find(login, "tbUserName").Text = user);
-            Program.OnUi(() => RunningProgram.Find(login, "tbPassword").Text = password);
-            Program.Click(login, "btLogin");
-            Assert.True(SpinWait.SpinUntil(() => Program.OnUi(() => !login.Visible), 30000), "logged in");
-        }
-
         /// <summary>Start on the device tab, then OK to the insert-chips message.</summary>
         public void Start()
         {
@@ -131,14 +121,18 @@ namespace measure.Tests
 
         public int Count(string sql, params object[] values)
         {
-            using (SqlCeConnection connection = new SqlCeConnection("Data Source = " + Program.Database))
-            {
-                connection.Open();
-                SqlCeCommand command = new SqlCeCommand(sql, connection);
-                for (int i = 0; i < values.Length; i++)
-                    command.Parameters.AddWithValue("@p" + i, values[i]);
-                return Convert.ToInt32(command.ExecuteScalar());
-            }
+            return Convert.ToInt32(RunningProgram.Scalar(sql, values));
+        }
+
+        /// <summary>Runs the chips of the test rows from standby and returns the results panel once it shows.</summary>
+        public AssayResultPanel RunToResults(params object[][] chips)
+        {
+            UseTestRows(chips);
+            WaitFor(DeviceStatus.STANDBY);
+            Start();
+            AssayResultPanel results = Device.GetUcDevice().Controls.OfType<AssayResultPanel>().Single();
+            Assert.True(SpinWait.SpinUntil(() => Program.OnUi(() => results.Visible), 30000), "results shown");
+            return results;
         }
 
         /// <summary>
@@ -217,20 +211,15 @@ namespace measure.Tests
         {
             using (SimulatedInstrument instrument = new SimulatedInstrument())
             {
-                instrument.LogIn("admin", "Admin123");
+                instrument.Program.LogIn("admin", "Admin123");
                 SimulatedInstrument.SaveLot(Lot);
                 // Label 1 gives s1 * 100 / n1 - 50, positive above 10 and negative below -10; label 2
                 // (the control) gives s2 * 100 / n2, positive above 0.
-                instrument.UseTestRows(
+                AssayResultPanel results = instrument.RunToResults(
                     new object[] { "0000100011", 800, 1000, 0, 1000, 1000, 1000 },
                     new object[] { "0000100021", 200, 1000, 0, 1000, 1000, 1000 },
                     new object[] { "0000100031", 500, 1000, 0, 1000, 1000, 1000 },
                     new object[] { "0000100041", 200, 0, 0, 1000, 1000, 1000 });
-                instrument.WaitFor(DeviceStatus.STANDBY);
-                instrument.Start();
-
-                AssayResultPanel results = instrument.Device.GetUcDevice().Controls.OfType<AssayResultPanel>().Single();
-                Assert.True(SpinWait.SpinUntil(() => instrument.Program.OnUi(() => results.Visible), 30000), "results shown");
                 string text = instrument.Program.OnUi(() => results.textBox1.Text);
                 Assert.Contains("POSITIVE", text);
                 Assert.Contains("NEGATIVE", text);
@@ -275,7 +264,7 @@ namespace measure.Tests
                     insert.Parameters.AddWithValue("@password", frmLogin.EncodePassword("Nurse123"));
                     insert.ExecuteNonQuery();
                 }
-                instrument.LogIn("nurse", "Nurse123");
+                instrument.Program.LogIn("nurse", "Nurse123");
                 SimulatedInstrument.SaveLot(ExpiredLot);
                 instrument.UseTestRows(Enumerable.Range(1, 4).Select(i => new object[] { "00002000" + i + "1", 800, 1000, 0, 1000, 1000, 1000 }).ToArray());
                 instrument.WaitFor(DeviceStatus.STANDBY);
@@ -293,7 +282,7 @@ namespace measure.Tests
         {
             using (SimulatedInstrument instrument = new SimulatedInstrument())
             {
-                instrument.LogIn("admin", "Admin123");
+                instrument.Program.LogIn("admin", "Admin123");
                 // A cleaning cassette: the cleaning barcode in position 1, no barcodes in 2 to 4.
                 instrument.UseTestRows(new object[] { "0000300018", 0, 0, 0, 0, 0, 0 }, new object[] { "", 0, 0, 0, 0, 0, 0 },
                     new object[] { "", 0, 0, 0, 0, 0, 0 }, new object[] { "", 0, 0, 0, 0, 0, 0 });
@@ -312,7 +301,7 @@ namespace measure.Tests
         {
             using (SimulatedInstrument instrument = new SimulatedInstrument())
             {
-                instrument.LogIn("admin", "Admin123");
+                instrument.Program.LogIn("admin", "Admin123");
                 SimulatedInstrument.SaveLot(Lot);
                 instrument.UseTestRows(Enumerable.Range(1, 4).Select(i => new object[] { "00001000" + i + "1", 800, 1000, 0, 1000, 1000, 1000 }).ToArray());
                 instrument.WaitFor(DeviceStatus.STANDBY);

@@ -236,11 +236,7 @@ namespace measure.Tests
         static RunningProgram Start()
         {
             RunningProgram program = new RunningProgram();
-            Form login = program.WaitForForm(f => f is frmLogin);
-            program.OnUi(() => RunningProgram.Find(login, "tbUserName").Text = "admin");
-            program.OnUi(() => RunningProgram.Find(login, "tbPassword").Text = "Admin123");
-            program.Click(login, "btLogin");
-            Assert.True(SpinWait.SpinUntil(() => !program.OnUi(() => login.Visible), 30000), "logged in");
+            program.LogIn("admin", "Admin123");
             PrepareFolders();
             StoredRuns.AddLots();
             return program;
@@ -266,18 +262,14 @@ namespace measure.Tests
             using (SimulatedInstrument instrument = new SimulatedInstrument())
             {
                 PrepareFolders();
-                instrument.LogIn("admin", "Admin123");
+                instrument.Program.LogIn("admin", "Admin123");
                 // Lot 00001 of the shipped qualitative assay 01 (as in DeviceTests): chips 1 and 3 positive, 2 and 4 negative.
                 SimulatedInstrument.SaveLot("100001010010000000999999500000000099999900099958");
-                instrument.UseTestRows(
+                user_controls.AssayResultPanel results = instrument.RunToResults(
                     new object[] { "0000100011", 800, 1000, 0, 1000, 1000, 1000 },
                     new object[] { "0000100021", 200, 1000, 0, 1000, 1000, 1000 },
                     new object[] { "0000100031", 800, 1000, 0, 1000, 1000, 1000 },
                     new object[] { "0000100041", 200, 1000, 0, 1000, 1000, 1000 });
-                instrument.WaitFor(DeviceStatus.STANDBY);
-                instrument.Start();
-                user_controls.AssayResultPanel results = instrument.Device.GetUcDevice().Controls.OfType<user_controls.AssayResultPanel>().Single();
-                Assert.True(SpinWait.SpinUntil(() => instrument.Program.OnUi(() => results.Visible), 30000), "results shown");
                 string run = new DatabaseContext(DatabaseConfig.db_connection_string).Assay_runs.Single().Run_number;
 
                 Assert.Equal(report.error.ok, new report().automatic_report(run, Program.TLOInstance, false, false, false));

@@ -20,11 +20,8 @@ namespace measure.Tests
         static RunningProgram LoggedIn()
         {
             RunningProgram program = new RunningProgram();
-            Form login = program.WaitForForm(f => f is frmLogin);
-            program.OnUi(() => RunningProgram.Find(login, "tbUserName").Text = "admin");
-            program.OnUi(() => RunningProgram.Find(login, "tbPassword").Text = "Admin123");
-            program.Click(login, "btLogin");
-            Assert.True(SpinWait.SpinUntil(() => UserCredentials.userRole == UserCredentials.role.BELNETOR_ADMIN && !program.OnUi(() => login.Visible), 30000));
+            program.LogIn("admin", "Admin123");
+            Assert.Equal(UserCredentials.role.BELNETOR_ADMIN, UserCredentials.userRole);
             return program;
         }
 
@@ -70,18 +67,6 @@ namespace measure.Tests
         static System.Collections.Generic.IEnumerable<Control> Descendants(Control parent)
         {
             return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
-        }
-
-        static object Scalar(string sql, params object[] values)
-        {
-            using (SqlCeConnection connection = new SqlCeConnection(DatabaseConfig.db_connection_string))
-            {
-                connection.Open();
-                SqlCeCommand command = new SqlCeCommand(sql, connection);
-                for (int i = 0; i < values.Length; i++)
-                    command.Parameters.AddWithValue("@p" + i, values[i]);
-                return command.ExecuteScalar();
-            }
         }
 
         [Fact]
@@ -188,8 +173,8 @@ namespace measure.Tests
                 SetText(program, editor, "calculation_equation", "2,5*x");
                 Ok(program, editor);
                 Assert.True(SpinWait.SpinUntil(() => !program.OnUi(() => editor.Visible), 30000));
-                Assert.Equal("Flu A", Scalar("SELECT name FROM analyte WHERE analyte_id = '123'"));
-                Assert.Equal("2.5*x", Scalar("SELECT calculation_equation FROM analyte WHERE analyte_id = '123'"));
+                Assert.Equal("Flu A", RunningProgram.Scalar("SELECT name FROM analyte WHERE analyte_id = '123'"));
+                Assert.Equal("2.5*x", RunningProgram.Scalar("SELECT calculation_equation FROM analyte WHERE analyte_id = '123'"));
                 Assert.Contains("123", program.OnUi(() => ((ListView)RunningProgram.Find(manager, "analyte_list")).Items.Cast<ListViewItem>().Select(i => i.Text).ToArray()));
 
                 // A triplex analyte is named after its two analytes; "Flu B" is not.
@@ -202,7 +187,7 @@ namespace measure.Tests
                 Ok(program, editor);
                 Assert.Equal(LanguageResource.GetString("illegal_triplex_name_description"), Answer(program, DialogResult.OK));
                 Assert.True(program.OnUi(() => editor.Visible));
-                Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM analyte WHERE analyte_id = '124'")));
+                Assert.Equal(0L, Convert.ToInt64(RunningProgram.Scalar("SELECT COUNT(*) FROM analyte WHERE analyte_id = '124'")));
             }
         }
 
@@ -295,7 +280,7 @@ namespace measure.Tests
                 SetText(program, editor, "password_confirm", "Xyz9#abc");
                 Ok(program, editor);
                 Assert.True(SpinWait.SpinUntil(() => !program.OnUi(() => editor.Visible), 30000));
-                Assert.Equal(frmLogin.EncodePassword("Xyz9#abc"), Scalar("SELECT password FROM [user] WHERE user_name = 'jdoe'"));
+                Assert.Equal(frmLogin.EncodePassword("Xyz9#abc"), RunningProgram.Scalar("SELECT password FROM [user] WHERE user_name = 'jdoe'"));
 
                 program.OnUi(() => item("jdoe").Selected = true);
                 program.Click(users, "btnDeleteUser");
@@ -303,7 +288,7 @@ namespace measure.Tests
                 Ok(program, editor);
                 Answer(program, DialogResult.Yes);
                 Assert.True(SpinWait.SpinUntil(() => item("jdoe") == null, 30000));
-                Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM [user] WHERE user_name = 'jdoe'")));
+                Assert.Equal(0L, Convert.ToInt64(RunningProgram.Scalar("SELECT COUNT(*) FROM [user] WHERE user_name = 'jdoe'")));
             }
         }
 
@@ -346,7 +331,7 @@ namespace measure.Tests
             using (SimulatedInstrument instrument = new SimulatedInstrument())
             {
                 RunningProgram program = instrument.Program;
-                instrument.LogIn("admin", "Admin123");
+                instrument.Program.LogIn("admin", "Admin123");
                 instrument.WaitFor(DeviceStatus.STANDBY);
                 string serial = instrument.Device.usbPortParams.instrument_serial_number;
 
@@ -358,13 +343,13 @@ namespace measure.Tests
                 ucGeneralConfiguration configuration = Shown<ucGeneralConfiguration>(program);
                 DataGridView names = (DataGridView)RunningProgram.Find(configuration, "dataGridView1");
                 // The connected instrument is listed under its stored name.
-                Assert.Equal(new object[] { Scalar("SELECT name FROM device WHERE serial_number = @p0", serial), serial },
+                Assert.Equal(new object[] { RunningProgram.Scalar("SELECT name FROM device WHERE serial_number = @p0", serial), serial },
                     program.OnUi(() => new[] { names[0, 0].Value, names[1, 0].Value }));
                 program.OnUi(() => names[0, 0].Value = "Lab A");
                 SetText(program, configuration, "lisExportFolderTextBox", Path.GetTempPath());
                 Ok(program, configuration);
 
-                Assert.True(SpinWait.SpinUntil(() => "Lab A".Equals(Scalar("SELECT name FROM device WHERE serial_number = @p0", serial)), 30000), "name stored");
+                Assert.True(SpinWait.SpinUntil(() => "Lab A".Equals(RunningProgram.Scalar("SELECT name FROM device WHERE serial_number = @p0", serial)), 30000), "name stored");
                 Assert.True(SpinWait.SpinUntil(() => program.OnUi(() => instrument.Device.GetTabPage().Title) == "Lab A", 30000), "tab renamed");
             }
         }
@@ -388,17 +373,17 @@ namespace measure.Tests
                 };
 
                 Assert.Equal(LanguageResource.GetString("lot_checksum_error"), scan(qualitative.Substring(0, 46) + "99"));
-                Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM lot WHERE lot_id = '12345'")));
+                Assert.Equal(0L, Convert.ToInt64(RunningProgram.Scalar("SELECT COUNT(*) FROM lot WHERE lot_id = '12345'")));
 
                 // The lot is stored even though its assay is not installed; the user is told.
                 Assert.StartsWith(LanguageResource.GetString("lot_assay_not_found"), scan(qualitative));
-                Assert.Equal("11", Scalar("SELECT assay_id FROM lot WHERE lot_id = '12345'"));
-                Assert.Equal(1200.0, Convert.ToDouble(Scalar("SELECT label1_high_failure_limit FROM lot WHERE lot_id = '12345'")));
-                Assert.Equal(new DateTime(2028, 12, 1), Convert.ToDateTime(Scalar("SELECT expiration_date FROM lot WHERE lot_id = '12345'")));
+                Assert.Equal("11", RunningProgram.Scalar("SELECT assay_id FROM lot WHERE lot_id = '12345'"));
+                Assert.Equal(1200.0, Convert.ToDouble(RunningProgram.Scalar("SELECT label1_high_failure_limit FROM lot WHERE lot_id = '12345'")));
+                Assert.Equal(new DateTime(2028, 12, 1), Convert.ToDateTime(RunningProgram.Scalar("SELECT expiration_date FROM lot WHERE lot_id = '12345'")));
 
                 scan(ad);
-                Assert.Equal(new[] { 1.25, 0.8, 1.5, -0.75 }, new[] { "a1", "a2", "c1", "c2" }.Select(c => Convert.ToDouble(Scalar("SELECT " + c + " FROM lot WHERE lot_id = '54321'"))));
-                Assert.Equal("124", Scalar("SELECT analyte_id1 FROM lot WHERE lot_id = '54321'"));
+                Assert.Equal(new[] { 1.25, 0.8, 1.5, -0.75 }, new[] { "a1", "a2", "c1", "c2" }.Select(c => Convert.ToDouble(RunningProgram.Scalar("SELECT " + c + " FROM lot WHERE lot_id = '54321'"))));
+                Assert.Equal("124", RunningProgram.Scalar("SELECT analyte_id1 FROM lot WHERE lot_id = '54321'"));
             }
         }
 
@@ -474,7 +459,7 @@ namespace measure.Tests
 
                 Assert.Equal(File.ReadAllBytes(database), File.ReadAllBytes(backup));
                 File.Delete(database);
-                Assert.True((DateTime.Now - Convert.ToDateTime(Scalar("SELECT last_backup_date FROM configuration"))).TotalMinutes < 5);
+                Assert.True((DateTime.Now - Convert.ToDateTime(RunningProgram.Scalar("SELECT last_backup_date FROM configuration"))).TotalMinutes < 5);
             }
         }
     }

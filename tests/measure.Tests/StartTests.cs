@@ -91,6 +91,29 @@ namespace measure.Tests
             return parent.Controls.Find(name, true).Single();
         }
 
+        /// <summary>Logs in through the login dialog that is open over the main window.</summary>
+        public void LogIn(string user, string password)
+        {
+            Form login = WaitForForm(f => f is frmLogin);
+            OnUi(() => Find(login, "tbUserName").Text = user);
+            OnUi(() => Find(login, "tbPassword").Text = password);
+            Click(login, "btLogin");
+            Assert.True(SpinWait.SpinUntil(() => OnUi(() => !login.Visible), 30000), "logged in");
+        }
+
+        /// <summary>The first value that the SQL, with its values as @p0, @p1, ..., selects from the program's database.</summary>
+        public static object Scalar(string sql, params object[] values)
+        {
+            using (SqlCeConnection connection = new SqlCeConnection(DatabaseConfig.db_connection_string))
+            {
+                connection.Open();
+                SqlCeCommand command = new SqlCeCommand(sql, connection);
+                for (int i = 0; i < values.Length; i++)
+                    command.Parameters.AddWithValue("@p" + i, values[i]);
+                return command.ExecuteScalar();
+            }
+        }
+
         /// <summary>Clicks on the program's thread without waiting, as a click that opens a dialog must.</summary>
         public void Click(Control parent, string button)
         {
@@ -141,15 +164,9 @@ namespace measure.Tests
 
                 // The start-up updates ran on the database: the demo lot is installed, and the
                 // backup reminder set the backup date of a workstation with no runs.
-                using (SqlCeConnection connection = new SqlCeConnection("Data Source = " + program.Database))
-                {
-                    connection.Open();
-                    SqlCeCommand demoLots = new SqlCeCommand("SELECT COUNT(*) FROM lot WHERE lot_id = @lot", connection);
-                    demoLots.Parameters.AddWithValue("@lot", conclusions.conclusion.demoLotId);
-                    Assert.Equal(1L, Convert.ToInt64(demoLots.ExecuteScalar()));
-                    DateTime backup = Convert.ToDateTime(new SqlCeCommand("SELECT last_backup_date FROM configuration", connection).ExecuteScalar());
-                    Assert.True((DateTime.Now - backup).TotalMinutes < 5);
-                }
+                Assert.Equal(1L, Convert.ToInt64(RunningProgram.Scalar("SELECT COUNT(*) FROM lot WHERE lot_id = @p0", conclusions.conclusion.demoLotId)));
+                DateTime backup = Convert.ToDateTime(RunningProgram.Scalar("SELECT last_backup_date FROM configuration"));
+                Assert.True((DateTime.Now - backup).TotalMinutes < 5);
             }
         }
 
