@@ -197,6 +197,9 @@ namespace measure.Tests
                     Form message = program.WaitForForm(f => f.GetType().Name == "MessageBoxForm");
                     program.OnUi(() => { message.Close(); return 0; });
                     Assert.True(SpinWait.SpinUntil(() => program.OnUi(() => device.GetTabPage().Title) == device.instrument1.Name, 10000), "tab named after the instrument");
+                    // The simulator window that simulate_hw opened at start is closed by the
+                    // program's Application.Exit, which the test's own loop does not take.
+                    program.OnUi(() => { Program.TLOInstance.sim.Close(); return 0; });
                 }
             }
             finally
