@@ -182,6 +182,9 @@ namespace measure
         /// </summary>
         private void Main_form_Shown(object sender, EventArgs e)
         {
+            // The handle, made in the constructor, is older than the simulator window's, so the
+            // window is raised above it.
+            BringToFront();
             backup_check();
             bt_login_Click(this, new EventArgs());
         }

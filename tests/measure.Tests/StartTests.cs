@@ -44,6 +44,10 @@ namespace measure.Tests
             SplashThread.Start();
             Assert.True(splashShown.WaitOne(30000), "splash shown");
 
+            // Raised after the start-up has read simulate_hw, which a test may set only then.
+            ManualResetEvent allLoaded = new ManualResetEvent(false);
+            Action loaded = () => allLoaded.Set();
+            Program.AllLoaded += loaded;
             UiThread = new Thread(() =>
             {
                 Program.StartAll();
@@ -53,10 +57,10 @@ namespace measure.Tests
                     Thread.Sleep(10);
                 }
             }) { IsBackground = true };
-            top_level_object before = Program.TLOInstance;
             UiThread.SetApartmentState(ApartmentState.STA);
             UiThread.Start();
-            Assert.True(SpinWait.SpinUntil(() => Program.TLOInstance != before && MainForm != null && MainForm.IsHandleCreated, 60000), "main window made");
+            Assert.True(allLoaded.WaitOne(60000), "main window made");
+            Program.AllLoaded -= loaded;
         }
 
         /// <summary>A fresh temp database made from the build's schema, made the program's database.</summary>
