@@ -245,15 +245,6 @@ namespace measure.Tests
         static void PrepareFolders()
         {
             Directory.GetFiles(directories.report_path, "*", SearchOption.AllDirectories).ToList().ForEach(File.Delete);
-            // The program's folders are under Application.StartupPath, the test host's folder under
-            // dotnet test: the templates and their cell map go there as the build puts them beside measure.exe.
-            Directory.CreateDirectory(directories.report_templates_path);
-            Directory.CreateDirectory(directories.localisation_path);
-            foreach (string template in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "templates")))
-            {
-                File.Copy(template, Path.Combine(directories.report_templates_path, Path.GetFileName(template)), true);
-            }
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Localisation", "template_cell_mapping.txt"), Path.Combine(directories.localisation_path, "template_cell_mapping.txt"), true);
         }
 
         [Fact]
