@@ -7,7 +7,8 @@
 // column's type with ALTER TABLE ... ALTER COLUMN, takes "A JOIN B JOIN C ON .. ON .." (nested join),
 // compares bit columns with 'true'/'false', and gives COUNT as int. GUIDs are stored as text, so a
 // Guid and its string match (the schema compares text without case). LINQ to SQL runs through it:
-// given a SqlCeConnection it writes SQL CE's dialect, which these rewrites make SQLite's.
+// given a SqlCeConnection it writes SQL CE's dialect, which these rewrites make SQLite's. A locked
+// database is waited for up to 2 s, SQL CE's default lock timeout.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -200,7 +201,9 @@ namespace System.Data.SqlServerCe
         SqliteCommand ToSqlite()
         {
             SqliteCommand command = new SqliteCommand(ToSqliteText(CommandText), Connection.inner);
-            command.CommandTimeout = CommandTimeout;
+            // A locked database is waited for, as SQL CE waits for a lock (its default lock timeout, 2000 ms);
+            // SQLite's wait is the command's timeout in seconds.
+            command.CommandTimeout = 2;
             command.Transaction = DbTransaction == null ? null : ((SqlCeTransaction)DbTransaction).inner;
             foreach (SqlCeParameter p in parameters)
             {
