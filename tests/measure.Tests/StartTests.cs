@@ -28,13 +28,12 @@ namespace measure.Tests
 
         public main_form MainForm { get { return Program.TLOInstance.main_form1; } }
 
-        public RunningProgram(string devices = null)
+        /// <summary>
+        /// The program's folders are under Application.StartupPath, the test host's folder under
+        /// dotnet test: the templates and their cell map go there once, as the build puts them beside measure.exe.
+        /// </summary>
+        static RunningProgram()
         {
-            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
-            // The instruments attached at start: none unless given.
-            Environment.SetEnvironmentVariable("FTD2XX_DEVICES", devices);
-            // The program's folders are under Application.StartupPath, the test host's folder under
-            // dotnet test: the templates and their cell map go there as the build puts them beside measure.exe.
             Directory.CreateDirectory(directories.report_templates_path);
             Directory.CreateDirectory(directories.localisation_path);
             foreach (string template in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "templates")))
@@ -42,6 +41,13 @@ namespace measure.Tests
                 File.Copy(template, Path.Combine(directories.report_templates_path, Path.GetFileName(template)), true);
             }
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Localisation", "template_cell_mapping.txt"), Path.Combine(directories.localisation_path, "template_cell_mapping.txt"), true);
+        }
+
+        public RunningProgram(string devices = null)
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            // The instruments attached at start: none unless given.
+            Environment.SetEnvironmentVariable("FTD2XX_DEVICES", devices);
 
             ManualResetEvent splashShown = new ManualResetEvent(false);
             SplashThread = new Thread(() =>
