@@ -391,7 +391,7 @@ namespace Belnetor.DatabaseMiner
 
             // Parameters accumulate in the adapter, so they must be added to every command built
             // from its text.
-            command.Parameters.AddRange(sqlParameters.ToArray());
+            command.Parameters.AddRange(sqlParameters.Select(p => new SqlCeParameter(p.ParameterName, p.Value)).ToArray());
             
             return TableUtils.GetDataTable(connectionString,
                 command);
