@@ -88,6 +88,7 @@ namespace measure.Database {
 
     public ChipDataParserV2(string connectionString) {
       this.connectionString = connectionString;
+      dbContext = new DatabaseContext(connectionString);
     }
 
     public ChipDataParserV2() : this(DatabaseConfig.db_connection_string) {
@@ -351,7 +352,24 @@ namespace measure.Database {
         .All(
         a => (a[1] == DBNull.Value && a[3] == DBNull.Value) ||
              (a[1] != DBNull.Value && a[3] != DBNull.Value && a[2] != DBNull.Value))) {
-        // no correction or PCR cycles need to be added
+        // no correction or PCR cycles need to be added; curves are built from the stored values
+        var storedList = resultTable
+          .Where(a => a[3] != DBNull.Value)
+          .ToList()
+          .ConvertAll(a => new result {
+            cycle = (int)a["Cycle"],
+            signal = (double)a["Corrected_signal"],
+            label = (int)a["Lab"],
+            label_name = a["label_name"] + "",
+            valid_result = (int)a["valid_result"] == 1
+          });
+        storedList
+          .Select(r => r.label)
+          .Distinct()
+          .Where(l => analyteMap.labelIndexList.Contains(l))
+          .ToList()
+          .ForEach(l => oLists.Add(
+            new RealTimeAssayResultParser.OrderedSingleLabelResultList(storedList, l)));
         return;
       }
 
