@@ -220,7 +220,8 @@ namespace measure.Database
             adapter.Fill(assayRunData);
             assayRunData.Select()[0]["Corrected_signal"] = 10;
             adapter.UpdateCommand = new SqlCeCommand(
-                "UPDATE assay_run_data SET Corrected_signal WHERE data_id = '" + chipResultId.ToString() + "'", connection);
+                "UPDATE assay_run_data SET Corrected_signal = @cs WHERE data_id = '" + chipResultId.ToString() + "'", connection);
+            adapter.UpdateCommand.Parameters.Add(new SqlCeParameter("@cs", SqlDbType.Float, 8) { SourceColumn = "Corrected_signal" });
             adapter.Update(assayRunData);
             connection.Close();
         }
@@ -247,6 +248,7 @@ namespace measure.Database
                     context.SubmitChanges();
                 }
             });
+            context.SubmitChanges();
         }
         /// <summary>
         /// Recomputes corrected signals, PCR cycles and Ct for every finished run of assay 31, 32
