@@ -105,9 +105,9 @@ namespace measure.Database
                 SqlCeDataAdapter sqlDA = new SqlCeDataAdapter(selectColumns, c);
                 sqlDA.SelectCommand.Parameters.AddWithValue("@lotId", lotId ?? "");
                 sqlDA.Fill(table);
-                // Only the first row is read; an unknown lot id leaves the table empty and Rows[0]
-                // throws, and a DBNull column makes the string cast throw.
-                return table.Rows[0].ItemArray.Cast<string>().ToList<string>();
+                // Only the first row is read; an unknown lot id gives an empty list, and a DBNull
+                // column gives an empty string.
+                return table.Rows.Count == 0 ? new List<string>() : table.Rows[0].ItemArray.Select(o => o as string ?? "").ToList<string>();
             }
         }
 
@@ -192,12 +192,19 @@ namespace measure.Database
             assayRunResult.Updated_by = UserCredentials.userName;
             assayRunResult.Updated_date = assayRunResult.Created_date;
 
-            // Analyte names are written to Analyte1_name, Analyte2_name and so on by list
-            // position, so a skipped empty channel shifts later names down one column.
-            for (int i = 0; i < analyteIds.Count; i++)
+            // Analyte names are written to Analyte1_name, Analyte2_name and so on by channel
+            // number, so an empty channel leaves its column unset.
+            Database.DatabaseContext dc = new DatabaseContext(DatabaseConfig.db_connection_string);
+            Database.Lot lot = dc.Lots.FirstOrDefault(l => l.Lot_id == c.Lot_id);
+            int n = 0;
+            for (int i = 0; i < DatabaseConfig.channelCount; i++)
             {
-                if (analyteIds[i] != null) {
-                    DatabaseUtils.SetColumn(assayRunResult, i + 1, "Analyte#_name", analyteIds[i].Name);
+                object id = SixChannelUpdate.GetDbParameter(lot, "Analyte_id" + (i + 1));
+                if (id != null && id.ToString() != "" && n < analyteIds.Count) {
+                    if (analyteIds[n] != null) {
+                        DatabaseUtils.SetColumn(assayRunResult, i + 1, "Analyte#_name", analyteIds[n].Name);
+                    }
+                    n++;
                 }
             }
             return assayRunResult;
@@ -482,7 +489,7 @@ namespace measure.Database
             for (int i = 0; i < cts.Length; i++) {
                 // The cast to double? requires the ct columns to be typed double or double?; a
                 // null column value becomes NaN.
-                cts[i] = (double?)GetColumn(result, i + 1, "ct") ?? Double.NaN;
+                cts[i] = (double?)GetColumn(result, i + 1, "Ct#") ?? Double.NaN;
             }
             return cts;
         }
