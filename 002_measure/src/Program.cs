@@ -266,12 +266,15 @@ namespace measure
                 var message = "Unhandled exception: " + e.Message + e.StackTrace;
                 MessageBox.Show(message);
                 // tlo is null if the failure happened before it was constructed; then nothing is
-                // logged and no shutdown is started.
+                // logged. Without a main form the process exits directly.
                 if (tlo != null)
                 {
                     tlo.log.Error(message);
-                    tlo.main_form1.StartShutdown();
                 }
+                if (tlo != null && tlo.main_form1 != null)
+                    tlo.main_form1.StartShutdown();
+                else
+                    Environment.Exit(1);
             }
         }
 
