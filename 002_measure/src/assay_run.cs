@@ -258,7 +258,7 @@ namespace measure
 
 
 				assay_run_result assay_run_result1 = new assay_run_result(tlo1);
-				assay_run_result1.add_run_results(runRow, positivity_list, dev, dev.asp.chip_tab, n_chips, chip_data1);
+				assay_run_result1.add_run_results(runRow, positivity_list, dev, asp.chip_tab, n_chips, chip_data1);
 
 			}
 			catch (Exception e)
