@@ -280,8 +280,8 @@ namespace measure
             for (int i = 0; i < DatabaseConfig.channelCount; i++)
             {
                 object label = SixChannelUpdate.GetDbParameter(chipData, GetDbFieldName(i + 1, LabelParamType.UserSampleType, true));
-                // A null column is passed on as an empty string rather than null.
-                SetLabelParameter(i + 1, LabelParamType.UserSampleType, label == null ? "" : label);
+                // A null column is passed on as not_defined rather than null.
+                SetLabelParameter(i + 1, LabelParamType.UserSampleType, label == null ? e_user_sample_type.not_defined : label);
             }
             importedChipData = chipData;
 
