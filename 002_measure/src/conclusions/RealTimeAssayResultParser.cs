@@ -484,7 +484,7 @@ namespace measure.conclusions
             // context before the insert.
             this.chipData = db.Chip_datas.FirstOrDefault(d => d.Chip_result_id == chipData.Chip_result_id);
             LogWriteLine = logWriteLine;
-            this.assayRunResult = DatabaseUtils.CreateAssayRunResult(chipData);
+            this.assayRunResult = DatabaseUtils.CreateAssayRunResult(this.chipData);
 
             Parse();
 
