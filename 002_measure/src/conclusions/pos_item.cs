@@ -389,8 +389,8 @@ namespace measure.conclusions
             }
         }
         /// <summary>
-        /// Values are written only to the entity objects fetched here; this method never calls
-        /// SubmitChanges on the context.
+        /// Values are written to the entity objects fetched here and then submitted through the
+        /// context.
         /// </summary>
         public void Export(Guid chipResultId)
         {
@@ -400,6 +400,7 @@ namespace measure.conclusions
 
             Export(assayRunResult);
             Export(chipData);
+            ctx.SubmitChanges();
         }
 
         /// <summary>
