@@ -79,14 +79,17 @@ namespace measure
 
         /// <summary>
         /// Replaces a lot by deleting it and inserting it again while keeping its original
-        /// Created_date. The two SubmitChanges calls are separate, so a failed insert leaves the
-        /// old row already deleted.
+        /// Created_date. The two SubmitChanges calls run in one transaction, so a failed insert
+        /// leaves the old row in place.
         /// </summary>
         public static lot.error SaveToDatabase(lot_barcode lot_bcode)
         {
+            Database.DatabaseContext context = null;
             try
             {
-                var context = new Database.DatabaseContext(DatabaseConfig.db_connection_string);
+                context = new Database.DatabaseContext(DatabaseConfig.db_connection_string);
+                context.Connection.Open();
+                context.Transaction = context.Connection.BeginTransaction();
                 var table = context.Lots;
                 Lot existing_lot = table.FirstOrDefault(l => l.Lot_id == lot_bcode.LotRow.Lot_id);
                 if (existing_lot != null)
@@ -108,6 +111,7 @@ namespace measure
                 lot_bcode.LotRow.Oc_signal_label3 = lot_bcode.OpticalParams.oc_signal_label3;
                 table.InsertOnSubmit(lot_bcode.LotRow);
                 context.SubmitChanges();
+                context.Transaction.Commit();
                 //Logging only the lot data (without the related tables).
                 Program.LogAudit("Lot saved:");
                 lot_bcode.LotRow.GetType().GetProperties()
@@ -120,6 +124,10 @@ namespace measure
             catch (System.Exception exc)
             {
                 Program.LogError("Lot database error:\r\n" + exc.Message + "\r\n" + exc.StackTrace);
+                if (context != null)
+                {
+                    context.Dispose();
+                }
                 // Every failure, database errors included, is reported as incorrect_lot_data.
                 return lot.error.incorrect_lot_data;
             }
@@ -159,6 +167,7 @@ namespace measure
         //heater_check lot
         public db.assayRow find_ec_protocol(analyte anal, assay assay_obj, out db.analyteRow analyte_row, out db.lotRow lot_row)
         {
+            update_rows();
             analyte_row = null;
             lot_row = null;
             foreach (db.lotRow lr in table)
@@ -186,11 +195,12 @@ namespace measure
         }
 
         /// <summary>
-        /// Same search as find_ec_protocol for oc_protocol lots, with the same reliance on the
-        /// current table contents.
+        /// Same search as find_ec_protocol for oc_protocol lots, with the same refilling of the
+        /// table contents.
         /// </summary>
         public db.assayRow find_oc_protocol(analyte anal, assay assay_obj, out db.analyteRow analyte_row, out db.lotRow lot_row)
         {
+            update_rows();
             analyte_row = null;
             lot_row = null;
             foreach (db.lotRow lr in table)
