@@ -633,7 +633,7 @@ namespace measure
         {
             CultureInfo originalculture = Thread.CurrentThread.CurrentCulture;
 
-            // The thread culture is en-US from this point on. The date format below uses fixed
+            // The thread culture is en-US until the end of this method. The date format below uses fixed
             // dots and colons.
             Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
 
@@ -813,6 +813,8 @@ namespace measure
                 reportRowIndex = firstReportRowIndex;
                 graphReportRowIndex = reportRowIndex;
             }
+
+            Thread.CurrentThread.CurrentCulture = originalculture;
         }
 
         /// <summary>
