@@ -18,8 +18,9 @@ namespace measure
 	public partial class report_file
 	{
 		/// <summary>
-		/// Blocks until the file can be opened for reading, retrying on every exception with no
-		/// delay or limit, so that FlexCel only touches the file once no other process holds it.
+		/// Blocks until the file can be opened for reading, retrying with no delay or limit while it
+		/// is held, so that FlexCel only touches the file once no other process holds it. A missing
+		/// or unreadable file ends the wait at once.
 		/// </summary>
 		void check_file(string file_name)
 		{
@@ -35,8 +36,9 @@ namespace measure
 					fs = System.IO.File.OpenRead(file_name);
 					file_unlocked = true;
 				}
-				catch (Exception)
+				catch (Exception ex)
 				{
+					if (ex is System.IO.FileNotFoundException || ex is System.IO.DirectoryNotFoundException || ex is System.UnauthorizedAccessException) return;
 				}
 				finally
 				{
