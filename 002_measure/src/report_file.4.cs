@@ -212,7 +212,7 @@ namespace measure
             excelFile.SetCellValue(reportRowIndex, 8, sample_type);
 
             // The second analyte row gets its own sample type text from user_sample_type2.
-            string sample_type2 = device.sample_type_str(reader["user_sample_type2"].ToString(), param1, param2, qualitative_sample_types);
+            string sample_type2 = device.sample_type_str(reader["user_sample_type2"] != DBNull.Value ? reader["user_sample_type2"].ToString() : "1", param1, param2, qualitative_sample_types);
 
             excelFile.SetCellValue(reportRowIndex + 1, 8, sample_type2);
 
