@@ -397,7 +397,8 @@ namespace measure
             set_cell_color(reportRowIndex, 12, cell_color);
 
             // COLUMN 13: label value
-            e_user_sample_type user_st = (e_user_sample_type)((short)reader["user_sample_type"]);
+            e_user_sample_type user_st = (e_user_sample_type)((reader["user_sample_type"] != DBNull.Value) ?
+                (short)reader["user_sample_type"] : (short)e_user_sample_type.unknown_qualitative);
             double raw_label_percent;
             // The label value is written even for failed or PCR-inhibition results. Those results
             // are still left out of the graph.
@@ -530,9 +531,8 @@ namespace measure
                 conclusion.get_report_text((e_conclusion)result,
                 prm1, prm2, out cell_color, dilute_three_fold, missing_barcode_contr));
 
-            // The raw column is cast here, while this_user_sample_type holds the DBNull-defaulted
-            // value.
-            e_user_sample_type user_st = (e_user_sample_type)((short)reader["user_sample_type"]);
+            // this_user_sample_type holds the DBNull-defaulted value.
+            e_user_sample_type user_st = (e_user_sample_type)this_user_sample_type;
             double raw_label_percent;
             string label_value_str = get_label_value_both(reader, out raw_label_percent,
                 user_st);
@@ -675,7 +675,8 @@ namespace measure
             {
                 // Read only for graphable results, so rows whose results are not graphed never
                 // cast user_sample_type here.
-                e_user_sample_type user_st = (e_user_sample_type)((short)reader["user_sample_type"]);
+                e_user_sample_type user_st = (e_user_sample_type)((reader["user_sample_type"] != DBNull.Value) ?
+                    (short)reader["user_sample_type"] : (short)e_user_sample_type.unknown_qualitative);
                 string label_value_str = get_label_value_both(reader, out raw_label_percent,
                     user_st);
                 excelFile.SetCellValue(reportRowIndex, 10, label_value_str);
