@@ -215,9 +215,8 @@ namespace measure
                 {
                     // Just try...
                 }
-                // Saving is tried up to five times with a 100 ms pause after each failure, for
-                // about half a second in total; if every attempt fails the report is not saved and
-                // no error is raised.
+                // Saving is tried up to five times with a 100 ms pause after each failure but the
+                // last; if every attempt fails the last exception is passed on to the caller.
                 for (int i = 0; i < 5; ++i)
                 {
                     try
@@ -226,6 +225,10 @@ namespace measure
                     }
                     catch (System.Exception)
                     {
+                        if (i == 4)
+                        {
+                            throw;
+                        }
                         System.Threading.Thread.Sleep(100);
                         continue;
                     }
