@@ -527,9 +527,9 @@ namespace measure
             // LT < 100
             test_tab.Add(new test_item_mpx(e_user_sample_type.positive_ctrl, 100000, 29000, 100000, 40000, 100000, 36000, e_conclusion.pcr_inhibition, e_conclusion.pcr_inhibition, e_qc_result.QC_failed, e_qc_result.QC_failed));//test 1
             test_tab.Add(new test_item_mpx(e_user_sample_type.positive_ctrl, 100000, 29000, 100000, 40000, 100000, 42000, e_conclusion.pcr_inhibition, e_conclusion.pcr_inhibition, e_qc_result.QC_failed, e_qc_result.QC_failed));//test 2
-            // This is one of the few rows where the two targets differ (negative, positive). Even
-            // so, both QC verdicts fail for the positive control.
-            test_tab.Add(new test_item_mpx(e_user_sample_type.positive_ctrl, 100000, 29000, 100000, 40000, 100000, 45000, e_conclusion.negative, e_conclusion.positive, e_qc_result.QC_failed, e_qc_result.QC_failed));//test 3
+            // On their own the two targets differ here (negative, positive). Combined, both are
+            // negative, so both QC verdicts fail for the positive control.
+            test_tab.Add(new test_item_mpx(e_user_sample_type.positive_ctrl, 100000, 29000, 100000, 40000, 100000, 45000, e_conclusion.negative, e_conclusion.negative, e_qc_result.QC_failed, e_qc_result.QC_failed));//test 3
 
             // LT 100 - 120 %
             test_tab.Add(new test_item_mpx(e_user_sample_type.positive_ctrl, 100000, 30000, 100000, 40000, 100000, 36000, e_conclusion.pcr_inhibition, e_conclusion.pcr_inhibition, e_qc_result.QC_failed, e_qc_result.QC_failed));//test 4
@@ -576,9 +576,10 @@ namespace measure
 
             // EZ < 100 %
             test_tab.Add(new test_item_mpx(e_user_sample_type.negative_ctrl, 100000, 29000, 100000, 42500, 100000, 36000, e_conclusion.negative, e_conclusion.negative, e_qc_result.QC_passed, e_qc_result.QC_passed));//test 11
-            // The targets split here (negative, borderline) and both QC verdicts fail together. QC
+            // On their own the targets split here (negative, borderline). Combined, both are
+            // negative and both QC verdicts pass together. QC
             // in this set is shared across the two targets.
-            test_tab.Add(new test_item_mpx(e_user_sample_type.negative_ctrl, 100000, 29000, 100000, 42500, 100000, 42000, e_conclusion.negative, e_conclusion.borderline, e_qc_result.QC_failed, e_qc_result.QC_failed));//test 12
+            test_tab.Add(new test_item_mpx(e_user_sample_type.negative_ctrl, 100000, 29000, 100000, 42500, 100000, 42000, e_conclusion.negative, e_conclusion.negative, e_qc_result.QC_passed, e_qc_result.QC_passed));//test 12
             test_tab.Add(new test_item_mpx(e_user_sample_type.negative_ctrl, 100000, 29000, 100000, 42500, 100000, 45000, e_conclusion.negative, e_conclusion.negative, e_qc_result.QC_passed, e_qc_result.QC_passed));//test 14
 
             // EZ 100 % - 120 %
