@@ -115,10 +115,9 @@ namespace measure
 			this.analyte_id.Text = row.analyte_id;
 			this.analyte_name.Text = row.name;
 			this.calculation_equation.Text = row.calculation_equation.Replace(",",".");
-			// A null param leaves the text box unchanged, so it may keep text from a previous
-			// init.
-			if ( !row.Isparam1Null() ) this.tb_param1.Text = row.param1;
-			if ( !row.Isparam2Null() ) this.tb_param2.Text = row.param2;
+			// A null param clears the text box, so no text from a previous init is kept.
+			this.tb_param1.Text = row.Isparam1Null() ? "" : row.param1;
+			this.tb_param2.Text = row.Isparam2Null() ? "" : row.param2;
 			// The dates are shown in the UI culture of the current thread.
 			this.created.Text = row.created_date.ToString(System.Threading.Thread.CurrentThread.CurrentUICulture);
 			this.last_updated.Text = row.updated_date.ToString(System.Threading.Thread.CurrentThread.CurrentUICulture);
@@ -370,6 +369,7 @@ namespace measure
 						}
 						catch
 						{
+							this.row.RejectChanges();
 							MessageBox.Show(this.Parent,
 								LanguageResource.GetString("delete_analyte_error"));
 							return;
