@@ -124,6 +124,7 @@ namespace measure
             else
             {
                 analytesNameLabel.Text = undefindedAnalyte;
+                chipBarcode.lot_number = "";
             }
         }
 
@@ -286,6 +287,10 @@ namespace measure
                 if (lot == null)
                 {
                     analytesNameLabel.Text = undefindedAnalyte;
+                    if (updateBarcode)
+                    {
+                        chipBarcode.lot_number = "";
+                    }
                 }
                 else
                 {
