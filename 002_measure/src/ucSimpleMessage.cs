@@ -69,7 +69,7 @@ namespace measure
 
         /// <summary>
         /// Auto-reset so each button tap releases exactly one waiting Show call; a tap with nobody
-        /// waiting stays signalled and releases the next wait immediately.
+        /// waiting is cleared when the next message is shown.
         /// </summary>
         private AutoResetEvent autoEvent = new AutoResetEvent(false);
 
@@ -143,6 +143,7 @@ namespace measure
                 SetContent(message, okClick, cancelClick);
                 this.OkButtonText = okText;
                 this.CancelButtonText = cancelText;
+                autoEvent.Reset();
                 base.Show();
                 this.BringToFront();
 
