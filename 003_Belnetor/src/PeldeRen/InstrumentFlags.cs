@@ -62,13 +62,11 @@ namespace PeldeRen
         {
             get { return this.IsFlagEnabled(InstrumentFlag.IgnorePusher) && this.IsFlagEnabled(InstrumentFlag.IgnoreSealer) && this.IsFlagEnabled(InstrumentFlag.IgnoreClutch); }
             set {
-                if (!this.IgnoreAll)
-                {
-                    this.EnableFlag(InstrumentFlag.IgnorePusher, true);
-                    this.EnableFlag(InstrumentFlag.IgnoreSealer, true);
-                    this.EnableFlag(InstrumentFlag.IgnoreClutch, true);
-                    InvokeIgnoreAllChanged();
-                }
+                bool changed = this.IgnoreAll != value;
+                this.EnableFlag(InstrumentFlag.IgnorePusher, value);
+                this.EnableFlag(InstrumentFlag.IgnoreSealer, value);
+                this.EnableFlag(InstrumentFlag.IgnoreClutch, value);
+                if (changed) InvokeIgnoreAllChanged();
             }
         }
         private void InvokeIgnoreAllChanged()
