@@ -69,6 +69,7 @@ namespace measure.Tests
             Assert.Equal(e_sample_type.unknown, set.bc_tab[3].sample_type);
             Assert.Equal(chip_barcode.error.unknown_sample_type, new chip_barcode().decode(codes[3]));
             Assert.Equal(chip_barcode.error.wrong_string_length, new chip_barcode().decode("260120123"));
+            Assert.Equal(chip_barcode.error.unknown_sample_type, new chip_barcode().decode("260120123A"));
         }
 
         [Fact]

@@ -56,9 +56,14 @@ namespace measure
             lot_number = code.Substring(0, 5);
             chip_serial_number = code.Substring(5, 4);
             string sample = code.Substring(9, 1);
-            // Convert.ToInt32 throws on a non-digit last character. Only the V2 path catches parse
-            // errors.
-            sample_type = (e_sample_type)Convert.ToInt32(sample);
+            // A non-digit last character is reported as an unknown sample type.
+            int sample_value;
+            if (!int.TryParse(sample, out sample_value))
+            {
+                defined = false;
+                return error.unknown_sample_type;
+            }
+            sample_type = (e_sample_type)sample_value;
 
             // Any digit outside the five accepted types is turned back into unknown and reported
             // as an error.
