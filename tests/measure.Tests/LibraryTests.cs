@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using Belnetor.GenomEraCDX;
 using PeldeRen;
@@ -23,6 +24,10 @@ namespace measure.Tests
             string line;
             Assert.Equal(ftdi.error.timeout, usb.read_line(out line));
             Assert.Equal(ftdi.error.ok, usb.close());
+
+            // An instrument after ten other FTDI devices is found too.
+            Environment.SetEnvironmentVariable("FTD2XX_DEVICES", string.Join(",", Enumerable.Range(10, 10).Select(i => "FT0000" + i)) + ",Ge000001");
+            Assert.Equal(1, usb.find_devices(out serials));
 
             Environment.SetEnvironmentVariable("FTD2XX_DEVICES", null);
             Assert.Equal(0, usb.find_devices(out serials));

@@ -62,7 +62,7 @@ namespace measure
 
 
 			// Allocate storage for device info list
-			ftdiDeviceCount = 10;//max number of expected devices, around 9 usually
+			ftdiDeviceCount = Math.Max(ftdiDeviceCount, 10u);//at least the number of expected devices, around 9 usually
 
 			// Populate our device list
 			if (ftStatus == FTD2XX_NET.FTDI.FT_STATUS.FT_OK && ftdiDeviceCount > 0)
