@@ -325,6 +325,7 @@ namespace measure
                         }
                         catch
                         {
+                            row.RejectChanges();
                             MessageBox.Show(this.Parent, LanguageResource.GetString("delete_assay_error"));
                             return;
                         }                        
