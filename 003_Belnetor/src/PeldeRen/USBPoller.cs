@@ -54,8 +54,11 @@ namespace PeldeRen
 		protected void ThreadActionMethod()
 		{
 			//get all devices
-            nodes = new FTDI.FT_DEVICE_INFO_NODE[10];
-            // At most 10 devices are seen per poll. Unused slots stay null and are skipped below.
+            uint deviceCount = 0;
+            ftdi.GetNumberOfDevices(ref deviceCount);
+            nodes = new FTDI.FT_DEVICE_INFO_NODE[Math.Max(deviceCount, 10u)];
+            // At least 10 slots, so every attached device is seen. Unused slots stay null and are
+            // skipped below.
             ftdi.GetDeviceList(nodes);
 
 			//test opened devices
