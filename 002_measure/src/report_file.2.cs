@@ -62,13 +62,15 @@ namespace measure
                                       reader["chip_position"].ToString());
             }
 
-            // These columns are read with direct casts. A DBNull or a type other than Int16 in the
-            // result set throws here before any cell of the row is written.
-            conclusions.e_user_sample_type user_sample_type =
-                (conclusions.e_user_sample_type)(System.Int16)reader["user_sample_type"];
+            // These columns are read with direct casts; a null sample type is read as
+            // unknown_qualitative, as the report rows read it. A DBNull in the other columns or a
+            // type other than Int16 in the result set throws here before any cell of the row is
+            // written.
+            conclusions.e_user_sample_type user_sample_type = reader["user_sample_type"] != DBNull.Value ?
+                (conclusions.e_user_sample_type)(System.Int16)reader["user_sample_type"] : conclusions.e_user_sample_type.unknown_qualitative;
 
-            conclusions.e_user_sample_type user_sample_type2 =
-                (conclusions.e_user_sample_type)(System.Int16)reader["user_sample_type2"];
+            conclusions.e_user_sample_type user_sample_type2 = reader["user_sample_type2"] != DBNull.Value ?
+                (conclusions.e_user_sample_type)(System.Int16)reader["user_sample_type2"] : conclusions.e_user_sample_type.unknown_qualitative;
 
             conclusions.e_conclusion result =
                 (conclusions.e_conclusion)(System.Int16)reader["result"];

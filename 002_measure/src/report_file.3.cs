@@ -347,7 +347,9 @@ namespace measure
 			}
 
 			Int16[] results = { (short)reader["result"], (short)reader["result2"] };
-			Int16[] user_sample_types = { (short)reader["user_sample_type"], (short)reader["user_sample_type2"] };
+			Int16[] user_sample_types = {
+				reader["user_sample_type"] != DBNull.Value ? (short)reader["user_sample_type"] : (short)conclusions.e_user_sample_type.unknown_qualitative,
+				reader["user_sample_type2"] != DBNull.Value ? (short)reader["user_sample_type2"] : (short)conclusions.e_user_sample_type.unknown_qualitative };
 			if (isQCReport)
 			{
 				Label qcResultLabel = conclusionWrapper.GetQCResultText();
