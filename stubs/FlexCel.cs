@@ -678,7 +678,7 @@ namespace FlexCel.XlsAdapter
             {
                 if (r is WindowProtectRecord) ((WindowProtectRecord)r).Protect = window;
                 else if (r is ProtectRecord) ((ProtectRecord)r).Protect = structure;
-                else if (r is PasswordRecord) ((PasswordRecord)r).Password = (int)NPOI.POIFS.Crypt.CryptoFunctions.CreateXorVerifier1(password);
+                else if (r is PasswordRecord) ((PasswordRecord)r).Password = NPOI.POIFS.Crypt.CryptoFunctions.CreateXorVerifier1(password);
             }
         }
 

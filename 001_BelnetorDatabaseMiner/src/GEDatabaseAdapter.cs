@@ -77,7 +77,7 @@ namespace Belnetor.DatabaseMiner
         // dynamical parts of command string
         private int topRowCount = 0;
         private int topAssayCount = 0;
-        private int paramererCount = 0;
+        private int parameterCount = 0;
 
         private string orderBy = "";
 
@@ -401,7 +401,7 @@ namespace Belnetor.DatabaseMiner
         {
             // The shared counter makes each parameter name unique across all filters, e.g.
             // lotIds3.
-            string parameterTag = parameterName + paramererCount++;
+            string parameterTag = parameterName + parameterCount++;
             sqlParameters.Add(new SqlCeParameter(parameterTag, value));
             return parameterTag;
         }
@@ -410,19 +410,19 @@ namespace Belnetor.DatabaseMiner
         {
             // Inclusion is an OR over columns and values; exclusion uses AND so no column may
             // equal any value, e.g. two values on six columns give twelve terms.
-            string ANDOR = comparator == "<>" ? " AND " : " OR ";
+            string separator = comparator == "<>" ? " AND " : " OR ";
             string clause = "(";
 
             // An empty value list yields "()", which is not valid SQL.
             for (int i = 0; i < values.Length; i++)
             {
-                string parameterTag = parameterName + paramererCount++;
+                string parameterTag = parameterName + parameterCount++;
 
                 for (int j = 0; j < columns.Length; j++)
                 {
-                    clause += columns[j] + " " + comparator + " @" + parameterTag + (j == columns.Length - 1 ? "" : ANDOR);
+                    clause += columns[j] + " " + comparator + " @" + parameterTag + (j == columns.Length - 1 ? "" : separator);
                 }
-                clause += (i == values.Length - 1 ? "" : ANDOR);
+                clause += (i == values.Length - 1 ? "" : separator);
 
                 sqlParameters.Add(new SqlCeParameter(parameterTag, values[i]));
             }

@@ -151,13 +151,13 @@ namespace Belnetor.DatabaseMiner
 			XmlDocument doc = new XmlDocument();
 			doc.LoadXml(paramsInXML);
 			
-			var flashNr = int.Parse(doc["InstrumentParameters"]["FlashCount"].Attributes["FlashcountEu"].Value);
+			var flashcountEu = int.Parse(doc["InstrumentParameters"]["FlashCount"].Attributes["FlashcountEu"].Value);
 			var flashcountTb = int.Parse(doc["InstrumentParameters"]["FlashCount"].Attributes["FlashcountTb"].Value);
 			double LeakageTbEu = int.Parse(doc["InstrumentParameters"]["LeakageTbEu"].Attributes["value"].Value);
 
 			// LeakageTbEu is scaled by 1/65535 and by the ratio of Eu to Tb flashes. For example,
 			// 655 with 1000 Eu and 1000 Tb flashes gives about 0.01.
-			return LeakageTbEu/65535*flashNr/flashcountTb;
+			return LeakageTbEu/65535*flashcountEu/flashcountTb;
 		}
 		
 		void HandleSingleChip(double leakFactor, double[] cutoffArray, List<DataRow> rows) {
