@@ -144,7 +144,7 @@ namespace measure.ConnectionLog
         {
             try
             {
-                if (RecentLogFileExsits(device))
+                if (RecentLogFileExists(device))
                 {
                     return;
                 }
@@ -159,7 +159,7 @@ namespace measure.ConnectionLog
             }
         }
 
-        private bool RecentLogFileExsits(DeviceBase device)
+        private bool RecentLogFileExists(DeviceBase device)
         {
             // While the timeout is zero, the folder is never scanned and every device entry saves
             // a new run log.

@@ -174,27 +174,27 @@ namespace measure.Database
         /// assayRunData, pairing them by position. Both sides must be in ascending cycle order with
         /// the same length.
         /// </summary>
-        public static void FillCorrectedSignals(DataTable assayRunData, RealTimeAssayResultParser.OrderedSingleLabelResultList correcredResultList, string assayId)
+        public static void FillCorrectedSignals(DataTable assayRunData, RealTimeAssayResultParser.OrderedSingleLabelResultList correctedResultList, string assayId)
         {
             // Lab is compared as text, so only rows of the list's own label are selected.
-            List<DataRow> labSignals = assayRunData.Rows.Cast<DataRow>().ToList().Where(row => (row["Lab"]?.ToString() ?? "") == (correcredResultList.LabelIndex.ToString() ?? "")).ToList();
+            List<DataRow> labSignals = assayRunData.Rows.Cast<DataRow>().ToList().Where(row => (row["Lab"]?.ToString() ?? "") == (correctedResultList.LabelIndex.ToString() ?? "")).ToList();
             // Both checks run before any row is written, so a mismatch throws and leaves the table
             // unchanged.
-            if(labSignals.Count != correcredResultList.List.Count)
+            if(labSignals.Count != correctedResultList.List.Count)
             {
                 throw new Exception("Signal count mismatch");
             }
             for (int i = 0; i < labSignals.Count; i++)
             {
-                if ((int)labSignals[i]["Cycle"] != correcredResultList.List[i].cycle)
+                if ((int)labSignals[i]["Cycle"] != correctedResultList.List[i].cycle)
                 {
                     throw new Exception("Cycle mismatch");
                 }
             }
             for (int i = 0; i < labSignals.Count; i++)
             {
-                labSignals[i]["Corrected_signal"] = correcredResultList.List[i].signal;
-                labSignals[i]["Pcr_cycle"] = PCRCycleTable.GetPCRCycle(correcredResultList, i, assayId);
+                labSignals[i]["Corrected_signal"] = correctedResultList.List[i].signal;
+                labSignals[i]["Pcr_cycle"] = PCRCycleTable.GetPCRCycle(correctedResultList, i, assayId);
             }
         }
         private static void Fill3()
@@ -339,7 +339,7 @@ namespace measure.Database
         /// <summary>
         /// Recomputes corrections and Ct through parallel lists that are indexed by chip position.
         /// </summary>
-        private static void UpdateCorrcetedSignalsAndPCRCycles()
+        private static void UpdateCorrectedSignalsAndPCRCycles()
         {
             DatabaseContext c = DatabaseConfig.GetNewContext();
 

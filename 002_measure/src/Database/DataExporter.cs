@@ -76,15 +76,15 @@ namespace measure.Database
             }
         }
 
-        public static void StartNew(string runNumber, string instumentSerial) {
+        public static void StartNew(string runNumber, string instrumentSerial) {
             Thread exportThread = new Thread(() => {
                 try {
-                    Export(runNumber, instumentSerial);
+                    Export(runNumber, instrumentSerial);
                 } catch (Exception e) {
                     LogDebug("Export thread failed: ", e);
                 }
             });
-            exportThread.Name = "exportThread-" + runNumber + "-" + instumentSerial;
+            exportThread.Name = "exportThread-" + runNumber + "-" + instrumentSerial;
             // A second thread waits for the export so the caller never blocks; the export thread
             // is aborted once it still runs after SpTimeout milliseconds.
             new Thread(() => {
@@ -100,24 +100,24 @@ namespace measure.Database
                 } catch (Exception e) {
                     LogDebug("Timeout thread failed: ", e);
                 }
-            }) { Name = "timeoutThread-" + runNumber + "-" + instumentSerial }.Start();
+            }) { Name = "timeoutThread-" + runNumber + "-" + instrumentSerial }.Start();
         }
 
-        public static void Export(string runNumber, string instumentSerial) {
-            Export(InitParser(runNumber, instumentSerial));
+        public static void Export(string runNumber, string instrumentSerial) {
+            Export(InitParser(runNumber, instrumentSerial));
         }
 
-        public static ChipDataParserV2 InitParser(string runNumber, string instumentSerial) {
+        public static ChipDataParserV2 InitParser(string runNumber, string instrumentSerial) {
             ChipDataParserV2 chipDataParser = new ChipDataParserV2();
             // Quotes are doubled before the values go into the where clause, so a run number
             // containing ' stays inside the string literal.
             chipDataParser.AddWhereCondition("assay_run.run_number = '" + (runNumber ?? "").Replace("'", "''") + "'");
-            chipDataParser.AddWhereCondition("assay_run.instrument_serial_number= '" + (instumentSerial ?? "").Replace("'", "''") + "'");
+            chipDataParser.AddWhereCondition("assay_run.instrument_serial_number= '" + (instrumentSerial ?? "").Replace("'", "''") + "'");
             return chipDataParser;
         }
 
-        public static void ProcessExportColumns(string runNumber, string instumentSerial, Action<string> a) {
-            InitParser(runNumber, instumentSerial).Parse().ForEach(s => {
+        public static void ProcessExportColumns(string runNumber, string instrumentSerial, Action<string> a) {
+            InitParser(runNumber, instrumentSerial).Parse().ForEach(s => {
                 a.Invoke(s);
             });
         }

@@ -131,7 +131,7 @@ namespace measure.conclusions
 
         private IDevice dev;
         public bool signalsDemoMultiplied = false;
-        public bool signalsDebugMultipled = false;
+        public bool signalsDebugMultiplied = false;
 
         public List<pos_item> pos_tab;
         public List<pos_item> pos_tab_multiplex_independent;
@@ -826,7 +826,7 @@ namespace measure.conclusions
         {
             try
             {
-                signalsDebugMultipled = false;
+                signalsDebugMultiplied = false;
 
 				// This is skipped for demo-lot runs and when neither the user check nor the
 				// setting allows it.
@@ -855,14 +855,14 @@ namespace measure.conclusions
                 {
                     dupliChipList[index].cycle++;
                     // The file needs at least one factor per label number, and label N uses entry
-                    // N-1. Any problem reading it is logged and leaves signalsDebugMultipled
+                    // N-1. Any problem reading it is logged and leaves signalsDebugMultiplied
                     // false.
                     dupliChipList[index].signal *= channeledCalibration[dupliChipList[index].label - 1];
                 }
 
 				resultList.AddRange(dupliChipList);
 
-                signalsDebugMultipled = true;
+                signalsDebugMultiplied = true;
             }
             catch (Exception e)
             {
