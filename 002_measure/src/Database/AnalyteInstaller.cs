@@ -30,7 +30,7 @@ namespace measure.Database
             }
 
             analyteTableAdapter adapter = new analyteTableAdapter();
-            db.analyteDataTable debase = adapter.GetData();
+            db.analyteDataTable baseTable = adapter.GetData();
 
             db.analyteDataTable dt = new db.analyteDataTable();
             foreach (string file in files)
@@ -39,7 +39,7 @@ namespace measure.Database
             }
             foreach (db.analyteRow row in dt)
             {
-                db.analyteRow baseRow = debase.FindByanalyte_id(row.analyte_id);
+                db.analyteRow baseRow = baseTable.FindByanalyte_id(row.analyte_id);
                 if (baseRow != null && baseRow.updated_date < row.updated_date)
                 {
                     baseRow.ItemArray = row.ItemArray;
@@ -48,12 +48,12 @@ namespace measure.Database
                 if (baseRow == null)
                 {
                     updatedAnalytes.Add(row.name + "*");
-                    debase.ImportRow(row);
+                    baseTable.ImportRow(row);
                 }
             }
             if (updatedAnalytes.Count > 0)
             {
-                adapter.Update(debase);
+                adapter.Update(baseTable);
             }
             return updatedAnalytes.ToArray();
         }

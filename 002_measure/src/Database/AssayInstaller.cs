@@ -23,12 +23,12 @@ namespace measure.Database
             }
 
             measure.dbTableAdapters.assayTableAdapter adapter = new assayTableAdapter();
-            measure.db.assayDataTable debase = adapter.GetData();
+            measure.db.assayDataTable baseTable = adapter.GetData();
 
             db.assayDataTable dt = ReadAssayFiles(files);
             foreach (db.assayRow row in dt)
             {
-                db.assayRow baseRow = debase.FindByassay_id(row.assay_id);
+                db.assayRow baseRow = baseTable.FindByassay_id(row.assay_id);
                 // An existing assay is overwritten only when the file copy has a strictly newer
                 // updated_date; an equal or older date leaves it untouched.
                 if (baseRow != null && baseRow.updated_date < row.updated_date)
@@ -48,9 +48,9 @@ namespace measure.Database
             {
                 // AcceptChanges runs before Merge, so the rows changed above are marked unchanged
                 // before the merge and are not sent to the database as modifications.
-                debase.AcceptChanges();
-                debase.Merge(dt);
-                adapter.Update(debase);
+                baseTable.AcceptChanges();
+                baseTable.Merge(dt);
+                adapter.Update(baseTable);
 
             }
                 return updatedAssays.ToArray();

@@ -251,7 +251,7 @@ namespace measure.Database {
         int lab = 0;
         int currentCycle = 0;
         int row = 0;
-        double ui_min = 0;
+        double firstCorrectedSignal = 0;
         string signalsString;
         string assayId = nonSignalRow["assay_id"] + "";
         signalTable = GetSignalData(chipResultId);
@@ -262,7 +262,7 @@ namespace measure.Database {
             new string[DatabaseConfig.channelCount * pcrCycleCount];
           string[] correctedSignals =
             new string[DatabaseConfig.channelCount * pcrCycleCount];
-          string[] ssf =
+          string[] normalisedSignals =
             new string[DatabaseConfig.channelCount * pcrCycleCount];
 
           foreach (DataRow r in signalTable.Rows) {
@@ -273,7 +273,7 @@ namespace measure.Database {
               int reactionCount =
                 signalTable.Select("Lab = " + lastLab)
                 .Count();
-              ui_min = (double)r["Corrected_signal"];
+              firstCorrectedSignal = (double)r["Corrected_signal"];
             }
             currentCycle = (short)r["Pcr_cycle"];
             // Each label holds a block of pcrCycleCount slots: label 2, cycle 9 goes to slot 37. A
@@ -284,13 +284,13 @@ namespace measure.Database {
             correctedSignals[row] = r["Corrected_signal"] + "";
             // Normalised signal relative to the label's first reading, so the first value is
             // 1.000.
-            ssf[row] = (((double)r["Corrected_signal"]) / ui_min)
+            normalisedSignals[row] = (((double)r["Corrected_signal"]) / firstCorrectedSignal)
               .ToString("f3", CultureInfo.InvariantCulture);
           }
           // Three blocks, each label by label, in the same order as the headerRealTime columns.
           signalsString = string.Join("|", signals)
             + "|" + string.Join("|", correctedSignals)
-            + "|" + string.Join("|", ssf);
+            + "|" + string.Join("|", normalisedSignals);
         } else {
           string[] signals = new string[DatabaseConfig.channelCount * 2];
           string[] correctedSignals = null;

@@ -137,7 +137,7 @@ namespace measure.Database
             try
             {
                 DatabaseContext c = new DatabaseContext(DatabaseConfig.db_connection_string);
-                List<Analyte> analyteIds = new List<Analyte>();
+                List<Analyte> analytes = new List<Analyte>();
                 for (int i = 0; i < DatabaseConfig.channelCount; i++)
                 {
                     // Getting analyte id from the database.
@@ -146,10 +146,10 @@ namespace measure.Database
                     {
                         // First throws when an analyte id on the lot has no matching analyte row,
                         // which surfaces as the NotFoundException below.
-                        analyteIds.Add((from a in c.Analytes where a.Analyte_id == (id.ToString()) select a).First<Analyte>());
+                        analytes.Add((from a in c.Analytes where a.Analyte_id == (id.ToString()) select a).First<Analyte>());
                     }
                 }
-                return analyteIds;
+                return analytes;
             }
             catch (Exception ex)
             {
@@ -183,7 +183,7 @@ namespace measure.Database
         /// <returns></returns>
         public static Assay_run_result CreateAssayRunResult(Chip_data c)
         {
-            List<Database.Analyte> analyteIds = DatabaseUtils.GetAnalytes(c.Lot_id);
+            List<Database.Analyte> analytes = DatabaseUtils.GetAnalytes(c.Lot_id);
             // assay_run_result-rivin luonti
             Assay_run_result assayRunResult = new Assay_run_result();
             assayRunResult.Assay_run_id = c.Assay_run_id;
@@ -200,9 +200,9 @@ namespace measure.Database
             for (int i = 0; i < DatabaseConfig.channelCount; i++)
             {
                 object id = SixChannelUpdate.GetDbParameter(lot, "Analyte_id" + (i + 1));
-                if (id != null && id.ToString() != "" && n < analyteIds.Count) {
-                    if (analyteIds[n] != null) {
-                        DatabaseUtils.SetColumn(assayRunResult, i + 1, "Analyte#_name", analyteIds[n].Name);
+                if (id != null && id.ToString() != "" && n < analytes.Count) {
+                    if (analytes[n] != null) {
+                        DatabaseUtils.SetColumn(assayRunResult, i + 1, "Analyte#_name", analytes[n].Name);
                     }
                     n++;
                 }
@@ -312,12 +312,12 @@ namespace measure.Database
         public static int Count(string table, string column, string rowValue) {
             // Table and column names are concatenated into the SQL, so they must come from code,
             // not from user input; only the compared value is a parameter.
-            string updateString = @"SELECT COUNT(" + column +
+            string queryString = @"SELECT COUNT(" + column +
                 ") FROM " + table +
                 " WHERE " + column + " = @rowValue;";
             int count = 0;
             using (SqlCeConnection c = new SqlCeConnection(DatabaseConfig.db_connection_string)) {
-                SqlCeCommand myCommand = new SqlCeCommand(updateString, c);
+                SqlCeCommand myCommand = new SqlCeCommand(queryString, c);
                 myCommand.Parameters.AddWithValue("@rowValue", rowValue ?? "");
                 c.Open();
                 count = (int)myCommand.ExecuteScalar();

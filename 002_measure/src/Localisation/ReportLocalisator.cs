@@ -73,10 +73,10 @@ namespace measure.Localisation
         /// </summary>
         private static void ListTemplateTexts()
         {
-            string[] directories = Directory.GetFiles("Report templates", "*.xls");
+            string[] templateFiles = Directory.GetFiles("Report templates", "*.xls");
             List<string> lines = new List<string>();
 
-            directories.ToList<string>().ForEach(delegate(string f)
+            templateFiles.ToList<string>().ForEach(delegate(string f)
             {
                 lines.Add("FILE:" + Path.GetFileName(f));
 

@@ -546,26 +546,26 @@ namespace measure.conclusions
             steyxNegativeLabelLimits = new double[6];
             steyxMinHdLimits = new double[6];
 
-            // STEYX limits are read from the lot only for lot type 6. Otherwise the arrays stay
+            // STEYX limits are read from the lot only for the STEYX lot type. Otherwise the arrays stay
             // all zero, so the map's own limits are used.
-            if (lotRow.Lot_type != 6)
+            if (lotRow.Lot_type != (short)lot_barcode.e_lot_type.steyx)
             {
                 return;
             }
 
             // Lot label columns 1, 3 and 6 supply limits for labels 2, 4 and 5. The hl value gives
             // the borderline limit and the low failure limit gives the negative limit.
-            int[] analyteIndex = new int[] { 2, 4, 5 };
-            int[] labelIndex = new int[] { 1, 3, 6 };
+            int[] steyxLabels = new int[] { 2, 4, 5 };
+            int[] lotColumns = new int[] { 1, 3, 6 };
 
             for (int i = 0; i < 3; i++)
             {
-                steyxBorderlineLabelLimits[analyteIndex[i] - 1] =
-                    (double)DatabaseUtils.GetColumn(lotRow, labelIndex[i], "Label#_hl_value");
-                steyxNegativeLabelLimits[analyteIndex[i] - 1] =
-                    (double)DatabaseUtils.GetColumn(lotRow, labelIndex[i], "Label#_low_failure_limit");
-                steyxMinHdLimits[analyteIndex[i] - 1] =
-                    (double)DatabaseUtils.GetColumn(lotRow, labelIndex[i], "Label#_high_failure_limit");
+                steyxBorderlineLabelLimits[steyxLabels[i] - 1] =
+                    (double)DatabaseUtils.GetColumn(lotRow, lotColumns[i], "Label#_hl_value");
+                steyxNegativeLabelLimits[steyxLabels[i] - 1] =
+                    (double)DatabaseUtils.GetColumn(lotRow, lotColumns[i], "Label#_low_failure_limit");
+                steyxMinHdLimits[steyxLabels[i] - 1] =
+                    (double)DatabaseUtils.GetColumn(lotRow, lotColumns[i], "Label#_high_failure_limit");
             }
         }
 

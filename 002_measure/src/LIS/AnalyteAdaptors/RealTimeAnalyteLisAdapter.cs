@@ -81,8 +81,8 @@ namespace measure.LIS.AnalyteAdaptors
                     {
                         var labelIndex = analyteMap.GetLabelIndex(i + 1);
                         string label = "label#_value".Replace("#", labelIndex.ToString());
-                        var ct_base = dataRow[label];
-                        if (ct_base != null && ct_base.ToString() != "")
+                        var labelValue = dataRow[label];
+                        if (labelValue != null && labelValue.ToString() != "")
                         {
                             // A failed channel gets zero placeholders in the same shape as a real
                             // value, so the columns stay aligned.
@@ -90,7 +90,7 @@ namespace measure.LIS.AnalyteAdaptors
                             
                             values.Add( 
                                 (analyteMap.reportType == RealTimeAssayResultParser.ReportType.RvCt ?
-                                Math.Round(double.Parse(ct_base?.ToString() ?? ""), 1).ToString("f1", System.Globalization.NumberFormatInfo.InvariantInfo) + "/" :
+                                Math.Round(double.Parse(labelValue?.ToString() ?? ""), 1).ToString("f1", System.Globalization.NumberFormatInfo.InvariantInfo) + "/" :
                                 "")
                                 + Math.Round(ctList[i], 1).ToString("f1", System.Globalization.NumberFormatInfo.InvariantInfo)
                             );
