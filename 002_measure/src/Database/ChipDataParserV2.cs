@@ -242,7 +242,7 @@ namespace measure.Database {
 
     protected bool IsRealTime() {
       // Assay type 10 is handled as real-time, and every other value or null as endpoint.
-      return (short?)nonSignalRow["assay_type"] == 10;
+      return (short?)nonSignalRow["assay_type"] == (short)assay_params.assay_type.real_time;
     }
 
     public override string GetSignalsString(string chipResultId) {
@@ -322,7 +322,7 @@ namespace measure.Database {
             (nonSignalRow["ct" + labelIndex] == DBNull.Value)) {
           // Conclusion 1 gets a Ct from the slope of the corrected curve, and any other conclusion
           // gets a Ct of 0.
-          if ((int)nonSignalRow["label" + labelIndex + "_conclusion"] == 1) {
+          if ((int)nonSignalRow["label" + labelIndex + "_conclusion"] == (int)conclusions.e_positivity.positive) {
             nonSignalRow["ct" + labelIndex] =
               CtCalculator.CalculateSlopeCt(
                 oLists.First(a => a.LabelIndex == labelIndex), nonSignalRow["assay_id"] + "");

@@ -247,7 +247,7 @@ namespace measure.LIS
         /// </summary>
         private void ParseLongResults()
         {
-            var isRealTime = (short)currentLISAdapter.dataRow["assay_type"] == 10;
+            var isRealTime = GetAssayType() == assay_params.assay_type.real_time;
             if (isRealTime)
             {
                 for (int i = 0; i < DatabaseConfig.channelCount; i++)
@@ -427,8 +427,8 @@ namespace measure.LIS
                 .All(
                     c => 
                         currentLISAdapter.dataRow[c] == DBNull.Value 
-                        || (short)currentLISAdapter.dataRow[c] == 5
-                        || (short)currentLISAdapter.dataRow[c] == 0
+                        || (short)currentLISAdapter.dataRow[c] == (short)e_conclusion.failed
+                        || (short)currentLISAdapter.dataRow[c] == (short)e_conclusion.not_defined
                 );
 
 

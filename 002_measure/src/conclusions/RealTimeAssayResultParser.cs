@@ -911,7 +911,7 @@ namespace measure.conclusions
             // The cutoff of label 3 is multiplied only when label 1 is already positive
             // (conclusion 1) and the factor is above 1. For example, a cutoff of 1.2 with a factor
             // of 2.5 becomes 3.0.
-            if (analyteMap.euCutoffCorrection > 1 && labelIndex == 3 && assayRunResult.Label1_conclusion == 1) // positive Tb signal
+            if (analyteMap.euCutoffCorrection > 1 && labelIndex == 3 && assayRunResult.Label1_conclusion == (int)e_positivity.positive) // positive Tb signal
             {
                 LogWriteLine("EU CUTOFF CORRECTED: " + originalCutoff + " -> " + originalCutoff * analyteMap.euCutoffCorrection);
                 return originalCutoff * analyteMap.euCutoffCorrection;
@@ -928,9 +928,9 @@ namespace measure.conclusions
                     // The coefficient is applied only when label 1 is positive, and it uses label
                     // 1's stored relative value. Label 1 must therefore be processed before labels
                     // 2 and 4.
-                    if (assayRunResult.Label1_conclusion == 1)
+                    if (assayRunResult.Label1_conclusion == (int)e_positivity.positive)
                     {
-                        var cutoffCoeff = coeffFunction((int)labelIndex, (double)assayRunResult.Label1_value);
+                        var cutoffCoeff = coeffFunction(labelIndex, (double)assayRunResult.Label1_value);
                         LogWriteLine("FAM/TEX CUTOFF/STEYX CORRECTED: " + originalValue +
                             " -> " + originalValue * cutoffCoeff);
                         return originalValue * cutoffCoeff;

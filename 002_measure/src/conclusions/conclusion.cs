@@ -3069,8 +3069,8 @@ namespace measure.conclusions
 				if (item.label1_pos == pos.pos_label1 && item.label2_pos == pos.pos_label2 && item.label3_pos == pos.pos_label3)
 				{
 					int l = item.label;
-					if (l == 1) { double v = pos.label1_value; return result_value(v); }
-					if (l == 3) { double v = pos.label3_value; return result_value(v); }
+					if (l == (int)e_labels_selected.lab1) { return result_value(pos.label1_value); }
+					if (l == (int)e_labels_selected.lab3) { return result_value(pos.label3_value); }
 					return "?";
 				}
 			}
@@ -3093,8 +3093,8 @@ namespace measure.conclusions
 				if (item.label1_pos == pos.pos_label1 && item.label2_pos == pos.pos_label2 && item.label3_pos == pos.pos_label3)
 				{
 					int l = item.label;
-					if (l == 1) { double v = pos.label1_value; return result_value(v); }
-					if (l == 3) { double v = pos.label3_value; return result_value(v); }
+					if (l == (int)e_labels_selected.lab1) { return result_value(pos.label1_value); }
+					if (l == (int)e_labels_selected.lab3) { return result_value(pos.label3_value); }
 					return "?";
 				}
 			}

@@ -20,7 +20,7 @@ namespace measure.LIS.AnalyteAdaptors
             int[] posList = analyteMap.analyteIndexList.ToList().
                 ConvertAll(aIndex => (int)LISReport.GetAnalyteResult(dataRow, aIndex)).ToArray();
             // Only these labels are included:
-            var posLabList = analyteMap.analyteLabelList.ToList().Where((x, i) => posList[i] == 1).ToList();
+            var posLabList = analyteMap.analyteLabelList.ToList().Where((x, i) => posList[i] == (int)e_conclusion.positive).ToList();
             
             // When no analyte is positive this returns all zeros without reading the database.
             if (posLabList.Count() == 0) return new double[analyteMap.analyteIndexList.Count()];
