@@ -258,7 +258,7 @@ namespace Belnetor.GenomEraCDX
                     return false;
                 }
                 ushort code;
-                uint t0, runId;
+                uint t0, info;
                 // Suspends exception reporting before reading, so a device fault raised while
                 // reading the log is not sent back mid-read.
                 SuspendExceptions();
@@ -266,11 +266,11 @@ namespace Belnetor.GenomEraCDX
                 {
                     // With clear set, reading also removes the entry from the device, so each
                     // entry is collected only once.
-                    EventLogGetEntryAndClear(out t0, out code, out runId);
+                    EventLogGetEntryAndClear(out t0, out code, out info);
                 }
                 else
                 {
-                    EventLogGetOldestEntry(out t0, out code, out runId);
+                    EventLogGetOldestEntry(out t0, out code, out info);
                 }
                 if (code == 0)
                 {
@@ -280,8 +280,8 @@ namespace Belnetor.GenomEraCDX
                 // t0 is in seconds since the log base time. Casting to int means values above
                 // int.MaxValue become negative.
                 TimeSpan t = new TimeSpan(0, 0, (int)t0);
-                // The info word is read into runId and passed on as the event info.
-                Entry entry = new Entry(m_identifier, m_logBaseTime + t, code, runId, GetExceptionDescription(code, runId, out excClass));
+                // The info word is passed on as the event info.
+                Entry entry = new Entry(m_identifier, m_logBaseTime + t, code, info, GetExceptionDescription(code, info, out excClass));
                 entry.Class = excClass;
                 m_log.Add(entry);
             }
@@ -394,7 +394,7 @@ namespace Belnetor.GenomEraCDX
         {
             uint info;
             byte result, min, max;
-            ushort sum;
+            ushort adcReading;
             foreach (MotorBoard board in m_boards)
             {
                 // A true result from the sensor read is the error flag for that board.
@@ -476,16 +476,16 @@ namespace Belnetor.GenomEraCDX
             }
 
             // Readings above 3000 on either ADC channel count as failure.
-            sum = ReadADC(0x80);
-            if (sum > 3000)
+            adcReading = ReadADC(0x80);
+            if (adcReading > 3000)
             {
-                ThrowMalfunction("Fluorescence ADC failure, reading: " + sum + ".");
+                ThrowMalfunction("Fluorescence ADC failure, reading: " + adcReading + ".");
             }
 
-            sum = ReadADC(0xA0);
-            if (sum > 3000)
+            adcReading = ReadADC(0xA0);
+            if (adcReading > 3000)
             {
-                ThrowMalfunction("Reference diode ADC failure, reading: " + sum + ".");
+                ThrowMalfunction("Reference diode ADC failure, reading: " + adcReading + ".");
             }
         }
 

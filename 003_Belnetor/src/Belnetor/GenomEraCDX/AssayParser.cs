@@ -1062,9 +1062,9 @@ namespace Belnetor.GenomEraCDX
                 m_assay.AddCheckSealingPos();
                 ushort pos2 = m_assay.AddJumpNotZero();
                 errPos = m_assay.AddSetError(28722); // SealSpeedErr
-                ushort javate = m_assay.AddCheckException(errPos);
-                m_assay.StoreJumpTrue(pos1, javate);
-                m_assay.StoreJumpTrue(pos2, javate);    
+                ushort afterErrorCheck = m_assay.AddCheckException(errPos);
+                m_assay.StoreJumpTrue(pos1, afterErrorCheck);
+                m_assay.StoreJumpTrue(pos2, afterErrorCheck);    
                 m_assay.AddSetSealerMaxWait(200);
                 m_assay.AddDelay(AssayRegister.SealTime);
                 m_assay.AddLogHeater(false);
@@ -1073,8 +1073,8 @@ namespace Belnetor.GenomEraCDX
                 m_assay.AddCheckSealingPos();
                 pos1 = m_assay.AddJumpNotZero();
                 errPos = m_assay.AddSetError(28722); // SealSpeedErr
-                javate = m_assay.AddCheckException(errPos);
-                m_assay.StoreJumpTrue(pos1, javate);
+                afterErrorCheck = m_assay.AddCheckException(errPos);
+                m_assay.StoreJumpTrue(pos1, afterErrorCheck);
                 m_assay.AddSetSealerMaxWait(200);
                 // Backs both sealing movers off after each row, before the sensors are checked.
                 m_assay.AddMoverMove(m_assay.Movers[2], -40);

@@ -528,11 +528,11 @@ namespace Belnetor.GenomEraCDX
         /// </summary>
         protected void LoadSerial()
 		{
-			UInt32 pc;
-			Boolean valid_pc;
+			UInt32 key;
+			Boolean isProcessing;
 
-			this.m_analyser.GetPC(out pc, out valid_pc);
-			this.m_analyser.ReadMemorySafe(pc, this.m_storageBase, SerialBlockSize);
+			this.m_analyser.GetPC(out key, out isProcessing);
+			this.m_analyser.ReadMemorySafe(key, this.m_storageBase, SerialBlockSize);
 
 			InstrumentParameters.FromList(this.m_analyser.MemoryBlock, out this.m_serialNumber);
 
@@ -599,12 +599,12 @@ namespace Belnetor.GenomEraCDX
             {
 				this.m_analyser.AddLogAudit("Service access started.");
 
-                UInt32 abortPC;
+                UInt32 key;
                 Boolean ignored;
-				if (m_analyser.GetPC(out abortPC, out ignored) != 0xFFFF)
+				if (m_analyser.GetPC(out key, out ignored) != ushort.MaxValue)
                 {
 					this.m_analyser.AddLogIncident("Aborting the assay in progress.");
-					m_analyser.AbortAssay(abortPC);
+					m_analyser.AbortAssay(key);
                 }
 
                 m_storageBase = m_analyser.StorageGetAddress();

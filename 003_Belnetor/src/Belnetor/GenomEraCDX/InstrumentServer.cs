@@ -696,11 +696,11 @@ namespace Belnetor.GenomEraCDX
                 if (elapsedTime < delay)
                 {
                     DownloadLog(1);
-                    uint interruptState;
+                    uint key;
                     bool isProcessing;
-                    pc = m_analyser.GetPC(out interruptState, out isProcessing);
+                    pc = m_analyser.GetPC(out key, out isProcessing);
                     if (checkKey)
-                        CheckKey(interruptState);
+                        CheckKey(key);
                     if (pc == ushort.MaxValue)
                     {
                         // PC is no more and there is no more to read, finishedOK!
@@ -748,7 +748,7 @@ namespace Belnetor.GenomEraCDX
 
                 uint pc = uint.MaxValue;
                 bool measDone = false;
-                int badCRCcount = 0;
+                int exceptionCount = 0;
 
                 while (!measDone)
                 {
@@ -761,10 +761,10 @@ namespace Belnetor.GenomEraCDX
                                 case State.Running:
                                 case State.Stopped:
                                     bool isProcessing;
-                                    uint interruptState;
-                                    pc = m_analyser.GetPC(out interruptState, out isProcessing);
+                                    uint key;
+                                    pc = m_analyser.GetPC(out key, out isProcessing);
                                     if (checkKey)
-                                        CheckKey(interruptState);
+                                        CheckKey(key);
                                     if (pc == ushort.MaxValue)
                                     {
                                         // PC is no more, finished OK!
@@ -832,9 +832,9 @@ namespace Belnetor.GenomEraCDX
                         catch (DeviceException)
                         {
                             HandleAssayException();
-                            uint interruptState_AfterException;
-                            bool endIsReached;
-                            pc = m_analyser.GetPC(out interruptState_AfterException, out endIsReached);
+                            uint keyAfterException;
+                            bool isProcessingAfterException;
+                            pc = m_analyser.GetPC(out keyAfterException, out isProcessingAfterException);
                             if (pc == ushort.MaxValue)
                             {
                                 // If the assay has already been ended, warnings should be ignored (e.g. assay-abort was resent):
@@ -843,12 +843,12 @@ namespace Belnetor.GenomEraCDX
                             }
                             // Three consecutive device exceptions inside one readout round end the
                             // run as fatal. The counter restarts on every outer loop pass.
-                            if (++badCRCcount >= 3)
+                            if (++exceptionCount >= 3)
                             {
                                 // There are several consecutive failures: report fatal error and terminate assay run:
                                 return false;
                             }
-                            if (!IsProceeding(endIsReached, ref progress))
+                            if (!IsProceeding(isProcessingAfterException, ref progress))
                             {
                                 continue;
                             }
@@ -951,7 +951,7 @@ namespace Belnetor.GenomEraCDX
 			uint labelNum = 0, currentLabel = 0, cycle = 0, value = 0;
 			int resultCount = 0, currentIndex = 0, currentChip = -1, chipIdCheck = -1;
 			uint currentRunId = 0;
-            uint labelNameCount = (uint)m_parameters.LabelNames.Length;
+            uint labelNameIndex = (uint)m_parameters.LabelNames.Length;
             bool valid = false;
 
 			for (int i = 0; i < m_log.EntryCount; ++i)
@@ -1003,12 +1003,12 @@ namespace Belnetor.GenomEraCDX
 						continue;
 
 					case 28726:
-                        if (labelNameCount != m_parameters.LabelNames.Length)
+                        if (labelNameIndex != m_parameters.LabelNames.Length)
 						{
 							m_analyser.AddLogMalfunction("Unexpected label name index information.");
 						}
-						labelNameCount = entry.Info & 0xffff; 
-                        if (labelNameCount != (entry.Info >> 16))
+						labelNameIndex = entry.Info & 0xffff; 
+                        if (labelNameIndex != (entry.Info >> 16))
 						{
 							m_analyser.AddLogMalfunction("Label name index information is corrupt.");
 						}
@@ -1053,14 +1053,14 @@ namespace Belnetor.GenomEraCDX
 								currentChip = chipIndex;
 								res.chip = chipIndex + 1;
 								res.signal = value;
-								if(labelNameCount >= m_parameters.LabelNames.Length)
+								if(labelNameIndex >= m_parameters.LabelNames.Length)
 								{
 									m_analyser.AddLogMalfunction("Label name is corrupt.");
 									res.label_name = string.Empty;
 								}
 								else
 								{
-									res.label_name = m_parameters.LabelNames[labelNameCount];
+									res.label_name = m_parameters.LabelNames[labelNameIndex];
 								}
 								results.result_list.Add(res);
 							}
@@ -1078,7 +1078,7 @@ namespace Belnetor.GenomEraCDX
 								{
 									// all chips handled
 									labelNum = 0;
-									labelNameCount = (uint)m_parameters.LabelNames.Length;
+									labelNameIndex = (uint)m_parameters.LabelNames.Length;
 								}
 							}
 							++currentIndex;
@@ -1490,8 +1490,8 @@ namespace Belnetor.GenomEraCDX
             Thread.Sleep(100);
             m_analyser.GotoSensor(m_yMover.AppMover, false, FreeYPosition - 380);
             Thread.Sleep(100);
-            ushort velocity;
-            m_analyser.CymenoCpuReadEncoders(out velocity, out m_yMover.EncoderHome);
+            ushort unusedXEncoder;
+            m_analyser.CymenoCpuReadEncoders(out unusedXEncoder, out m_yMover.EncoderHome);
             m_analyser.SetYEncoderHome(m_yMover.EncoderHome);
         }
 
@@ -1880,8 +1880,8 @@ namespace Belnetor.GenomEraCDX
                 Thread.Sleep(100);
                 m_analyser.GotoSensor(m_xMover.AppMover, false, FreeXPosition - 80);
                 Thread.Sleep(100);
-                ushort velocity;
-                m_analyser.CymenoCpuReadEncoders(out m_xMover.EncoderHome, out velocity);
+                ushort unusedYEncoder;
+                m_analyser.CymenoCpuReadEncoders(out m_xMover.EncoderHome, out unusedYEncoder);
                 m_analyser.SetXEncoderHome(m_xMover.EncoderHome);
                 m_analyser.HaltAtSensor(m_xMover.AppMover, true, FreeXPosition - 110);
             }
@@ -2937,11 +2937,11 @@ namespace Belnetor.GenomEraCDX
                         m_analyser.Log.Add(m_startOfRun);
 
                         m_analyser.AddProcessInfo("Sending assay to instrument.");
-                        uint run = 0;
-                        uint cnt = 0;
-                        results.assay_run_id_int(out run, out cnt);
-                        m_assay.AddLogInfo(28705, run); // Begin marker for the assay run-id at the log.
-                        m_assay.AddLogInfo(28706, cnt); // End marker for the assay run-id at the log.
+                        uint runId0 = 0;
+                        uint runId1 = 0;
+                        results.assay_run_id_int(out runId0, out runId1);
+                        m_assay.AddLogInfo(Analyser.RunId0Code, runId0); // Begin marker for the assay run-id at the log.
+                        m_assay.AddLogInfo(Analyser.RunId1Code, runId1); // End marker for the assay run-id at the log.
                         try
                         {
                             if (m_isSleeping)
@@ -2961,7 +2961,7 @@ namespace Belnetor.GenomEraCDX
                                 // next run does not use them again.
                                 m_assayParser.SealedPositions = m_sealedPositions;
                                 m_sealedPositions = null;
-                                m_assayParser.Parse(m_analyser, assay, run, cnt, m_lidCheckEnabled, StartSealer);
+                                m_assayParser.Parse(m_analyser, assay, runId0, runId1, m_lidCheckEnabled, StartSealer);
                             }
                             finally
                             {
