@@ -115,7 +115,7 @@ namespace RemoteInstruments
         protected Thread m_commThread;
 
         AutoResetEvent m_packetReceived = new AutoResetEvent(false);
-        private readonly byte[] m_recBuffer = new byte[64];
+        private readonly byte[] m_recBuffer = new byte[Arpc.ReplySize];
         private int m_recPos;
         private bool m_isNewException;
         private bool m_waitForReply;

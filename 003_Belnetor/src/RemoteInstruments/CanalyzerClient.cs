@@ -28,8 +28,8 @@ namespace RemoteInstruments
         /// Packet layout: [0] total length including the 2 CRC bytes, [1] packet counter, [2] type,
         /// then payload, then CRC low and high bytes.
         /// </summary>
-        protected readonly byte[] m_arpcCommand = new byte[64];
-        protected readonly byte[] m_arpcReply = new byte[64];
+        protected readonly byte[] m_arpcCommand = new byte[Arpc.CommandSize];
+        protected readonly byte[] m_arpcReply = new byte[Arpc.ReplySize];
         protected readonly AutoResetEvent m_arpcWakeUp = new AutoResetEvent(false);
         protected readonly AutoResetEvent m_arpcComplete = new AutoResetEvent(false);
         private readonly StringBuilder m_stringArg = new StringBuilder();
@@ -121,7 +121,7 @@ namespace RemoteInstruments
         protected void ArpcPrepareCommand(int argSize, int functionIndex)
         {
             int length = 7 + argSize;
-            if (length > 64)
+            if (length > Arpc.CommandSize)
                 throw new ArgumentException("Too long Arpc command specified.");
             m_arpcCommand[0] = (byte)length;
             m_arpcCommand[1] = m_arpcPacketCounter;

@@ -81,7 +81,7 @@ namespace Belnetor.GenomEraCDX
         {
             m_instruction.SetCall(m_analyser.AddressOfMotorSetSpeed(), AssayRetSize.UInt16, 2);
             m_instruction.AddArgument(2, (uint)motor);
-            m_instruction.AddArgument(4, (uint)speed);
+            m_instruction.AddArgument(4, speed);
             return AddInstruction();
         }
 
@@ -113,7 +113,7 @@ namespace Belnetor.GenomEraCDX
         public ushort AddMoverReset(MoverDevice mover, uint speed)
         {
             m_instruction.SetCall(m_analyser.AddressOfMoverReset(), AssayRetSize.UInt16, 1);
-            m_instruction.AddArgument(4, (uint)mover.AppMover);
+            m_instruction.AddArgument(4, mover.AppMover);
             AddInstruction();
 
             AddMoveRegister(AssayRegister.Result, AssayRegister.Temp);
@@ -336,7 +336,7 @@ namespace Belnetor.GenomEraCDX
         public ushort AddDelay(uint milliseconds)
         {
             m_instruction.SetCall(m_analyser.AddressOfDelay(), AssayRetSize.Void, 1);
-            m_instruction.AddArgument(4, (uint)MillisecondsToTicks(milliseconds));
+            m_instruction.AddArgument(4, MillisecondsToTicks(milliseconds));
             return AddInstruction();
         }
 

@@ -679,14 +679,14 @@ namespace Belnetor.GenomEraCDX
 
             // Block number 10 marks sealing in the log. The returned position is where the
             // temperature-retry loops jump back to.
-            var resetPos = m_assay.AddLogInfo((ushort)LogType.BlockNumber, 10U);
+            var resetPos = m_assay.AddLogInfo((ushort)LogType.BlockNumber, Analyser.SealingCode);
 
             resetPos = AddTempChecks(resetPos);
             // The sealer check allows 15 retries of 4 s, which the following low check enforces.
             // That is less than the 200 allowed for other heaters.
             resetPos = AddTempCheckStart(HeaterId.Sealer, resetPos, 15);
 
-            m_sealingTemp = EncodeTemp(m_temps[5]);
+            m_sealingTemp = EncodeTemp(m_temps[(int)HeaterId.Sealer]);
             // The sealer must be within 1.00 degree below its target, since temperatures are
             // encoded in hundredths.
             AddTempLowCheck((ushort)(m_sealingTemp - 100), resetPos);
@@ -874,7 +874,7 @@ namespace Belnetor.GenomEraCDX
                         m_assay.AddSetRegister(AssayRegister.Timeout, 0); // clear the timeout register
                         // Log block numbers 11 and up identify protocol calls in order. The name
                         // is added before it is validated.
-                        ushort resetPos = m_assay.AddLogInfo((ushort)LogType.BlockNumber, 11U + (uint)m_analyser.ProtocolNames.Count);
+                        ushort resetPos = m_assay.AddLogInfo((ushort)LogType.BlockNumber, Analyser.ProtocolCode + (uint)m_analyser.ProtocolNames.Count);
 
                         string protocolName = op.get_attribute("protocol");
 
@@ -1055,7 +1055,7 @@ namespace Belnetor.GenomEraCDX
                 AddSealerTempCheck(4);
 
                 m_assay.AddCheckException(m_assay.AddToSealingPos());
-                m_assay.AddLogInfo(28716, 0);
+                m_assay.AddLogInfo(Analyser.RecoveryCode, 0);
                 m_assay.AddLogHeater(true);
                 m_assay.AddDelay(1000);
 

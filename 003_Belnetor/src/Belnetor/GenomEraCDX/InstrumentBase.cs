@@ -254,7 +254,7 @@ namespace Belnetor.GenomEraCDX
         /// plus its size, and every size includes the 2-byte CRC. Changing any size moves all later
         /// blocks and misreads data already stored on instruments.
         /// </summary>
-        private const UInt16 ParamBlock1Addr = 32 + 12;
+        private const UInt16 ParamBlock1Addr = BaseBlockAddr + BaseBlockSize;
         /// <summary>
         /// This is 4 bytes per sled position plus the pushing position, sealing position, sled-free
         /// X and the CRC, 2 bytes each. For example, 8 positions give 32 + 8 = 40 bytes.
@@ -789,7 +789,7 @@ namespace Belnetor.GenomEraCDX
             {
                 if (appendChar)
                 {
-					Byte charValue = (Byte)m_analyser.MemoryBlock[0];
+					Byte charValue = m_analyser.MemoryBlock[0];
                     if (charValue == 0)
                     {
                         appendChar= false;
@@ -1003,7 +1003,7 @@ namespace Belnetor.GenomEraCDX
 			m_analyser.MemoryBlock.Add((Byte)m_parameters.Threshold);
 
 			InstrumentParameters.ToList(m_analyser.MemoryBlock, m_parameters.BackgroundLimit);
-			m_analyser.MemoryBlock.Add((Byte)m_parameters.DigitalGain);
+			m_analyser.MemoryBlock.Add(m_parameters.DigitalGain);
 
 			for (int i = 0; i < m_parameters.NormalizedBackground.Length; ++i)
 			{

@@ -258,7 +258,7 @@ namespace Belnetor.GenomEraCDX
                         m_analyser.AddProcessInfo("Performing initializations.");
                         // Heater 5 is turned off here. SetTargetTemps leaves index 5 alone, and
                         // the run code turns heater 5 on and off itself.
-                        m_analyser.HeaterEnable(5, false);
+                        m_analyser.HeaterEnable((ushort)HeaterId.Sealer, false);
                         m_analyser.SetLed(AnalyserConstant.LedColourYellow);
                         // A new session key is written for every connect. CheckKey later compares
                         // against it, and a stale client is detected that way.
@@ -940,9 +940,9 @@ namespace Belnetor.GenomEraCDX
         }
 
         /// <summary>
-        /// Rebuilds the results from the event log. 28705/28706 carry the run-id halves. 28704,
-        /// 28681 and 28726 carry a 16 bit value written twice, in the low and high half. 28730
-        /// marks a checked chip. Chip codes come in pairs, and the second of a pair must repeat the
+        /// Rebuilds the results from the event log. RunId0Code/RunId1Code carry the run-id halves.
+        /// CycleCode, LabelCode and LabelIndexCode carry a 16 bit value written twice, in the low
+        /// and high half. ChipIndexCode marks a checked chip. Chip codes come in pairs, and the second of a pair must repeat the
         /// first. expectedCount 0 means the number of results is unknown, and the count and run-id
         /// are then not checked.
         /// </summary>
@@ -960,11 +960,11 @@ namespace Belnetor.GenomEraCDX
 
 				switch(entry.Code)
 				{
-                    case 28705:
+                    case Analyser.RunId0Code:
                         currentRunId = entry.Info;
 						continue;
 
-					case 28706:
+					case Analyser.RunId1Code:
                         if (currentRunId == 0)
 						{
 							continue;
@@ -984,7 +984,7 @@ namespace Belnetor.GenomEraCDX
 						++resultCount;
 						continue;
 
-					case 28704:
+					case Analyser.CycleCode:
 						// Each value is stored twice, in the low and high 16 bits, so a mismatch
 						// marks a corrupt entry. Example: 0x00030003 gives cycle 3.
 						cycle = entry.Info & 0xffff; 
@@ -994,7 +994,7 @@ namespace Belnetor.GenomEraCDX
 						}
 						continue;
 
-					case 28681:
+					case Analyser.LabelCode:
 						labelNum = entry.Info & 0xffff; 
 						if (labelNum != (entry.Info >> 16))
 						{
@@ -1002,7 +1002,7 @@ namespace Belnetor.GenomEraCDX
 						}
 						continue;
 
-					case 28726:
+					case Analyser.LabelIndexCode:
                         if (labelNameIndex != m_parameters.LabelNames.Length)
 						{
 							m_analyser.AddLogMalfunction("Unexpected label name index information.");
@@ -1014,12 +1014,12 @@ namespace Belnetor.GenomEraCDX
 						}
 						continue;
 
-					case 28730:
+					case Analyser.ChipIndexCode:
 						chipIdCheck = (int)entry.Info;
                         valid = true;
 						continue;
 
-					case 28707:
+					case Analyser.PromptOvfCode:
                         valid = false;
                         if (chipIdCheck >= 0 && chipIdCheck < ChipCount)
 						{
@@ -1087,7 +1087,7 @@ namespace Belnetor.GenomEraCDX
 				}
 			}
 
-            // A complete run-id needs at least two 28706 entries in the log, that is begin and end
+            // A complete run-id needs at least two RunId1Code entries in the log, that is begin and end
             // markers from the run plus a matching pair.
             if (resultCount < 2)
             {
@@ -1298,7 +1298,7 @@ namespace Belnetor.GenomEraCDX
         private void CheckElectronics()
         {
             m_analyser.AddProcessInfo("Performing electronics checks.");
-            m_analyser.EventLogAddEntry(28718, 0);
+            m_analyser.EventLogAddEntry(Analyser.LogCheckCode, 0);
             CollectLog(true);
             // The marker entry added just above must come back in the download. An empty log means
             // event logging does not work.
@@ -1364,7 +1364,7 @@ namespace Belnetor.GenomEraCDX
             m_analyser.HeaterSetTargetTemperature(HeaterId.Sealer, temperature);
             m_analyser.SetSealerTargetBackup(temperature);
             m_analyser.AddProcessInfo("Sealer switched on.");
-            m_analyser.HeaterEnable(5, true);
+            m_analyser.HeaterEnable((ushort)HeaterId.Sealer, true);
 		}
 
         private void AddIdleInfo()
@@ -2978,7 +2978,7 @@ namespace Belnetor.GenomEraCDX
                             m_state = State.Failed;
                             try
                             {
-                                m_analyser.HeaterEnable(5, false);
+                                m_analyser.HeaterEnable((ushort)HeaterId.Sealer, false);
                             }
                             catch (DeviceFailure)
                             { }
@@ -2999,7 +2999,7 @@ namespace Belnetor.GenomEraCDX
                         }
                         else
                         {
-                            m_analyser.HeaterEnable(5, false);
+                            m_analyser.HeaterEnable((ushort)HeaterId.Sealer, false);
                         }
 
                         if (m_state == State.Running) // Possibility to stop before the actual assay start:
@@ -3020,7 +3020,7 @@ namespace Belnetor.GenomEraCDX
                             UpdateSleepTime();
                         }
 
-                        m_analyser.HeaterEnable(5, false);
+                        m_analyser.HeaterEnable((ushort)HeaterId.Sealer, false);
                         
                         m_pusher.SetMotorParameters();
                         m_sealer.SetMotorParameters();
@@ -3077,7 +3077,7 @@ namespace Belnetor.GenomEraCDX
                         }
                         try
                         {
-                            m_analyser.HeaterEnable(5, false);
+                            m_analyser.HeaterEnable((ushort)HeaterId.Sealer, false);
                             TryToEjectChips();
                         }
                         catch (DeviceFailure)
