@@ -553,8 +553,8 @@ namespace Belnetor.GenomEraCDX
         /// </summary>
         public ushort AddMoveToPos(InstrumentParameters.SledPositionIndex dest)
         {
-            AddMoverGotoAndObserve(this.m_movers[1], (uint)this.m_parameters.SledPositions[(int)dest].Y);
-            var res = AddMoverGoto(this.m_movers[0], (uint)this.m_parameters.SledPositions[(int)dest].X);
+            AddMoverGotoAndObserve(this.m_movers[(int)InstrumentParameters.MotorIndex.Y], (uint)this.m_parameters.SledPositions[(int)dest].Y);
+            var res = AddMoverGoto(this.m_movers[(int)InstrumentParameters.MotorIndex.X], (uint)this.m_parameters.SledPositions[(int)dest].X);
             return AddCheckException(res);
         }
 
@@ -580,9 +580,9 @@ namespace Belnetor.GenomEraCDX
         public void AddExitBlock()
         {
             AddLogInfo((ushort)LogEvent.ReturnToStart, 0x00);
-            this.AddMoverHome(m_movers[4]);
+            this.AddMoverHome(m_movers[(int)InstrumentParameters.MotorIndex.Clutch]);
             AddLogInfo((ushort)LogEvent.ReturnToEnd, 0x00);
-            AddMoverGoto(this.m_movers[0], (uint)(this.m_parameters.SledFreeXPos));
+            AddMoverGoto(this.m_movers[(int)InstrumentParameters.MotorIndex.X], (uint)(this.m_parameters.SledFreeXPos));
         }
 
         /// <summary>
@@ -625,7 +625,7 @@ namespace Belnetor.GenomEraCDX
             AddMoveAndEnsurePos(xReg, yReg);
             AddLogHeater(true);
             AddLogInfo((ushort)LogEvent.StartOfIncubation, 0x00);
-            this.AddMoverGoto(this.m_movers[4], (uint)this.m_parameters.ClutchClosedPos);
+            this.AddMoverGoto(this.m_movers[(int)InstrumentParameters.MotorIndex.Clutch], (uint)this.m_parameters.ClutchClosedPos);
             AddLogInfo((ushort)LogEvent.EndOfIncubation, 0x00);
             AddDelay(timeRegId);
             AddExitBlock();

@@ -249,13 +249,13 @@ namespace Belnetor.GenomEraCDX
 
         ushort AddOpenClutch()
         {
-            return m_assay.AddCheckException(m_assay.AddMoverHome(m_assay.Movers[4]));
+            return m_assay.AddCheckException(m_assay.AddMoverHome(m_assay.Movers[(int)InstrumentParameters.MotorIndex.Clutch]));
         }
 
 
         ushort AddCloseClutch()
         {
-            return m_assay.AddMoverGoto(m_assay.Movers[4], (uint)m_assay.Parameters.ClutchClosedPos);
+            return m_assay.AddMoverGoto(m_assay.Movers[(int)InstrumentParameters.MotorIndex.Clutch], (uint)m_assay.Parameters.ClutchClosedPos);
         }
 
 
@@ -433,7 +433,7 @@ namespace Belnetor.GenomEraCDX
 
             uint ensMeasDuration = 8;
             string countingMode = protocolNode.get_attribute("counting_mode");
-            ushort yPos = m_assay.Parameters.SledPositions[4].Y;
+            ushort yPos = m_assay.Parameters.SledPositions[(int)InstrumentParameters.SledPositionIndex.Measurement].Y;
             if (m_inMeasBlock)
             {
                 // X and Y retries are switched off while moving between measurement rows and
@@ -443,7 +443,7 @@ namespace Belnetor.GenomEraCDX
                     m_assay.AddEnableXRetries(false);
                     m_assay.AddEnableYRetries(false);
                 }
-                m_assay.AddSetRegister(AssayRegister.XPos, m_assay.Parameters.SledPositions[4].X + 65536U * m_assay.Parameters.MeasurementXEncoder);
+                m_assay.AddSetRegister(AssayRegister.XPos, m_assay.Parameters.SledPositions[(int)InstrumentParameters.SledPositionIndex.Measurement].X + 65536U * m_assay.Parameters.MeasurementXEncoder);
                 m_assay.AddSetRegister(AssayRegister.YPos, ConstructMeasYPosition(yPos, 0));
                 m_assay.AddMoveAndEnsurePos(AssayRegister.XPos, AssayRegister.YPos);
             }
@@ -540,12 +540,12 @@ namespace Belnetor.GenomEraCDX
             // measurement row and sets X to the peltier sled X. The clutch is then closed for
             // "delay" with the heater logged, and opened again.
             m_assay.AddMoveAndEnsurePos(AssayRegister.XPos, AssayRegister.YPos);
-            m_assay.AddMoverGoto(m_assay.Movers[1], (uint)m_assay.Parameters.SledPositions[4].Y + 158);
-            m_assay.AddMoverGoto(m_assay.Movers[0], (uint)m_assay.Parameters.SledPositions[3].X);
+            m_assay.AddMoverGoto(m_assay.Movers[(int)InstrumentParameters.MotorIndex.Y], (uint)m_assay.Parameters.SledPositions[(int)InstrumentParameters.SledPositionIndex.Measurement].Y + 158);
+            m_assay.AddMoverGoto(m_assay.Movers[(int)InstrumentParameters.MotorIndex.X], (uint)m_assay.Parameters.SledPositions[(int)InstrumentParameters.SledPositionIndex.Peltier].X);
             m_assay.AddLogHeater(true);
-            m_assay.AddMoverGoto(m_assay.Movers[4], (uint)m_assay.Parameters.ClutchClosedPos);
+            m_assay.AddMoverGoto(m_assay.Movers[(int)InstrumentParameters.MotorIndex.Clutch], (uint)m_assay.Parameters.ClutchClosedPos);
             m_assay.AddDelay(delay);
-            m_assay.AddMoverHome(m_assay.Movers[4]);
+            m_assay.AddMoverHome(m_assay.Movers[(int)InstrumentParameters.MotorIndex.Clutch]);
             return m_assay.AddCheckException(m_assay.AddLogHeater(false));
         }
 
@@ -613,7 +613,7 @@ namespace Belnetor.GenomEraCDX
                             else
                             {
                                 AddGotoMeasBlock(duration);
-                                m_assay.AddMoverGoto(InstrumentParameters.MotorIndex.X, m_assay.Parameters.SledPositions[4].X - 40U);
+                                m_assay.AddMoverGoto(InstrumentParameters.MotorIndex.X, m_assay.Parameters.SledPositions[(int)InstrumentParameters.SledPositionIndex.Measurement].X - 40U);
                             }
                         }
                         else
@@ -991,12 +991,12 @@ namespace Belnetor.GenomEraCDX
 
             AddSealerTempCheck(25);
             m_assay.AddDelay(5000);
-            m_assay.AddSetRegister(AssayRegister.XPos, m_assay.Parameters.SledPositions[5].X + 65536U * m_assay.Parameters.SealerXEncoder);
-            ushort yPos = m_assay.Parameters.SledPositions[5].Y;
+            m_assay.AddSetRegister(AssayRegister.XPos, m_assay.Parameters.SledPositions[(int)InstrumentParameters.SledPositionIndex.Sealer].X + 65536U * m_assay.Parameters.SealerXEncoder);
+            ushort yPos = m_assay.Parameters.SledPositions[(int)InstrumentParameters.SledPositionIndex.Sealer].Y;
             m_assay.AddSetRegister(AssayRegister.YPos, yPos + 65536U * m_assay.Parameters.SealerEncoderPositions[0]);
             m_assay.AddMoveAndEnsurePos(AssayRegister.XPos, AssayRegister.YPos);
-            m_assay.AddMotorSetHold(m_assay.Movers[2].Motor, 100);
-            m_assay.AddMotorSetHold(m_assay.Movers[3].Motor, 100);
+            m_assay.AddMotorSetHold(m_assay.Movers[(int)InstrumentParameters.MotorIndex.Sealer].Motor, 100);
+            m_assay.AddMotorSetHold(m_assay.Movers[(int)InstrumentParameters.MotorIndex.Pusher].Motor, 100);
             m_assay.AddCheckException(m_assay.AddCheckSealingSensors());
 
             ushort errPos;
@@ -1077,8 +1077,8 @@ namespace Belnetor.GenomEraCDX
                 m_assay.StoreJumpTrue(pos1, afterErrorCheck);
                 m_assay.AddSetSealerMaxWait(200);
                 // Backs both sealing movers off after each row, before the sensors are checked.
-                m_assay.AddMoverMove(m_assay.Movers[2], -40);
-                m_assay.AddMoverMove(m_assay.Movers[3], -100);
+                m_assay.AddMoverMove(m_assay.Movers[(int)InstrumentParameters.MotorIndex.Sealer], -40);
+                m_assay.AddMoverMove(m_assay.Movers[(int)InstrumentParameters.MotorIndex.Pusher], -100);
                 ushort checkErrorSensors = m_assay.AddCheckException(m_assay.AddCheckSealingSensors());
                 m_assay.StoreJumpTrue(test, checkErrorSensors);
             }

@@ -636,13 +636,13 @@ namespace Belnetor.GenomEraCDX
 
             // The array index must equal the MotorIndex value, because the loop below pairs
             // m_movers[i] with m_parameters.Motors[i].
-            m_movers[0] = m_xMover;
-            m_movers[1] = m_yMover;
-            m_movers[2] = m_sealer;
-            m_movers[3] = m_pusher;
-            m_movers[4] = m_clutch;
-            m_movers[5] = m_emissionFilter;
-            m_movers[6] = m_excitationFilter;
+            m_movers[(int)InstrumentParameters.MotorIndex.X] = m_xMover;
+            m_movers[(int)InstrumentParameters.MotorIndex.Y] = m_yMover;
+            m_movers[(int)InstrumentParameters.MotorIndex.Sealer] = m_sealer;
+            m_movers[(int)InstrumentParameters.MotorIndex.Pusher] = m_pusher;
+            m_movers[(int)InstrumentParameters.MotorIndex.Clutch] = m_clutch;
+            m_movers[(int)InstrumentParameters.MotorIndex.EmissionFilter] = m_emissionFilter;
+            m_movers[(int)InstrumentParameters.MotorIndex.ExcitationFilter] = m_excitationFilter;
  
             for (Int32 i = 0; i < Enum.GetValues(typeof(InstrumentParameters.MotorIndex)).Length; ++i)
             {
@@ -747,7 +747,7 @@ namespace Belnetor.GenomEraCDX
             m_analyser.AppMovemSetHomeDist(m_yMover.AppMover, -4);
 
 		m_analyser.SetRecoveryXPos(m_parameters.SledFreeXPos);
-		m_analyser.SetYPositionForXReset(m_parameters.SledPositions[3].Y);
+		m_analyser.SetYPositionForXReset(m_parameters.SledPositions[(int)InstrumentParameters.SledPositionIndex.Peltier].Y);
 
             m_analyser.SealerSetStopDistance(1);
 

@@ -525,8 +525,8 @@ namespace Belnetor.GenomEraCDX
         /// </summary>
         private bool CheckChips(chip_barcode[] chipInfo)
         {
-            ushort posX = m_parameters.SledPositions[7].X;
-            ushort posY = m_parameters.SledPositions[7].Y;
+            ushort posX = m_parameters.SledPositions[(int)InstrumentParameters.SledPositionIndex.ChipSensor].X;
+            ushort posY = m_parameters.SledPositions[(int)InstrumentParameters.SledPositionIndex.ChipSensor].Y;
             m_yMover.Goto(posY);
             m_xMover.Goto(posX);
             bool chipsAreOk = true;
@@ -554,8 +554,8 @@ namespace Belnetor.GenomEraCDX
         public void ReadBarcodes(chip_barcode[] chipInfo)
         {
             m_xMover.Goto(FreeXPosition);
-            ushort posX = m_parameters.SledPositions[6].X;
-            ushort posY = m_parameters.SledPositions[6].Y;
+            ushort posX = m_parameters.SledPositions[(int)InstrumentParameters.SledPositionIndex.Barcode].X;
+            ushort posY = m_parameters.SledPositions[(int)InstrumentParameters.SledPositionIndex.Barcode].Y;
             m_yMover.Goto(posY);
             m_xMover.Goto(posX);
 
@@ -1601,13 +1601,13 @@ namespace Belnetor.GenomEraCDX
         public bool VisitPeltier()
         {
             m_xMover.Goto(FreeXPosition);
-            ushort posX = m_parameters.SledPositions[3].X;
-            ushort posY = m_parameters.SledPositions[3].Y;
+            ushort posX = m_parameters.SledPositions[(int)InstrumentParameters.SledPositionIndex.Peltier].X;
+            ushort posY = m_parameters.SledPositions[(int)InstrumentParameters.SledPositionIndex.Peltier].Y;
             m_yMover.Goto(posY);
             m_xMover.Goto(posX);
             Thread.Sleep(200);
-            posX = m_parameters.SledPositions[7].X;
-            posY = m_parameters.SledPositions[7].Y;
+            posX = m_parameters.SledPositions[(int)InstrumentParameters.SledPositionIndex.ChipSensor].X;
+            posY = m_parameters.SledPositions[(int)InstrumentParameters.SledPositionIndex.ChipSensor].Y;
             if (!GuardedMove(m_xMover, posX - 50u, "Sled movement failed probably due to a chip collision."))
             {
                 return false;
@@ -1833,8 +1833,8 @@ namespace Belnetor.GenomEraCDX
         public bool CheckIfChipsArePresent()
         {
             m_xMover.Goto(FreeXPosition);
-            m_yMover.Goto(m_parameters.SledPositions[7].Y);
-            m_xMover.Goto(m_parameters.SledPositions[7].X);
+            m_yMover.Goto(m_parameters.SledPositions[(int)InstrumentParameters.SledPositionIndex.ChipSensor].Y);
+            m_xMover.Goto(m_parameters.SledPositions[(int)InstrumentParameters.SledPositionIndex.ChipSensor].X);
             for (int chipId = 0; chipId < ChipCount; chipId++)
             {
                 if (chipId > 0)
@@ -1916,38 +1916,38 @@ namespace Belnetor.GenomEraCDX
             {
                 return false;
             }
-            m_yMover.Goto(m_parameters.SledPositions[8].Y + 400u);
+            m_yMover.Goto(m_parameters.SledPositions[(int)InstrumentParameters.SledPositionIndex.Loading].Y + 400u);
             ResetSled();
             return true;
         }
 
         public bool GotoSealingPos(bool checkLid)
         {
-            m_xMover.Goto(m_parameters.SledPositions[5].X);
+            m_xMover.Goto(m_parameters.SledPositions[(int)InstrumentParameters.SledPositionIndex.Sealer].X);
             if (checkLid && !IsLidClosed())
             {
                 return false;
             }
-            m_yMover.Goto(m_parameters.SledPositions[5].Y);
+            m_yMover.Goto(m_parameters.SledPositions[(int)InstrumentParameters.SledPositionIndex.Sealer].Y);
             return true;
         }
 
         public void PusherUp()
         {
             m_analyser.ToPushPosition(m_parameters.PushingPos);
-            m_analyser.MotorSetSpeed(m_pusher.Motor, m_parameters.Motors[3].Speed);
+            m_analyser.MotorSetSpeed(m_pusher.Motor, m_parameters.Motors[(int)InstrumentParameters.MotorIndex.Pusher].Speed);
         }
 
         public void SealerDown()
         {
             m_analyser.ToSealingSensor(m_parameters.SealingPos);
-            m_analyser.MotorSetSpeed(m_sealer.Motor, m_parameters.Motors[2].Speed);
+            m_analyser.MotorSetSpeed(m_sealer.Motor, m_parameters.Motors[(int)InstrumentParameters.MotorIndex.Sealer].Speed);
         }
 
         public void SealerSearchDownSensor()
         {
             m_analyser.ToSealingPosition(false, m_parameters.SealingPos);
-            m_analyser.MotorSetSpeed(m_sealer.Motor, m_parameters.Motors[2].Speed);
+            m_analyser.MotorSetSpeed(m_sealer.Motor, m_parameters.Motors[(int)InstrumentParameters.MotorIndex.Sealer].Speed);
         }
 
         public void StartSealing()
@@ -1976,13 +1976,13 @@ namespace Belnetor.GenomEraCDX
         public void SelectEmissionFilter(uint filterId)
         {
             m_analyser.SelectEmissionFilter((ushort)filterId);
-            m_analyser.MotorSetSpeed(m_emissionFilter.Motor, m_parameters.Motors[5].Speed);
+            m_analyser.MotorSetSpeed(m_emissionFilter.Motor, m_parameters.Motors[(int)InstrumentParameters.MotorIndex.EmissionFilter].Speed);
         }
 
         public void SelectExcitationFilter(uint filterId)
         {
             m_analyser.SelectExcitationFilter((ushort)filterId);
-            m_analyser.MotorSetSpeed(m_excitationFilter.Motor, m_parameters.Motors[6].Speed);
+            m_analyser.MotorSetSpeed(m_excitationFilter.Motor, m_parameters.Motors[(int)InstrumentParameters.MotorIndex.ExcitationFilter].Speed);
         }
 
 		public uint MeasurePrompt(int pulseCount)
@@ -2696,7 +2696,7 @@ namespace Belnetor.GenomEraCDX
                     ExcitationFilterReset();
 
                     EnsureChipSensorIsMissing();
-                    m_yMover.Goto(m_parameters.SledPositions[3].Y);
+                    m_yMover.Goto(m_parameters.SledPositions[(int)InstrumentParameters.SledPositionIndex.Peltier].Y);
                     m_xMover.Goto(m_parameters.SledFreeXPos);
                     // Goes to the measurement position of the last chip: three chip distances in
                     // Y, using the last block encoder value.
