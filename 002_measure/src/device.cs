@@ -1287,8 +1287,8 @@ namespace measure
                 return;
 			}
 			get_msi();
-			bool hide_ras = false;			
-			ras.set_sample_names(tlo1.db1.conf.rack_size, asp.chip_tab, asp, hide_ras);
+			bool run_ended = false;			
+			ras.set_sample_names(tlo1.db1.conf.rack_size, asp.chip_tab, asp, run_ended);
 		}
 
 		protected bool cleaning_barcode(chip_barcodes chip_bcs)
@@ -1864,39 +1864,39 @@ namespace measure
             ok_pressed = false;
 
             int qc_passed_since = tlo1.db1.conf.passed_qc_since;
-			int bai = tlo1.db1.conf.rack_size;
+			int rack_size = tlo1.db1.conf.rack_size;
 
 			// if configured chip needs quality control check it
 			if (qc_passed_since > 0)
 			{
-				int current_time = controlRunStatus.DaysSincePassedQC;
+				int days_since_qc = controlRunStatus.DaysSincePassedQC;
 
 				//Atleast something has happened for qc passed system to start working. This prevents the instument attached first time
                 //To jump right away to 1 qc missing. 
-				if (current_time == 9999999)
+				if (days_since_qc == ControlRunStatus.noPassedQCs)
 				{
 					if (chip_params.IsAnyChipQC(asp.chip_tab))
 					{
-						current_time = 0;
+						days_since_qc = 0;
 					}
 				}
 
-				for (int bi = 0; bi < bai; bi++)
+				for (int bi = 0; bi < rack_size; bi++)
 				{
 					if (chip_bcs.bc_tab[bi].exists)
 					{
-						asp.chip_tab[bi].days_since_last_qc = current_time;
+						asp.chip_tab[bi].days_since_last_qc = days_since_qc;
 					}
 				}
 
 				//If its been too long since the last qc was ok, ask for clicking ok or cancel the run
-				for(int bi = 0; bi < bai; bi++)
+				for(int bi = 0; bi < rack_size; bi++)
 				{
 					if (chip_bcs.bc_tab[bi].exists)
 					{
 						// Uses ">" here, while the initial check uses ">=". On the exact limit day
 						// the initial check already flags it.
-						if ((current_time > qc_passed_since) || !last_qc_passed)
+						if ((days_since_qc > qc_passed_since) || !last_qc_passed)
 						{
 							string msg_qc = LanguageResource.GetString("qc_passed_message1") + " " + p.name + " " + LanguageResource.GetString("qc_passed_message2") + " " + qc_passed_since.ToString() + " ";
 							if (tlo1.db1.conf.enable_failed_qc_assays)
@@ -1907,7 +1907,7 @@ namespace measure
 							{
 								msg_qc = msg_qc + LanguageResource.GetString("qc_passed_message3_disable") + " " + LanguageResource.GetString("qc_passed_message4_disable");
 							}
-                            if (current_time != 9999999)
+                            if (days_since_qc != ControlRunStatus.noPassedQCs)
                             {
                                 message.ShowBoth(msg_qc);
                                 ok_pressed = (last_click == DeviceClick.ok);
@@ -1923,7 +1923,7 @@ namespace measure
 						{
 							// A negative day count means the clock went back. This check is
 							// reached only when QC is otherwise current.
-							if ((current_time < 0) && (current_time != 9999999))
+							if ((days_since_qc < 0) && (days_since_qc != ControlRunStatus.noPassedQCs))
 							{
                                 SetDeviceStatus(DeviceStatus.ERROR);
 								message.ShowBoth(LanguageResource.GetString("clock_changed_1") + " " + LanguageResource.GetString("clock_changed_2") + " " + LanguageResource.GetString("clock_changed_3"));
@@ -1966,15 +1966,15 @@ namespace measure
                             return;
                         }
                         int qc_passed_since = tlo1.db1.conf.passed_qc_since;
-                        int current_time = controlRunStatus.DaysSincePassedQC;
-                        if (current_time != 9999999)
+                        int days_since_qc = controlRunStatus.DaysSincePassedQC;
+                        if (days_since_qc != ControlRunStatus.noPassedQCs)
                         {
                             qc_valid = true;
                         }
-                        qc_passed_last = current_time;
+                        qc_passed_last = days_since_qc;
                         // Days left until QC is due. For example, a limit of 30 with 25 days
                         // elapsed gives 5.
-                        qc_passed_next = qc_passed_since - current_time;
+                        qc_passed_next = qc_passed_since - days_since_qc;
                         qc_passed = controlRunStatus.IsQCPassed;
                     }
                 }
@@ -1994,8 +1994,8 @@ namespace measure
             // if configured chip needs quality control check it
             if (qc_passed_since > 0)
             {
-                int current_time = controlRunStatus.DaysSincePassedQC;
-                if (current_time != 9999999)
+                int days_since_qc = controlRunStatus.DaysSincePassedQC;
+                if (days_since_qc != ControlRunStatus.noPassedQCs)
                 {
                     qc_valid = true;
                 }
@@ -2003,7 +2003,7 @@ namespace measure
                 {
                     return true;
                 }
-                if ((current_time >= qc_passed_since) || !qc_passed)
+                if ((days_since_qc >= qc_passed_since) || !qc_passed)
                 {
                     initial_qc_passed = false;
                     if (tlo1.db1.conf.enable_failed_qc_assays)
@@ -2018,7 +2018,7 @@ namespace measure
                 }
                 else
                 {
-                    int remains = qc_passed_since - current_time;
+                    int remains = qc_passed_since - days_since_qc;
                     // A limit of 30, 25 days elapsed and a warn limit of 7 gives 5, so the warning
                     // is shown and the run still continues.
                     if (remains <= warn_limit)
@@ -2287,16 +2287,16 @@ namespace measure
 			ras.clear_remaining_time_end();
 			ras.update_interrupt_button(run_status);
 			bool hide_ras = false;
-			int bai = tlo1.db1.conf.rack_size;
-			bool reset_pos = true;
-			ras.set_sample_names(bai, asp.chip_tab, asp, reset_pos);
+			int rack_size = tlo1.db1.conf.rack_size;
+			bool run_ended = true;
+			ras.set_sample_names(rack_size, asp.chip_tab, asp, run_ended);
 			ras.set_position_invoke(hide_ras, asp);
 		}
 
 		//This function marks the rack's chips as used in the database, but not actually submitted until later
 		private void save_started_chips(chip_barcodes chip_bcs, device.assay_start_type start_type1)
 		{
-			bool fisrt_oc = true;
+			bool first_oc = true;
 			if(start_type1 == device.assay_start_type.oc)
 			{
 				// For OC runs only defined slots are saved, and only the first is flagged as the
@@ -2305,8 +2305,8 @@ namespace measure
 				{
 					if(chip_bcs.bc_tab[i].defined)
 					{
-						chip_obj.add_started_chip(chip_bcs.bc_tab[i], fisrt_oc);
-						fisrt_oc = false;
+						chip_obj.add_started_chip(chip_bcs.bc_tab[i], first_oc);
+						first_oc = false;
 					}
 				}
 				return;
@@ -2314,7 +2314,7 @@ namespace measure
 
 			for(int chip_nro = 0; chip_nro < tlo1.db1.conf.rack_size; chip_nro++)
 			{
-				chip_obj.add_started_chip(chip_bcs.bc_tab[chip_nro], fisrt_oc);
+				chip_obj.add_started_chip(chip_bcs.bc_tab[chip_nro], first_oc);
 			}
 		}
 
@@ -2889,8 +2889,7 @@ namespace measure
 
 		private void CheckSledError(InstrumentError err)
 		{
-			string instrument = p.name;
-			string msg = device_error(err, instrument);
+			string msg = device_error(err, p.name);
 			if(err != InstrumentError.Success)
 			{
 				RunLog("Sled move failed: " + msg);
@@ -3166,8 +3165,7 @@ namespace measure
             parameter_list.Add(LanguageResource.GetString("fam_flash_number") + " " + instrument1.FlashCount[2].ToString());
             // Leakage is a 16-bit fraction. For example, 6554 / 65535 × 100 is about 10.0 %.
             double leak_percent = ((100.0 * instrument1.LeakageTbEu) / 65535.0);
-            string leakp = string.Format("{0,5:0.0}", leak_percent);
-            parameter_list.Add("Subtracting " + leakp + " % of Tb-signal from Eu-signal");
+            parameter_list.Add("Subtracting " + string.Format("{0,5:0.0}", leak_percent) + " % of Tb-signal from Eu-signal");
         }
 
         #region sample_id's
@@ -3280,21 +3278,21 @@ namespace measure
 		public void CheckForTemperatureErrors(string logMessage)
 		{
 
-			string errorDetectedBySring = "";
+			string temperatureErrorString = "";
 
 			if (logMessage.Contains(chassisErrorString))
 			{
-				errorDetectedBySring = chassisErrorString;
+				temperatureErrorString = chassisErrorString;
 			}
 
 			// Checked after the chassis marker, so when both markers appear the heater marker
 			// wins.
 			if (logMessage.Contains(heaterErrorString))
 			{
-				errorDetectedBySring = heaterErrorString;
+				temperatureErrorString = heaterErrorString;
 			}
 
-			if (errorDetectedBySring == "")
+			if (temperatureErrorString == "")
 			{
 				return;
 			}
@@ -3304,11 +3302,11 @@ namespace measure
 				// The temperature is taken from the text between the last ":" before the error
 				// code and the code itself, skipping two characters after the colon. A comma
 				// decimal separator is turned into a point before invariant parsing.
-				string errorMsg = logMessage.Substring(0,logMessage.IndexOf(errorDetectedBySring));
+				string errorMsg = logMessage.Substring(0,logMessage.IndexOf(temperatureErrorString));
 
 				double temperature = double.Parse(errorMsg.Substring(errorMsg.LastIndexOf(":") + 2).Replace(",",".") , System.Globalization.CultureInfo.InvariantCulture);
 
-				if (errorDetectedBySring == chassisErrorString)
+				if (temperatureErrorString == chassisErrorString)
 				{
 					exceptionGeneratedHeater = ExceptionGeneratedHeater.Chassis;
                     double chassis_target_temperature = ((InstrumentServer)instrument1).Settings.ChassisTemperature / 10.0;
