@@ -31,7 +31,7 @@ namespace measure
         /// Assay ids excluded from the finished-run count in GetTestAssayCount; any id listed here
         /// is not counted as a test assay.
         /// </summary>
-        public static readonly string[] spacialAssays = { "01", "02", "07", "88", "98", "99" };
+        public static readonly string[] specialAssays = { "01", "02", "07", "88", "98", "99" };
 		private dbTableAdapters.assay_runTableAdapter adapter;
 		private assay_runDataTable table;
 
@@ -40,7 +40,7 @@ namespace measure
 			var ctx = new DatabaseContext(DatabaseConfig.db_connection_string);
 			// Run_finished is nullable, so a row with a null value makes .Value throw rather than
 			// being skipped.
-			return ctx.Assay_runs.Count((a) => a.Run_finished.Value && a.Instrument_serial_number == instrumentSerial && !spacialAssays.Contains(a.Assay_id));
+			return ctx.Assay_runs.Count((a) => a.Run_finished.Value && a.Instrument_serial_number == instrumentSerial && !specialAssays.Contains(a.Assay_id));
 		}
 
 		public assay_run()

@@ -346,7 +346,7 @@ namespace measure {
 			Func<double, double>[] SLVConversions = new Func<double, double>[] { a => a * 0.1, a => a * 50.0, a => a * 500.0 };
 			// The third entry is offset as well as scaled. For example "20" becomes 0.8 + 0.2 =
 			// 1.0.
-			Func<double, double>[] EVSteyxConversiosn = new Func<double, double>[] { a => a * 0.001, a => a * 0.001, a => 0.8 + a * 0.01 };
+			Func<double, double>[] EVSteyxConversions = new Func<double, double>[] { a => a * 0.001, a => a * 0.001, a => 0.8 + a * 0.01 };
 
 			StringReader rd = new StringReader(barcode);
 			read_field(rd, 1);  // first char is lot type, already decoded
@@ -365,9 +365,9 @@ namespace measure {
 			// HL value, low and high failure limits per channel
 			for (var i = 0; i < 6; i++) {
 				// channels 1 and 3 use their own conversions
-				var lots = (i == 0 || i == 2) ? C1C2NoroConversions : SLVConversions;
+				var channelConversions = (i == 0 || i == 2) ? C1C2NoroConversions : SLVConversions;
 				// EV Assays have a special conversion formula
-				var conversions = (isSteyx && (i == 0 || i == 2 || i == 5)) ? EVSteyxConversiosn : lots;
+				var conversions = (isSteyx && (i == 0 || i == 2 || i == 5)) ? EVSteyxConversions : channelConversions;
 				// For example, on channel 1 the field "25" gives an hl value of 2.5, rounded to 3
 				// decimals.
 				Database.SixChannelUpdate.SetDBField(LotRow, "Label#_hl_value".Replace("#", (i + 1).ToString())
@@ -387,9 +387,8 @@ namespace measure {
 			int[] constants = new int[3] { 7, 3, 1 };
 
 			int length = s.Length;
-			int loop_times = length;
 			int cksum = 0;
-			for ( int i = 0; i < loop_times; i++ ) {
+			for ( int i = 0; i < length; i++ ) {
 				int digit = 0;
 				if ( ! int.TryParse( s[ length - 1 - i ].ToString(), out digit) ) {
 					return false;

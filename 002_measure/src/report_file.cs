@@ -799,18 +799,18 @@ namespace measure
             // Each graph section spans 20 columns, so index 0 plots from column 2 and index 1 from
             // column 22; for example a "D" hit on index 1 lands in column 22, and a "C" hit in
             // column 26.
-            int plotColumnOffest = graphIndex * 20; // 20 columns per section => offset zero or twenty.
+            int plotColumnOffset = graphIndex * 20; // 20 columns per section => offset zero or twenty.
 
             // The "D" marker takes precedence: when it is present the "-" and "F" markers are
             // ignored and only columns 2 and 6 of the section can be written.
             if (plotString.Contains("D")) // All triplex graphs have "D" positive marker: Flu VÃrus A positive, FluC positive, Flu Type A "Any" positive.
             {
-                this.excelFile.SetCellValue(report_row, 2 + plotColumnOffest, labelValue);
+                this.excelFile.SetCellValue(report_row, 2 + plotColumnOffset, labelValue);
                 
 
                 if (plotString.Contains("C"))
                 {
-                    this.excelFile.SetCellValue(report_row, 6 + plotColumnOffest, labelValue);
+                    this.excelFile.SetCellValue(report_row, 6 + plotColumnOffset, labelValue);
                 }
             }
             else // Flu A Type (H1 or H3) hits
@@ -819,17 +819,17 @@ namespace measure
                 {
                     // A "-" marker moves the plot one column to the right within the section, so
                     // it writes to column 4 instead of 3 (24 instead of 23 for index 1).
-                    plotColumnOffest += 1;
+                    plotColumnOffset += 1;
                 }
-                this.excelFile.SetCellValue(report_row, 3 + plotColumnOffest, labelValue);
+                this.excelFile.SetCellValue(report_row, 3 + plotColumnOffset, labelValue);
                 if (plotString.Contains("F"))
                 {
-                    this.excelFile.SetCellValue(report_row, 12 + plotColumnOffest, labelValue);
-                    this.excelFile.SetCellValue(report_row, 17 + plotColumnOffest, labelValue);
+                    this.excelFile.SetCellValue(report_row, 12 + plotColumnOffset, labelValue);
+                    this.excelFile.SetCellValue(report_row, 17 + plotColumnOffset, labelValue);
                 }
                 if (plotString.Contains("C"))
                 {
-                    this.excelFile.SetCellValue(report_row, 7 + plotColumnOffest, labelValue);
+                    this.excelFile.SetCellValue(report_row, 7 + plotColumnOffset, labelValue);
                 }
             }
         }

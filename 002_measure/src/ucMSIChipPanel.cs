@@ -16,7 +16,7 @@ namespace measure
     /// </summary>
     public class ucMSIChipPanel : UserControl
     {
-        public static readonly string undefindedAnalyte = "";
+        public static readonly string undefinedAnalyte = "";
         private readonly List<CheckBox> checkBoxList = new List<CheckBox>();
         private readonly List<e_user_sample_type> sampleTypes = new List<e_user_sample_type>();
 
@@ -123,7 +123,7 @@ namespace measure
             }
             else
             {
-                analytesNameLabel.Text = undefindedAnalyte;
+                analytesNameLabel.Text = undefinedAnalyte;
                 chipBarcode.lot_number = "";
             }
         }
@@ -286,7 +286,7 @@ namespace measure
 
                 if (lot == null)
                 {
-                    analytesNameLabel.Text = undefindedAnalyte;
+                    analytesNameLabel.Text = undefinedAnalyte;
                     if (updateBarcode)
                     {
                         chipBarcode.lot_number = "";
@@ -305,7 +305,7 @@ namespace measure
             }
             catch (Exception)
             {
-                analytesNameLabel.Text = undefindedAnalyte;
+                analytesNameLabel.Text = undefinedAnalyte;
             }
         }
 
@@ -405,7 +405,7 @@ namespace measure
         /// Muted so that clearing the lot and sample name does not run LookUp or SampleNameChanged
         /// while chipParams is about to become null.
         /// </summary>
-        private void ClearAllEditContols()
+        private void ClearAllEditControls()
         {
             eventsDisabled = true;
 
@@ -428,7 +428,7 @@ namespace measure
         /// </summary>
         public void SetChipBarcode(chip_barcode chipBarcode)
         {
-            ClearAllEditContols();
+            ClearAllEditControls();
             this.chipBarcode = chipBarcode;
             if (chipBarcode.sample_type == e_sample_type.unknown)
             {

@@ -226,49 +226,49 @@ namespace measure
         {
             // The default button is No, so pressing Enter on the question does not wipe the
             // database.
-            DialogResult resultFileDialog = MessageBox.Show(tlo1.main_form1,
+            DialogResult answer = MessageBox.Show(tlo1.main_form1,
                     measure.Localisation.LanguageResource.GetString("sure_to_clear_database"),
                     "",
                     MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
 
-            if (resultFileDialog == DialogResult.Yes)
+            if (answer == DialogResult.Yes)
             {
-                SqlCeConnection sqlit_connection = null;
-                SqlCeDataReader sqlit_reader = null;
+                SqlCeConnection connection = null;
+                SqlCeDataReader reader = null;
                 try
                 {
-                    sqlit_connection = new SqlCeConnection(DatabaseConfig.db_connection_string);
-                    if (sqlit_connection.State == System.Data.ConnectionState.Closed)
+                    connection = new SqlCeConnection(DatabaseConfig.db_connection_string);
+                    if (connection.State == System.Data.ConnectionState.Closed)
                     {
-                        sqlit_connection.Open();
+                        connection.Open();
                     }
 
                     //Delete tables
-                    SqlCeCommand sqlit_Command = new SqlCeCommand("", sqlit_connection);
+                    SqlCeCommand command = new SqlCeCommand("", connection);
                     // Data and result rows go before chip, assay_run, device and lot, so rows that
                     // point at a parent table are removed before that table is emptied.
-                    sqlit_Command.CommandText = "DELETE FROM assay_run_data; ";
+                    command.CommandText = "DELETE FROM assay_run_data; ";
                     // The shown count is the sum of all seven DELETE results, so it counts rows
                     // across tables, not runs.
-                    int rows_deleted = sqlit_Command.ExecuteNonQuery();
+                    int rows_deleted = command.ExecuteNonQuery();
 
-                    sqlit_Command.CommandText = "DELETE FROM assay_run_result; ";
-                    rows_deleted += sqlit_Command.ExecuteNonQuery();
+                    command.CommandText = "DELETE FROM assay_run_result; ";
+                    rows_deleted += command.ExecuteNonQuery();
 
-                    sqlit_Command.CommandText = "DELETE FROM chip_data; ";
-                    rows_deleted += sqlit_Command.ExecuteNonQuery();
+                    command.CommandText = "DELETE FROM chip_data; ";
+                    rows_deleted += command.ExecuteNonQuery();
 
-                    sqlit_Command.CommandText = "DELETE FROM assay_run; ";
-                    rows_deleted += sqlit_Command.ExecuteNonQuery();
+                    command.CommandText = "DELETE FROM assay_run; ";
+                    rows_deleted += command.ExecuteNonQuery();
 
-                    sqlit_Command.CommandText = "DELETE FROM chip; ";
-                    rows_deleted += sqlit_Command.ExecuteNonQuery();
+                    command.CommandText = "DELETE FROM chip; ";
+                    rows_deleted += command.ExecuteNonQuery();
 
-                    sqlit_Command.CommandText = "DELETE FROM device; ";
-                    rows_deleted += sqlit_Command.ExecuteNonQuery();
+                    command.CommandText = "DELETE FROM device; ";
+                    rows_deleted += command.ExecuteNonQuery();
 
-                    sqlit_Command.CommandText = "DELETE FROM lot; ";
-                    rows_deleted += sqlit_Command.ExecuteNonQuery();
+                    command.CommandText = "DELETE FROM lot; ";
+                    rows_deleted += command.ExecuteNonQuery();
 
                     tlo1.main_form1.show_main_win_message(rows_deleted.ToString() + " " + measure.Localisation.LanguageResource.GetString("records_deleted"));
                     tlo1.audit1.Info(measure.Localisation.LanguageResource.GetString("audit_clear_database"));
@@ -284,13 +284,13 @@ namespace measure
                 {
                     // No reader is ever opened here, so this is always null; the connection close
                     // below is what releases the database file.
-                    if (sqlit_reader != null)
+                    if (reader != null)
                     {
-                        sqlit_reader.Close();
+                        reader.Close();
                     }
-                    if (sqlit_connection != null)
+                    if (connection != null)
                     {
-                        sqlit_connection.Close();
+                        connection.Close();
                     }
                 }
             }

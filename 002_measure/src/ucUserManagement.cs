@@ -112,16 +112,16 @@ namespace measure
 
             user_list.Items.Clear();
 
-            string SqlCommand = "SELECT * FROM [user] INNER JOIN role ON [user].role_id = role.role_id";
+            string query = "SELECT * FROM [user] INNER JOIN role ON [user].role_id = role.role_id";
 
             using (SqlCeConnection conn = new SqlCeConnection(strCnx))
             {
                 conn.Open();
-                SqlCeCommand strsql = new SqlCeCommand(SqlCommand, conn);
-                strsql.CommandType = System.Data.CommandType.Text;
+                SqlCeCommand command = new SqlCeCommand(query, conn);
+                command.CommandType = System.Data.CommandType.Text;
 
                 SqlCeDataReader reader = null;
-                reader = strsql.ExecuteReader();
+                reader = command.ExecuteReader();
 
                 ListViewItem item;
 
