@@ -42,22 +42,22 @@ namespace measure
             }
 
             // COLUMN 1: RUN#
-            excelFile.SetCellValue(reportRowIndex, 1, (string)reader["run_number"].ToString());
+            excelFile.SetCellValue(reportRowIndex, 1, reader["run_number"].ToString());
 
             // COLUMN 2: OP
-            excelFile.SetCellValue(reportRowIndex, 2, (string)reader["operator_name"].ToString());
+            excelFile.SetCellValue(reportRowIndex, 2, reader["operator_name"].ToString());
 
             // COLUMN 3: SAMPLE
             excelFile.SetCellValue(reportRowIndex, 3, reader["sample_name"]);
 
             // COLUMN 4: INSTRUMENT
-            excelFile.SetCellValue(reportRowIndex, 4, (string)reader["instrument_name"].ToString());
+            excelFile.SetCellValue(reportRowIndex, 4, reader["instrument_name"].ToString());
 
             // COLUMN 5: CHIP POSITION
-            excelFile.SetCellValue(reportRowIndex, 5, (string)reader["chip_position"].ToString());
+            excelFile.SetCellValue(reportRowIndex, 5, reader["chip_position"].ToString());
 
             // COLUMN 6: LOT ID
-            excelFile.SetCellValue(reportRowIndex, 6, (string)reader["lot_id"].ToString());
+            excelFile.SetCellValue(reportRowIndex, 6, reader["lot_id"].ToString());
 
             // COLUMN 7: CHIP SERIAL #
             excelFile.SetCellValue(reportRowIndex, 7, chip_serial_number(reader));
@@ -94,7 +94,7 @@ namespace measure
             reportNotes.add_row(reader, excelFile, reportRowIndex, 10, rat_add);
 
             // COLUMN 11: ASSAY
-            string assay_name = (string)reader["name"].ToString();
+            string assay_name = reader["name"].ToString();
             excelFile.SetCellValue(reportRowIndex, 11, assay_name);
 
             // COLUMN 12: RESULT
@@ -129,7 +129,7 @@ namespace measure
                     (e_conclusion)result != e_conclusion.pcr_inhibition &&
                     !missing_barcode_contr)
                 {
-            		string this_run_number = (string)reader["run_number"].ToString();
+            		string this_run_number = reader["run_number"].ToString();
                     // The graph position is an offset from the template row, so the first graphed
                     // result goes to position 0. It advances only for results that were actually
                     // graphed.
@@ -149,15 +149,15 @@ namespace measure
 
             // The string form of assay_run_id is the key, so the same id read as a different type
             // still matches once converted to text.
-            if (!assayRunIDList.Contains((string)reader["assay_run_id"].ToString()))
+            if (!assayRunIDList.Contains(reader["assay_run_id"].ToString()))
             {
-                assayRunIDList.Add((string)reader["assay_run_id"].ToString());
+                assayRunIDList.Add(reader["assay_run_id"].ToString());
             }
-            if (!chipIDList.Contains(((string)reader["assay_run_id"].ToString()) + ";" +
-                ((string)reader["chip_position"].ToString())))
+            if (!chipIDList.Contains(reader["assay_run_id"].ToString() + ";" +
+                reader["chip_position"].ToString()))
             {
-                chipIDList.Add(((string)reader["assay_run_id"].ToString()) + ";" +
-                    ((string)reader["chip_position"].ToString()));
+                chipIDList.Add(reader["assay_run_id"].ToString() + ";" +
+                    reader["chip_position"].ToString());
             }
 
             // Counters use the sample type after the DBNull fallback, not the raw column.
@@ -191,13 +191,13 @@ namespace measure
             }
 
             // HEADER: RUN #
-            excelFile.SetCellValue(14, 2, (string)reader["run_number"].ToString());
+            excelFile.SetCellValue(14, 2, reader["run_number"].ToString());
 
             // HEADER: OP
-            excelFile.SetCellValue(15, 2, (string)reader["operator_name"].ToString());
+            excelFile.SetCellValue(15, 2, reader["operator_name"].ToString());
 
             // HEADER: INSTRUMENT
-            excelFile.SetCellValue(16, 2, (string)reader["instrument_name"].ToString());
+            excelFile.SetCellValue(16, 2, reader["instrument_name"].ToString());
 
             // COLUMN 1: SAMPLE
             if (!send_to_tech_support)
@@ -242,7 +242,7 @@ namespace measure
             reportNotes.add_row(reader, excelFile, reportRowIndex, 7, rat_add);
 
             // COLUMN 8: ASSAY
-            string assay_name = (string)reader["name"].ToString();
+            string assay_name = reader["name"].ToString();
             excelFile.SetCellValue(reportRowIndex, 8, assay_name);
 
             // COLUMN 9: RESULT
@@ -269,21 +269,21 @@ namespace measure
                 excelFile.SetCellValue(reportRowIndex, 10, label_value_str);
             }
 
-            string tmp_str = ((string)reader["days_since_last_qc"].ToString());
+            string tmp_str = reader["days_since_last_qc"].ToString();
             // Raw text is passed so that DBNull, which becomes an empty string, is handled by
             // days_since_last_qc_str.
             string days_since_last_qc = mainReport.days_since_last_qc_str(tmp_str).ToString();
             excelFile.SetCellValue(reportRowIndex, 11, days_since_last_qc);
 
-            if (!assayRunIDList.Contains((string)reader["assay_run_id"].ToString()))
+            if (!assayRunIDList.Contains(reader["assay_run_id"].ToString()))
             {
-                assayRunIDList.Add((string)reader["assay_run_id"].ToString());
+                assayRunIDList.Add(reader["assay_run_id"].ToString());
             }
-            if (!chipIDList.Contains(((string)reader["assay_run_id"].ToString()) + ";" +
-                ((string)reader["chip_position"].ToString())))
+            if (!chipIDList.Contains(reader["assay_run_id"].ToString() + ";" +
+                reader["chip_position"].ToString()))
             {
-                chipIDList.Add(((string)reader["assay_run_id"].ToString()) + ";" +
-                    ((string)reader["chip_position"].ToString()));
+                chipIDList.Add(reader["assay_run_id"].ToString() + ";" +
+                    reader["chip_position"].ToString());
             }
 
             if ((result != e_conclusion.failed) &&
@@ -291,7 +291,7 @@ namespace measure
             {
                 if (queryOptions.include_graph)
                 {
-                    string this_run_number = (string)reader["run_number"].ToString();
+                    string this_run_number = reader["run_number"].ToString();
                     // In the automatic layout the graph row comes from the chip position rather
                     // than a running counter. Chip position 1 maps to graph row 0.
                     graphReportRowIndex = mainReport.to_int(reader["chip_position"]);
@@ -334,10 +334,10 @@ namespace measure
             }
 
             // COLUMN 1: RUN#
-            excelFile.SetCellValue(reportRowIndex, 1, (string)reader["run_number"].ToString());
+            excelFile.SetCellValue(reportRowIndex, 1, reader["run_number"].ToString());
 
             // COLUMN 2: OP
-            excelFile.SetCellValue(reportRowIndex, 2, (string)reader["operator_name"].ToString());
+            excelFile.SetCellValue(reportRowIndex, 2, reader["operator_name"].ToString());
 
             // COLUMN 3: SAMPLE
             if (!send_to_tech_support)
@@ -346,7 +346,7 @@ namespace measure
             }
 
             // COLUMN 4: INSTRUMENT
-            excelFile.SetCellValue(reportRowIndex, 4, (string)reader["instrument_name"].ToString());
+            excelFile.SetCellValue(reportRowIndex, 4, reader["instrument_name"].ToString());
 
             // COLUMN 5: CHIP POSITION
             excelFile.SetCellValue(reportRowIndex, 5, mainReport.to_int(reader["chip_position"]));
@@ -383,7 +383,7 @@ namespace measure
             reportNotes.add_row(reader, excelFile, reportRowIndex, 10, rat_add);
 
             // COLUMN 11: ASSAY
-            string assay_name = (string)reader["name"].ToString();
+            string assay_name = reader["name"].ToString();
             excelFile.SetCellValue(reportRowIndex, 11, assay_name);
 
             // COLUMN 12: RESULT
@@ -407,19 +407,19 @@ namespace measure
             excelFile.SetCellValue(reportRowIndex, 13, label_value_str);
 
             // COLUMN 14:  DAYS SINCE LAST QC
-            string tmp_str = ((string)reader["days_since_last_qc"].ToString());
+            string tmp_str = reader["days_since_last_qc"].ToString();
             string days_since_last_qc = mainReport.days_since_last_qc_str(tmp_str).ToString();
             excelFile.SetCellValue(reportRowIndex, 14, days_since_last_qc);
 
-            if (!assayRunIDList.Contains((string)reader["assay_run_id"].ToString()))
+            if (!assayRunIDList.Contains(reader["assay_run_id"].ToString()))
             {
-                assayRunIDList.Add((string)reader["assay_run_id"].ToString());
+                assayRunIDList.Add(reader["assay_run_id"].ToString());
             }
-            if (!chipIDList.Contains(((string)reader["assay_run_id"].ToString()) + ";" +
-                ((string)reader["chip_position"].ToString())))
+            if (!chipIDList.Contains(reader["assay_run_id"].ToString() + ";" +
+                reader["chip_position"].ToString()))
             {
-                chipIDList.Add(((string)reader["assay_run_id"].ToString()) + ";" +
-                    ((string)reader["chip_position"].ToString()));
+                chipIDList.Add(reader["assay_run_id"].ToString() + ";" +
+                    reader["chip_position"].ToString());
             }
 
             e_conclusion result_con = (e_conclusion)result; 
@@ -429,7 +429,7 @@ namespace measure
             {
                 if (queryOptions.include_graph)
                 {
-                    string this_run_number = (string)reader["run_number"].ToString();
+                    string this_run_number = reader["run_number"].ToString();
                     // Same offset scheme as the QC writers. raw_label_percent is also passed so
                     // the graph uses the unformatted value.
                     graph_sheet_row(tlo1, graphReportRowIndex - firstReportRowIndex,
@@ -470,22 +470,22 @@ namespace measure
             }
 
             // COLUMN 1: RUN#
-            excelFile.SetCellValue(reportRowIndex, 1, (string)reader["run_number"].ToString());
+            excelFile.SetCellValue(reportRowIndex, 1, reader["run_number"].ToString());
 
             // COLUMN 2: OP
-            excelFile.SetCellValue(reportRowIndex, 2, (string)reader["operator_name"].ToString());
+            excelFile.SetCellValue(reportRowIndex, 2, reader["operator_name"].ToString());
 
             // COLUMN 3: SAMPLE
             excelFile.SetCellValue(reportRowIndex, 3, reader["sample_name"]);
 
             // COLUMN 4: INSTRUMENT
-            excelFile.SetCellValue(reportRowIndex, 4, (string)reader["instrument_name"].ToString());
+            excelFile.SetCellValue(reportRowIndex, 4, reader["instrument_name"].ToString());
 
             // COLUMN 5: CHIP POSITION
-            excelFile.SetCellValue(reportRowIndex, 5, (string)reader["chip_position"].ToString());
+            excelFile.SetCellValue(reportRowIndex, 5, reader["chip_position"].ToString());
 
             // COLUMN 6: LOT ID
-            excelFile.SetCellValue(reportRowIndex, 6, (string)reader["lot_id"].ToString());
+            excelFile.SetCellValue(reportRowIndex, 6, reader["lot_id"].ToString());
 
             // COLUMN 7: CHIP SERIAL #
             excelFile.SetCellValue(reportRowIndex, 7, chip_serial_number(reader));
@@ -517,7 +517,7 @@ namespace measure
             reportNotes.add_row(reader, excelFile, reportRowIndex, 10, rat_add);
 
             // COLUMN 11: ASSAY
-            string assay_name = (string)reader["name"].ToString();
+            string assay_name = reader["name"].ToString();
             excelFile.SetCellValue(reportRowIndex, 11, assay_name);
 
             // COLUMN 12: RESULT, 13: CONC., 14: QC
@@ -552,7 +552,7 @@ namespace measure
                     this_result != e_conclusion.pcr_inhibition &&
                     !missing_barcode_contr)
                 {
-                    string this_run_number = (string)reader["run_number"].ToString();
+                    string this_run_number = reader["run_number"].ToString();
                     graph_sheet_row(tlo1, graphReportRowIndex - firstReportRowIndex,
                         previous_run_number, reader, rat_add);
 
@@ -567,15 +567,15 @@ namespace measure
                 }
             }
 
-            if (!assayRunIDList.Contains((string)reader["assay_run_id"].ToString()))
+            if (!assayRunIDList.Contains(reader["assay_run_id"].ToString()))
             {
-                assayRunIDList.Add((string)reader["assay_run_id"].ToString());
+                assayRunIDList.Add(reader["assay_run_id"].ToString());
             }
-            if (!chipIDList.Contains(((string)reader["assay_run_id"].ToString()) + ";" +
-                ((string)reader["chip_position"].ToString())))
+            if (!chipIDList.Contains(reader["assay_run_id"].ToString() + ";" +
+                reader["chip_position"].ToString()))
             {
-                chipIDList.Add(((string)reader["assay_run_id"].ToString()) + ";" +
-                    ((string)reader["chip_position"].ToString()));
+                chipIDList.Add(reader["assay_run_id"].ToString() + ";" +
+                    reader["chip_position"].ToString());
             }
 
             IncrementCounters(this_user_sample_type, result, ref accurate_results,
@@ -606,13 +606,13 @@ namespace measure
             }
 
             // HEADER: RUN#
-            excelFile.SetCellValue(14, 2, (string)reader["run_number"].ToString());
+            excelFile.SetCellValue(14, 2, reader["run_number"].ToString());
 
             // HEADER: OP
-            excelFile.SetCellValue(15, 2, (string)reader["operator_name"].ToString());
+            excelFile.SetCellValue(15, 2, reader["operator_name"].ToString());
 
             // HEADER: INSTRUMENT
-            excelFile.SetCellValue(16, 2, (string)reader["instrument_name"].ToString());
+            excelFile.SetCellValue(16, 2, reader["instrument_name"].ToString());
 
             // COLUMN 1: SAMPLE
             if (!send_to_tech_support)
@@ -654,7 +654,7 @@ namespace measure
             reportNotes.add_row(reader, excelFile, reportRowIndex, 7, rat_add);
 
             // COLUMN 8: ASSAY
-            string assay_name = (string)reader["name"].ToString();
+            string assay_name = reader["name"].ToString();
             excelFile.SetCellValue(reportRowIndex, 8, assay_name);
 
             // COLUMN 9: RESULT, 10: CONC., 11: DAYS SINCE LAST QC
@@ -682,19 +682,19 @@ namespace measure
                 excelFile.SetCellValue(reportRowIndex, 10, label_value_str);
             }
 
-            string tmp_str = ((string)reader["days_since_last_qc"].ToString());
+            string tmp_str = reader["days_since_last_qc"].ToString();
             string days_since_last_qc = mainReport.days_since_last_qc_str(tmp_str).ToString();
             excelFile.SetCellValue(reportRowIndex, 11, days_since_last_qc);
 
-            if (!assayRunIDList.Contains((string)reader["assay_run_id"].ToString()))
+            if (!assayRunIDList.Contains(reader["assay_run_id"].ToString()))
             {
-                assayRunIDList.Add((string)reader["assay_run_id"].ToString());
+                assayRunIDList.Add(reader["assay_run_id"].ToString());
             }
-            if (!chipIDList.Contains(((string)reader["assay_run_id"].ToString()) + ";" +
-                ((string)reader["chip_position"].ToString())))
+            if (!chipIDList.Contains(reader["assay_run_id"].ToString() + ";" +
+                reader["chip_position"].ToString()))
             {
-                chipIDList.Add(((string)reader["assay_run_id"].ToString()) + ";" +
-                    ((string)reader["chip_position"].ToString()));
+                chipIDList.Add(reader["assay_run_id"].ToString() + ";" +
+                    reader["chip_position"].ToString());
             }
             
             if ((result != e_conclusion.failed) &&
@@ -703,7 +703,7 @@ namespace measure
             {
                 if (queryOptions.include_graph)
                 {
-                    string this_run_number = (string)reader["run_number"].ToString();
+                    string this_run_number = reader["run_number"].ToString();
                     // The graph row follows the chip position, so two results on the same chip
                     // position go to the same graph row.
                     graphReportRowIndex = mainReport.to_int(reader["chip_position"]);
@@ -750,10 +750,10 @@ namespace measure
             }
 
             // COLUMN 1: RUN#
-            excelFile.SetCellValue(reportRowIndex, 1, (string)reader["run_number"].ToString());
+            excelFile.SetCellValue(reportRowIndex, 1, reader["run_number"].ToString());
 
             // COLUMN 2: OP
-            excelFile.SetCellValue(reportRowIndex, 2, (string)reader["operator_name"].ToString());
+            excelFile.SetCellValue(reportRowIndex, 2, reader["operator_name"].ToString());
 
             // COLUMN 3: SAMPLE
             if (!send_to_tech_support)
@@ -762,7 +762,7 @@ namespace measure
             }
 
             // COLUMN 4: INSTRUMENT
-            excelFile.SetCellValue(reportRowIndex, 4, (string)reader["instrument_name"].ToString());
+            excelFile.SetCellValue(reportRowIndex, 4, reader["instrument_name"].ToString());
 
             // COLUMN 5: CHIP POSITION
             excelFile.SetCellValue(reportRowIndex, 5, mainReport.to_int(reader["chip_position"]));
@@ -802,7 +802,7 @@ namespace measure
             reportNotes.add_row(reader, excelFile, reportRowIndex, 10, rat_add);
 
             // COLUMN 11: ASSAY
-            string assay_name = (string)reader["name"].ToString();
+            string assay_name = reader["name"].ToString();
             excelFile.SetCellValue(reportRowIndex, 11, assay_name);
 
             // COLUMN 12: RESULT
@@ -849,19 +849,19 @@ namespace measure
 
 
             // COLUMN 15: DAYS SINCE LAST QC
-            string tmp_str = ((string)reader["days_since_last_qc"].ToString());
+            string tmp_str = reader["days_since_last_qc"].ToString();
             string days_since_last_qc = mainReport.days_since_last_qc_str(tmp_str).ToString();
             excelFile.SetCellValue(reportRowIndex, 15, days_since_last_qc);
 
-            if (!assayRunIDList.Contains((string)reader["assay_run_id"].ToString()))
+            if (!assayRunIDList.Contains(reader["assay_run_id"].ToString()))
             {
-                assayRunIDList.Add((string)reader["assay_run_id"].ToString());
+                assayRunIDList.Add(reader["assay_run_id"].ToString());
             }
-            if (!chipIDList.Contains(((string)reader["assay_run_id"].ToString()) + ";" +
-                ((string)reader["chip_position"].ToString())))
+            if (!chipIDList.Contains(reader["assay_run_id"].ToString() + ";" +
+                reader["chip_position"].ToString()))
             {
-                chipIDList.Add(((string)reader["assay_run_id"].ToString()) + ";" +
-                    ((string)reader["chip_position"].ToString()));
+                chipIDList.Add(reader["assay_run_id"].ToString() + ";" +
+                    reader["chip_position"].ToString());
             }
 
             if (queryOptions.include_graph)
@@ -873,7 +873,7 @@ namespace measure
                     (result_con != e_conclusion.pcr_inhibition) &&
                     (!missing_barcode_contr))
                 {
-            	    string this_run_number = (string)reader["run_number"].ToString();
+            	    string this_run_number = reader["run_number"].ToString();
                     // One graph row per record, although the record takes two spreadsheet rows.
                     // Graph indices therefore do not follow reportRowIndex.
                     graph_sheet_row(tlo1, graphReportRowIndex - firstReportRowIndex,

@@ -780,7 +780,7 @@ namespace measure
             // the report starts at row 1.
             if (this.reportRowIndex == 1)
             {
-                cell_value = (string)reader["instrument_name"].ToString();
+                cell_value = reader["instrument_name"].ToString();
                 excelFile.SetCellValue(reportRowIndex, 5, cell_value);
                 this.reportRowIndex++;
             }

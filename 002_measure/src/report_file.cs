@@ -615,7 +615,6 @@ namespace measure
         /// </summary>
         private void set_graph_sheet_row_multiplex_both(int report_row, measure.conclusions.e_conclusion s_result, measure.conclusions.e_user_sample_type s_sample_type, double labelx_value, double label3_value)
         {
-            measure.conclusions.e_user_sample_type uts = s_sample_type;
             if (s_sample_type == measure.conclusions.e_user_sample_type.positive_ctrl)
             {
                 if (s_result == measure.conclusions.e_conclusion.positive)
@@ -634,7 +633,7 @@ namespace measure
                     this.excelFile.SetCellValue(report_row, col("L"), labelx_value);
                 }
             }
-            if (uts == measure.conclusions.e_user_sample_type.negative_ctrl)
+            if (s_sample_type == measure.conclusions.e_user_sample_type.negative_ctrl)
             {
                 if (s_result == measure.conclusions.e_conclusion.negative)
                 {
@@ -652,7 +651,7 @@ namespace measure
                     this.excelFile.SetCellValue(report_row, col("M"), labelx_value);
                 }
             }
-            if (uts == measure.conclusions.e_user_sample_type.unknown_qualitative)
+            if (s_sample_type == measure.conclusions.e_user_sample_type.unknown_qualitative)
             {
                 // Don't report with "Valid" result. Instead there will be a "Failed" in the Plot column.
                 if (s_result != measure.conclusions.e_conclusion.pcr_inhibition && s_result != measure.conclusions.e_conclusion.failed)
@@ -840,7 +839,6 @@ namespace measure
         /// </summary>
         private void set_graph_sheet_row_multiplex_both_special(int report_row, String pallura, String pallura2, measure.conclusions.e_user_sample_type s_sample_type, double labelx_value, double label3_value)
         {
-            measure.conclusions.e_user_sample_type uts = s_sample_type;
             // Plot columns come from the marker characters in the plot strings, not from the
             // conclusion; a string can carry several markers and each one writes its own cells, so
             // the same cell may be written twice with the same value.
@@ -877,7 +875,7 @@ namespace measure
                     this.excelFile.SetCellValue(report_row, col("AK"), label3_value);
                     }
                 }
-            if (uts == measure.conclusions.e_user_sample_type.negative_ctrl)
+            if (s_sample_type == measure.conclusions.e_user_sample_type.negative_ctrl)
             {
                 if (pallura.Contains('-'))
                 {
@@ -906,7 +904,7 @@ namespace measure
                     this.excelFile.SetCellValue(report_row, col("AB"), label3_value);
                     }
                 }
-            if (uts == measure.conclusions.e_user_sample_type.unknown_qualitative)
+            if (s_sample_type == measure.conclusions.e_user_sample_type.unknown_qualitative)
             {
                 if (pallura.Contains('C'))
                 {
