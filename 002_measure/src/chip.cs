@@ -133,9 +133,9 @@ namespace measure
 				return error.count_not_found;
 			chipRow R = table[0];
 
-			// Only sample type 7 carries an open-use count; other types return not_oc_type with
-			// run_count 0.
-			if (R.sample_type != 7)
+			// Only the optical check sample type carries an open-use count; other types return
+			// not_oc_type with run_count 0.
+			if (R.sample_type != (short)e_sample_type.optical_check)
 				return error.not_oc_type;
 			run_count = R.run_count;
 			return error.ok;

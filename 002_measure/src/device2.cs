@@ -315,7 +315,7 @@ namespace measure
 				{
                     // Assay type 10 chips are only logged through the real-time parser. They get
                     // no positivity row and no chipIndexList entry.
-                    if (c.Assay_type == 10)
+                    if (c.Assay_type == (short)assay_params.assay_type.real_time)
                     {
                         RunLog(new RealTimeAssayResultParser(resultList, c, s => RunLog(s)).GetResultsAsDebugString());
                     }
@@ -838,7 +838,7 @@ namespace measure
 				// A chip counts as used if it is sample type 1, outside the demo lot, and started
 				// more than 5 minutes ago. The 5 minutes let a run on the same chips be restarted
 				// within that time.
-				Chip c = context.Chips.FirstOrDefault(d => d.Barcode == chip_bcs.bc_tab[i].barcode && d.Sample_type == 1 && d.Run_started < timeLimit && d.Lot_id != conclusion.demoLotId);
+				Chip c = context.Chips.FirstOrDefault(d => d.Barcode == chip_bcs.bc_tab[i].barcode && d.Sample_type == (short)e_sample_type.unknown && d.Run_started < timeLimit && d.Lot_id != conclusion.demoLotId);
 				if (c != null) {
 					usedChips.Add(i + 1);
 				}

@@ -67,7 +67,7 @@ namespace measure
             string prm2 = (string)reader["param2"];
 
             // COLUMN 8: SAMPLE TYPE
-            short this_user_sample_type = 1;
+            short this_user_sample_type = (short)e_user_sample_type.unknown_qualitative;
             // When user_sample_type is DBNull, both the numeric value and the text fall back to 1 (unknown).
             // The counters and the QC text then treat the sample as unknown.
             string sample_type_str = "1";
@@ -495,7 +495,7 @@ namespace measure
             string prm2 = (string)reader["param2"];
 
             // COLUMN 8: SAMPLE TYPE
-            short this_user_sample_type = 1;
+            short this_user_sample_type = (short)e_user_sample_type.unknown_qualitative;
             string sample_type_str = "1";
             if (reader["user_sample_type"] != DBNull.Value)
             {

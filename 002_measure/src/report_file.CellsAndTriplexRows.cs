@@ -639,7 +639,7 @@ namespace measure
 
 			string param1 = (string)reader["param1"];
 			string param2 = (string)reader["param2"];
-			short sample_type = 1; // unknown
+			short sample_type = (short)conclusions.e_user_sample_type.unknown_qualitative;
 			string sample_type_str = "1";
 			if (reader["user_sample_type"] != DBNull.Value)
 			{

@@ -383,8 +383,8 @@ namespace measure
 
 
         /// <summary>
-        /// The positive result is compared as a raw short equal to 1, while the negative and valid
-        /// results are compared as enum values; all three must pass or the result is QC_failed.
+        /// The positive, negative and valid results must all be QC_passed, or the result is
+        /// QC_failed.
         /// </summary>
         public static measure.conclusions.e_qc_result get_oc_qc_result(SqlCeResultSet reader)
         {
@@ -393,7 +393,7 @@ namespace measure
             measure.conclusions.e_qc_result qc_result_3 = (measure.conclusions.e_qc_result)(short)reader["qc_result3"]; // Result for "Valid"
 
             measure.conclusions.e_qc_result qc_result = measure.conclusions.e_qc_result.QC_failed;
-            if (qc_result_1 == 1
+            if (qc_result_1 == (short)measure.conclusions.e_qc_result.QC_passed
                 && qc_result_2 == measure.conclusions.e_qc_result.QC_passed 
                 && qc_result_3 == measure.conclusions.e_qc_result.QC_passed)
             {
