@@ -346,8 +346,8 @@ namespace measure
       // by parsing them locally before they are sent to the instrument.
       if (db_device1.get_params(usbPortParams.instrument_serial_number, out usbPortParams.parameters) == db_device.error.ok)
       {
-        Belnetor.GenomEraCDX.InstrumentParameters tmpp = new Belnetor.GenomEraCDX.InstrumentParameters();
-        if (tmpp.ReadFromString(usbPortParams.parameters))
+        Belnetor.GenomEraCDX.InstrumentParameters instrumentParameters = new Belnetor.GenomEraCDX.InstrumentParameters();
+        if (instrumentParameters.ReadFromString(usbPortParams.parameters))
         {
           instrument1.EnableParameterUpdate = true;
           InstrumentError error = instrument1.CheckParameters(ref usbPortParams.parameters);

@@ -153,8 +153,8 @@ namespace measure
 
 			// A chip still at count 0 whose run started more than five minutes ago is reported as
 			// used once. For example, a start at 10:00 queried at 10:06 gives 1.
-			var tResetCount = DateTime.Now - new TimeSpan(0, 5, 0);
-			if (run_count == 0 && R.run_started < tResetCount)
+			var countCutoffTime = DateTime.Now - new TimeSpan(0, 5, 0);
+			if (run_count == 0 && R.run_started < countCutoffTime)
 				run_count = 1;
 
 			return error.ok;

@@ -572,10 +572,10 @@ namespace measure
 
         private static bool RequiresNewFilters(chip_params p)
         {
-            bool filtersFromLowerHw = DatabaseUtils.GetFilters(DatabaseConfig.GetNewContext().Assays.First(a => a.Assay_id == p.assay_id).Xml_data)
+            bool needsNewerHwFilters = DatabaseUtils.GetFilters(DatabaseConfig.GetNewContext().Assays.First(a => a.Assay_id == p.assay_id).Xml_data)
 				.Any(a => a[0] > 2 || a[1] > 3);
             bool oldNoroFilter = IsNoro(p);
-            return !oldNoroFilter && filtersFromLowerHw;
+            return !oldNoroFilter && needsNewerHwFilters;
         }
 
         private int GetInstrumentSubschema()

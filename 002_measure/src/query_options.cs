@@ -304,11 +304,11 @@ namespace measure
 
                 // LIKE wildcards are stripped so the user's word matches as plain text, then the
                 // word is wrapped for a contains search. For example, "ab_c%" becomes "%abc%".
-                string tmp = word_in_sample_name;
-                tmp = tmp.Replace("%", "");
-                tmp = tmp.Replace("_", "");
-                tmp = "%" + tmp + "%";
-                parameter_list.Add(new SqlCeParameter("@word_in_sample_name", tmp));
+                string sample_name_pattern = word_in_sample_name;
+                sample_name_pattern = sample_name_pattern.Replace("%", "");
+                sample_name_pattern = sample_name_pattern.Replace("_", "");
+                sample_name_pattern = "%" + sample_name_pattern + "%";
+                parameter_list.Add(new SqlCeParameter("@word_in_sample_name", sample_name_pattern));
             }
 
             if (instrument)

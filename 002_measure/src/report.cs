@@ -729,7 +729,7 @@ namespace measure
             device_name_map_file_name = null;
 
             string map;
-            string map_01 = directories.device_name_map_path;              
+            string map_dir = directories.device_name_map_path;              
 
             // Free names run from 01 to 99. The date is not part of the name, and each support zip
             // creates a new map file, so after 99 the name is null.
@@ -737,7 +737,7 @@ namespace measure
             {
                string  s_i = string.Format("{0:d2}", i);
 
-               map =  map_01 + @"\" + directories.device_name_map + "-" + s_i + ".txt";
+               map =  map_dir + @"\" + directories.device_name_map + "-" + s_i + ".txt";
 
                 if (!File.Exists(map))
                 {

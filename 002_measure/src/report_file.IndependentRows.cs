@@ -496,13 +496,13 @@ namespace measure
 
             // Formats for columns 1 to 15 are copied from the two template rows starting at
             // firstReportRowIndex. Each analyte row keeps the format of its own template row.
-            for (int iSetCurrentRowsCellFormat = 1; iSetCurrentRowsCellFormat <= 15; iSetCurrentRowsCellFormat++)
+            for (int col = 1; col <= 15; col++)
             {
-                int format_index = excelFile.GetCellFormat(firstReportRowIndex, iSetCurrentRowsCellFormat);
-                excelFile.SetCellFormat(reportRowIndex, iSetCurrentRowsCellFormat, format_index);
+                int format_index = excelFile.GetCellFormat(firstReportRowIndex, col);
+                excelFile.SetCellFormat(reportRowIndex, col, format_index);
 
-                int format_index2 = excelFile.GetCellFormat(firstReportRowIndex + 1, iSetCurrentRowsCellFormat);
-                excelFile.SetCellFormat(reportRowIndex + 1, iSetCurrentRowsCellFormat, format_index2);
+                int format_index2 = excelFile.GetCellFormat(firstReportRowIndex + 1, col);
+                excelFile.SetCellFormat(reportRowIndex + 1, col, format_index2);
             }
 
 
@@ -709,11 +709,11 @@ namespace measure
             excelFile.ActiveSheet = 1;
 
             // Only the first template row's formats are copied, because this layout fills one row.
-            for (int iSetCurrentRowsCellFormat = 1; iSetCurrentRowsCellFormat <= 15; iSetCurrentRowsCellFormat++)
+            for (int col = 1; col <= 15; col++)
             {
-                int format_index = excelFile.GetCellFormat(firstReportRowIndex, iSetCurrentRowsCellFormat);
+                int format_index = excelFile.GetCellFormat(firstReportRowIndex, col);
 
-                excelFile.SetCellFormat(reportRowIndex, iSetCurrentRowsCellFormat, format_index);
+                excelFile.SetCellFormat(reportRowIndex, col, format_index);
             }
 
 

@@ -238,65 +238,65 @@ namespace measure
                 // Size20 is in twentieths of a point, so 160 gives 8pt.
                 fmt.Font.Size20 = 160; // 8pt
                 fmt.Font.Name = "Arial";
-                int ityle = exc.AddFormat(fmt);
+                int footnoteFormat = exc.AddFormat(fmt);
                 if (comment_ans == true)
                 {
                     exc.SetCellValue(row, 1, LanguageResource.GetString("report_comment_automatically_named"));
-                    exc.SetCellFormat(row, 1, ityle);
+                    exc.SetCellFormat(row, 1, footnoteFormat);
                     row++;
                 }
                 if (comment_exc == true)
                 {
                     exc.SetCellValue(row, 1, LanguageResource.GetString("report_comment_expired_chip"));
-                    exc.SetCellFormat(row, 1, ityle);
+                    exc.SetCellFormat(row, 1, footnoteFormat);
                     
                     row++;
                 }
                 if (comment_msi == true)
                 {
                     exc.SetCellValue(row, 1, LanguageResource.GetString("report_comment_manual_sample_info"));
-                    exc.SetCellFormat(row, 1, ityle);
+                    exc.SetCellFormat(row, 1, footnoteFormat);
                     
                     row++;
                 }
                 if (comment_msi_and_ans == true)
                 {
                     exc.SetCellValue(row, 1, LanguageResource.GetString("report_comment_manual_and_auto"));
-                    exc.SetCellFormat(row, 1, ityle);
+                    exc.SetCellFormat(row, 1, footnoteFormat);
                     
                     row++;
                 }
                 if (comment_pcr == true)
                 {
                     exc.SetCellValue(row, 1, LanguageResource.GetString("report_pcr_inhibition1"));
-                    exc.SetCellFormat(row, 1, ityle);                    
+                    exc.SetCellFormat(row, 1, footnoteFormat);                    
                     row++;
                     exc.SetCellValue(row, 1, LanguageResource.GetString("report_pcr_inhibition2"));
-                    exc.SetCellFormat(row, 1, ityle);                    
+                    exc.SetCellFormat(row, 1, footnoteFormat);                    
                     row++;
                 }
                 if (comment_bor == true)
                 {
                     exc.SetCellValue(row, 1, LanguageResource.GetString("report_borderline_result1"));
-                    exc.SetCellFormat(row, 1, ityle);                    
+                    exc.SetCellFormat(row, 1, footnoteFormat);                    
                     row++;
                     exc.SetCellValue(row, 1, LanguageResource.GetString("report_borderline_result2"));
-                    exc.SetCellFormat(row, 1, ityle);                    
+                    exc.SetCellFormat(row, 1, footnoteFormat);                    
                     row++;
                 }
                 if (comment_fai == true)
                 {
                     exc.SetCellValue(row, 1, LanguageResource.GetString("report_failed_result1"));
-                    exc.SetCellFormat(row, 1, ityle);                    
+                    exc.SetCellFormat(row, 1, footnoteFormat);                    
                     row++;
                     exc.SetCellValue(row, 1, LanguageResource.GetString("report_failed_result2"));
-                    exc.SetCellFormat(row, 1, ityle);                    
+                    exc.SetCellFormat(row, 1, footnoteFormat);                    
                     row++;
                 }
                 if (comment_missing_barcode == true)
                 {
                     exc.SetCellValue(row, 1, LanguageResource.GetString("no_barcode_extra"));
-                    exc.SetCellFormat(row, 1, ityle);
+                    exc.SetCellFormat(row, 1, footnoteFormat);
                     row++;
                 }
             }

@@ -646,7 +646,7 @@ namespace measure
         /// Handle double click on tree node by editing the node.
         /// </summary>
         /// <param name="sender">Object sending the event.</param>
-        /// <param name="e">TreeNodeMouseClickEvenArgs.</param>
+        /// <param name="e">TreeNodeMouseClickEventArgs.</param>
         private void tree_NodeMouseDoubleClick(object sender, TreeNodeMouseClickEventArgs e)
         {
             TreeNode tn = tree.SelectedNode;

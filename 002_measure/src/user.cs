@@ -169,18 +169,18 @@ namespace measure
                 param.Value = passwordEncoded;
                 comm.Parameters.Add(param);
                 // A name and password with no match have no role.
-                Guid role_id_in_thefunction = Guid.Empty;
+                Guid role_id = Guid.Empty;
                 // only take the first one
                 SqlCeDataReader reader = null;
                 reader = comm.ExecuteReader();
                 while (reader.Read())
                 {
-                    role_id_in_thefunction = (Guid)reader["role_id"];
+                    role_id = (Guid)reader["role_id"];
                     
                     break;
                 }
                 reader.Close();
-                if (role_id_in_thefunction == Guid.Empty)
+                if (role_id == Guid.Empty)
                     return UserCredentials.role.NO_ROLE;
 
                 // role
@@ -188,7 +188,7 @@ namespace measure
                 comm.CommandType = CommandType.Text;
                 param = new SqlCeParameter("@role_id", SqlDbType.UniqueIdentifier);
                 param.Direction = ParameterDirection.Input;
-                param.Value = role_id_in_thefunction;
+                param.Value = role_id;
                 comm.Parameters.Add(param);
                 string role = (string)comm.ExecuteScalar();
                 return (UserCredentials.role)Enum.Parse(typeof(UserCredentials.role), role);
