@@ -416,11 +416,11 @@ namespace measure.Database {
     }
 
     public static void Main() {
-      var cVP2 = new ChipDataParserV2();
-      cVP2.AddWhereCondition("assay_run.run_number = '20200415-12'");
-      cVP2.AddWhereCondition("chip_data.chip_position = 1");
-      cVP2.verbose = true;
-      cVP2.Parse();
+      var parser = new ChipDataParserV2();
+      parser.AddWhereCondition("assay_run.run_number = '20200415-12'");
+      parser.AddWhereCondition("chip_data.chip_position = 1");
+      parser.verbose = true;
+      parser.Parse();
     }
   }
 }

@@ -357,21 +357,21 @@ namespace measure.Database
             SqlCeConnection connection = new SqlCeConnection(DatabaseConfig.db_connection_string);
             connection.Open();
 
-            // resultLists, maps2, assayIDs and nsdTable rows are all in nsdTable order. chipIndex
+            // resultLists, analyteMaps, assayIDs and nsdTable rows are all in nsdTable order. chipIndex
             // relies on that to pair them.
             List<List<result>> resultLists = nsdTable.Rows.Cast<DataRow>().ToList().ConvertAll<List<result>>(
                 a => DatabaseUtils.ReconstructResultList(connection, a["chip_result_id"]?.ToString() ?? "")
                 );
 
-            List<RealTimeAssayResultParser.AnalyteMap> maps2 = nsdTable.Rows.Cast<DataRow>().ToList().ConvertAll<RealTimeAssayResultParser.AnalyteMap>(
+            List<RealTimeAssayResultParser.AnalyteMap> analyteMaps = nsdTable.Rows.Cast<DataRow>().ToList().ConvertAll<RealTimeAssayResultParser.AnalyteMap>(
                 a => RealTimeAssayResultParser.GetAnalyteMap(c.Lots.Where(b => b.Lot_id == "" + a["lot_id"]).FirstOrDefault()));
 
             resultLists.ForEach(a => RealTimeAssayResultParser.CorrectPromptSaturation(a));
 
             int channelIndex = 0;
             int chipIndex = 0;
-            RealTimeAssayResultParser.OrderedSingleLabelResultList oList2 = null;
-            int failCount2 = 0;
+            RealTimeAssayResultParser.OrderedSingleLabelResultList labelResults = null;
+            int failCount = 0;
             List<double> cts = new List<double>();
 
             resultLists.ForEach(a =>
@@ -384,24 +384,24 @@ namespace measure.Database
 
                     // Labels absent from the lot's analyte map are skipped. No Ct entry is added
                     // for them.
-                    if (maps2[chipIndex].labelIndexList.Contains(labelIndex))
+                    if (analyteMaps[chipIndex].labelIndexList.Contains(labelIndex))
                     {
                         try
                         {
-                            oList2 = new RealTimeAssayResultParser.OrderedSingleLabelResultList(a, labelIndex);
-                            RealTimeAssayResultParser.CorrectPromptLinearDrop(oList2, maps2[chipIndex], (s) => { }, assayIDs[chipIndex]);
+                            labelResults = new RealTimeAssayResultParser.OrderedSingleLabelResultList(a, labelIndex);
+                            RealTimeAssayResultParser.CorrectPromptLinearDrop(labelResults, analyteMaps[chipIndex], (s) => { }, assayIDs[chipIndex]);
 
-                            int analyteIndex = maps2[chipIndex].GetAnalyteIndex(labelIndex);
+                            int analyteIndex = analyteMaps[chipIndex].GetAnalyteIndex(labelIndex);
                             // A null conclusion casts to a null int?, which does not equal 1, so
                             // its Ct is 0.
                             if ((int?)nsdTable.Rows[chipIndex]["label" + labelIndex + "_conclusion"] == 1)
-                                cts.Add(CtCalculator.CalculateSlopeCt(oList2, assayIDs[chipIndex]));
+                                cts.Add(CtCalculator.CalculateSlopeCt(labelResults, assayIDs[chipIndex]));
                             else
                                 cts.Add(0);
                         }
                         catch (Exception)
                         {
-                            failCount2++;
+                            failCount++;
                         }
                     }
                 });
@@ -416,7 +416,7 @@ namespace measure.Database
             chips.ConvertAll<RealTimeAssayResultParser.AnalyteMap>(a => RealTimeAssayResultParser.GetAnalyteMap(c.Lots.Where(b => b.Lot_id == a.Lot_id).FirstOrDefault()));
             chips.ConvertAll<Assay_run_result>(a => a.Assay_run_results.FirstOrDefault());
             c.Assay_runs.Where(a => (a.Run_finished ?? false) && (a.Assay_id == "31" || a.Assay_id == "32" || a.Assay_id == "33")).ToList().ConvertAll<EntitySet<Chip_data>>(a => a.Chip_datas).ConvertAll<List<result>>(a => DatabaseUtils.ReconstructResultList(a.FirstOrDefault(), null, c));
-            int signalSum = chips.Count();
+            int chipCount = chips.Count();
 
             // An exception from any label abandons the rest of that chip's labels and moves on to
             // the next chip.

@@ -124,8 +124,8 @@ namespace measure.Database
 
         public static void Export(ChipDataParserV2 chipDataParser) {
 
-            var a3 = chipDataParser.ParseIntoFields();
-            if (a3.Count == 0) {
+            var fieldLines = chipDataParser.ParseIntoFields();
+            if (fieldLines.Count == 0) {
                 throw new Exception("Run not found in database.");
             }
 
@@ -143,7 +143,7 @@ namespace measure.Database
                 // A non-empty exportListName overrides the list name from settings.
                 List oList = clientContext.Web.Lists.GetByTitle(exportListName == "" ? Properties.Settings.Default.SPExportList : exportListName);
 
-                a3.ForEach(line => {
+                fieldLines.ForEach(line => {
                     try {
                         ListItemCreationInformation itemCreateInfo = new ListItemCreationInformation();
                         ListItem newItem = oList.AddItem(itemCreateInfo);

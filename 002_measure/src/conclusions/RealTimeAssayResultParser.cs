@@ -668,15 +668,15 @@ namespace measure.conclusions
             analyteIndexList.ForEach(analyteIndex =>
             {
 
-                var ust = (e_user_sample_type)(short)DatabaseUtils.GetColumn(chipData, analyteIndex, "User_sample_type#");
-                switch (ust)
+                var userSampleType = (e_user_sample_type)(short)DatabaseUtils.GetColumn(chipData, analyteIndex, "User_sample_type#");
+                switch (userSampleType)
                 {
                     case e_user_sample_type.unknown_qualitative:
                     case e_user_sample_type.positive_ctrl:
                     case e_user_sample_type.negative_ctrl:
                         break;
                     default:
-                        throw new Exception("Illegal user sample type: " + ust);
+                        throw new Exception("Illegal user sample type: " + userSampleType);
                 }
 
                 var res = (e_conclusion)(short)DatabaseUtils.GetColumn(chipData, analyteIndex, "Result#");
@@ -686,9 +686,9 @@ namespace measure.conclusions
 
                 // The symbol is built from the sample type letter, then "C" for borderline and "F"
                 // for a failed QC, for example "+F" or "DC".
-                plotSymbol += ust == e_user_sample_type.unknown_qualitative ? "D" : "";
-                plotSymbol += ust == e_user_sample_type.positive_ctrl ? "+" : "";
-                plotSymbol += ust == e_user_sample_type.negative_ctrl ? "-" : "";
+                plotSymbol += userSampleType == e_user_sample_type.unknown_qualitative ? "D" : "";
+                plotSymbol += userSampleType == e_user_sample_type.positive_ctrl ? "+" : "";
+                plotSymbol += userSampleType == e_user_sample_type.negative_ctrl ? "-" : "";
 
                 plotSymbol += (res == e_conclusion.borderline) ? "C" : "";
                 plotSymbol += (qcRes == e_qc_result.QC_failed) ? "F" : "";
@@ -814,7 +814,7 @@ namespace measure.conclusions
             // Counts the points before the result cycle whose signal is below the first one.
             // searchList[0] is only the first point if at least one cycle lies at or before the
             // result cycle, otherwise the index throws.
-            int minIndColCount = searchList.Count(r => r.signal < searchList[0].signal);
+            int countBelowFirst = searchList.Count(r => r.signal < searchList[0].signal);
             result rMin = searchList.OrderBy(r => r.signal).First();
             double signalMin = rMin.signal;
             int indexOfSignalMin = searchList.IndexOf(rMin);
@@ -822,7 +822,7 @@ namespace measure.conclusions
             // The correction runs only when the minimum lies at least dropInfo[1] positions into
             // the list and at least dropInfo[2] points fall below the first signal. A single low
             // outlier near the start is therefore not treated as a drop.
-            if (indexOfSignalMin < dropInfo[1] || minIndColCount < dropInfo[2])
+            if (indexOfSignalMin < dropInfo[1] || countBelowFirst < dropInfo[2])
             {
                 return;
             }
@@ -1321,13 +1321,13 @@ namespace measure.conclusions
         private static void TestLinearDrop()
         {
             List<result> l = new List<result>();
-            int[] labelIndeces = new int[] { 2, 4, 5 };
+            int[] labelIndexes = new int[] { 2, 4, 5 };
             for (int ci = 9; ci < 46; ci++)
             {
                 int cyNum = 12 + (ci - 9) / 4;
-                for (int li = 0; li < labelIndeces.Count(); li++)
+                for (int li = 0; li < labelIndexes.Count(); li++)
                 {
-                    int labelIndex = labelIndeces[li];
+                    int labelIndex = labelIndexes[li];
                     if ((ci - 11) % 4 == 0 ||
                         (labelIndex == 2 && (ci - 9) % 4 == 0) ||
                         (labelIndex != 2 && ci == 45))
@@ -1345,14 +1345,14 @@ namespace measure.conclusions
                 }
             }
 
-            labelIndeces.ToList().ForEach(labelIndex =>
+            labelIndexes.ToList().ForEach(labelIndex =>
             {
                 CorrectPromptLinearDrop(
                     new OrderedSingleLabelResultList(l.ConvertAll(r => r.Clone()), labelIndex),
                     coronaMap, s => { }, "32");
             });
 
-            labelIndeces.ToList().ForEach(labelIndex =>
+            labelIndexes.ToList().ForEach(labelIndex =>
             {
                 CorrectPromptLinearDrop(
                     new OrderedSingleLabelResultList(l.ConvertAll(r => r.Clone()), labelIndex),

@@ -1314,10 +1314,10 @@ namespace measure.conclusions
         private void CheckMaxRVLimit(chip_params chipParams, pos_item positivity, int labelIndex)
         {
             var labelValueUnmodified = (double)typeof(pos_item).GetField("label" + labelIndex.ToString() + "_value_unmodified").GetValue(positivity);
-            var labelMaxRVLowerLimit = (double)typeof(chip_params).GetField("label" + labelIndex.ToString() + "_failed_limit").GetValue(chipParams);
-            if (labelValueUnmodified > labelMaxRVLowerLimit)
+            var labelMaxRVLimit = (double)typeof(chip_params).GetField("label" + labelIndex.ToString() + "_failed_limit").GetValue(chipParams);
+            if (labelValueUnmodified > labelMaxRVLimit)
             {
-                RunLog("Label " + labelIndex.ToString() + " max RV limit (a.k.a. failed limit) exceeded: " + labelValueUnmodified.ToString() + " > " + labelMaxRVLowerLimit.ToString());
+                RunLog("Label " + labelIndex.ToString() + " max RV limit (a.k.a. failed limit) exceeded: " + labelValueUnmodified.ToString() + " > " + labelMaxRVLimit.ToString());
                 typeof(pos_item).GetField("pos_label" + labelIndex.ToString()).SetValue(positivity, e_positivity.failed);
                 positivity.conclusion = e_conclusion.failed;
                 positivity.conclusion2 = e_conclusion.failed;
@@ -1485,10 +1485,10 @@ namespace measure.conclusions
 			pos.user_sample_type = cp.user_sample_type;
 			pos.analyte_type1 = cp.analyte_type1; pos.analyte_type2 = cp.analyte_type2;
 
-			bool flag1 = false;
-			bool flag2 = false;
-			if (pos.label2_value < pos.label1_value * cp.a1 + cp.c1) flag1 = true;
-			if (pos.label2_value < pos.label1_value * cp.a2 + cp.c2) flag2 = true;
+			bool belowLine1 = false;
+			bool belowLine2 = false;
+			if (pos.label2_value < pos.label1_value * cp.a1 + cp.c1) belowLine1 = true;
+			if (pos.label2_value < pos.label1_value * cp.a2 + cp.c2) belowLine2 = true;
 
 
 			// Both values negative means no amplification. This is reported as inhibition, and
@@ -1517,8 +1517,8 @@ namespace measure.conclusions
 			}
 			else
 			{
-				if (flag1) { pos.conclusion = e_conclusion.gt_11; pos.qc_result1 = e_qc_result.QC_passed; }
-				else if (flag2) { pos.conclusion = e_conclusion.gt_12; pos.qc_result1 = e_qc_result.QC_passed; }
+				if (belowLine1) { pos.conclusion = e_conclusion.gt_11; pos.qc_result1 = e_qc_result.QC_passed; }
+				else if (belowLine2) { pos.conclusion = e_conclusion.gt_12; pos.qc_result1 = e_qc_result.QC_passed; }
 				else { pos.conclusion = e_conclusion.gt_22; pos.qc_result1 = e_qc_result.QC_passed; }
 				// A genotype control passes QC only if the called genotype matches the control's
 				// expected genotype.

@@ -347,8 +347,8 @@ namespace Belnetor.GenomEraCDX
 		/// </summary>
 		private bool mtp_parse(string whole_line, out string instrument_message)
 		{
-			string[] width = new string[]{" - "};
-			string[] fields = whole_line.Split(width, StringSplitOptions.None);
+			string[] separator = new string[]{" - "};
+			string[] fields = whole_line.Split(separator, StringSplitOptions.None);
 
 			instrument_message = string.Empty;
 
@@ -387,10 +387,10 @@ namespace Belnetor.GenomEraCDX
 
 				// The date is taken as the first 10 characters and the time as the next 13, so the
 				// line must be at least 23 characters long.
-				var f1 = whole_line.Substring(0, 10);
-				var f2 = whole_line.Substring(10, 13);
-                var f3 = new String[] { f1, f2, fields[1], inst_str, "", code };
-                add_log_row_invoke(f3, col);
+				var dateText = whole_line.Substring(0, 10);
+				var timeText = whole_line.Substring(10, 13);
+                var rowFields = new String[] { dateText, timeText, fields[1], inst_str, "", code };
+                add_log_row_invoke(rowFields, col);
   				return true;
 			}
 			return true;
