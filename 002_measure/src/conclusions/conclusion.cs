@@ -2732,8 +2732,7 @@ namespace measure.conclusions
 				return false;
 			}
 
-			result dt = result_list[cycle];
-			s = dt.signal;
+			s = result_list[cycle].signal;
 			return true;
 		}
 
@@ -2758,7 +2757,6 @@ namespace measure.conclusions
                 // multiplies or clamps it, so values above 100 can still be detected.
                 result_unmodified = result;
 
-                int retVal = (int)error.error_code.ok;
                 result = GetModifiedHD(analyte_expr, result);
 
                 if (log_results)
@@ -2772,7 +2770,7 @@ namespace measure.conclusions
                     RunLog("expr = " + Regex.Replace(analyte_expr, @"\s+", " ").Replace("\r\n", ""));
                 }
 
-                return (error.error_code)retVal;
+                return error.error_code.ok;
             }
             catch (Exception)
             {
