@@ -164,7 +164,7 @@ namespace measure.Database
                 signal = (double)a.Signal,
                 cycle = (int)a.Cycle,
                 label = (int)a.Lab,
-                label_name = (string)a.Label_name,
+                label_name = a.Label_name,
                 chip = (int)a.Chi,
                 valid_result = (int)a.Valid_result == 1
             }).ToList();

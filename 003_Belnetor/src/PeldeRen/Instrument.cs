@@ -112,13 +112,13 @@ namespace PeldeRen
 
         public System.Windows.Point[] ParametersGetEncoderCorrctions()
         {
-            System.Windows.Point[] encoderCorrcions = new System.Windows.Point[EncodedPositionList.Length];
+            System.Windows.Point[] encoderCorrections = new System.Windows.Point[EncodedPositionList.Length];
 
             for (int i = 0; i < EncodedPositionList.Length; i++)
             {
-                encoderCorrcions[i] = ParametersGetEncoderCorrction(EncodedPositionList[i]);
+                encoderCorrections[i] = ParametersGetEncoderCorrction(EncodedPositionList[i]);
             }
-            return encoderCorrcions;
+            return encoderCorrections;
         }
 
 
@@ -367,10 +367,10 @@ namespace PeldeRen
         public Point SledGoto(EncodedPosition encodedPosition, bool runOutside)
         {
             InstrumentParameters.SledPosition position = ParametersGetSledPosition(encodedPosition);
-            // The sled first backs out in X, to 1100 or to the free X position. Only then does it
+            // The sled first backs out in X, to FreeXPosition or to the free X position. Only then does it
             // change Y and finally move in to the target X, so it never travels in Y while inside
             // the block.
-            int nextPosX = runOutside ? 1100 : GetParameters().SledFreeXPos;
+            int nextPosX = runOutside ? InstrumentServer.FreeXPosition : GetParameters().SledFreeXPos;
             SledGotoX(nextPosX);
             SledGotoY(position.Y);
             SledGotoX(position.X);
@@ -489,7 +489,7 @@ namespace PeldeRen
 
         public void SledGotoSafeX()
         {
-            SledGotoX(1100);
+            SledGotoX(InstrumentServer.FreeXPosition);
         }
         public void SledObstacleCheck()
         {
@@ -591,9 +591,7 @@ namespace PeldeRen
             MoverOptionalReset(InstrumentParameters.MotorIndex.EmissionFilter);
             ExFilterSelect(2);
             EmFilterSelect(3);
-            // FlashCount[2] is indexed by a literal here, while Tb and Eu index FlashCount by
-            // their label value.
-            return MeasureGetPrompt(GetParameters().FlashCount[2], GetParameters().FluorescenceHV, GetParameters().DigitalGain);
+            return MeasureGetPrompt(GetParameters().FlashCount[(int)FluorescenceLabel.Fam], GetParameters().FluorescenceHV, GetParameters().DigitalGain);
         }
         public UInt32 MeasureGetTb()
         {

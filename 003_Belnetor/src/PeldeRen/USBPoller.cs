@@ -105,10 +105,10 @@ namespace PeldeRen
 		
 		void TestDevice(FTDI.FT_DEVICE_INFO_NODE node)
 		{
-			byte hr = 0;
+			byte lineStatus = 0;
 			
 			// A failing line-status query is treated as an unplugged device.
-			if (openDevices[node.SerialNumber].GetLineStatus(ref hr) != FTDI.FT_STATUS.FT_OK) {
+			if (openDevices[node.SerialNumber].GetLineStatus(ref lineStatus) != FTDI.FT_STATUS.FT_OK) {
 				
 				//device is not there anymore
 				FTDI device = openDevices[node.SerialNumber];

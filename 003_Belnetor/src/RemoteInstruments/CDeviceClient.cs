@@ -345,10 +345,10 @@ namespace RemoteInstruments
             {
                 m_exceptionEvent.WaitOne();
                 
-                ExceptionDelegate ExcDel = ExceptionEvent; 
-                if(ExcDel != null)
+                ExceptionDelegate handler = ExceptionEvent; 
+                if(handler != null)
                     if (m_arpcActive)
-                        ExcDel();
+                        handler();
             }
         }
 

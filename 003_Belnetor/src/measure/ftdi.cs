@@ -308,10 +308,10 @@ namespace measure
 		// This function blocks until one byte has been read
 		public error ReadByte(byte[] buffer)
 		{
-			UInt32 bR = 0;
+			UInt32 bytesRead = 0;
 			// Blocks for at most the configured read timeout. A timeout reports failed, not
 			// timeout.
-			if (ftdi_device.Read(buffer, 1, ref bR) == FTD2XX_NET.FTDI.FT_STATUS.FT_OK && bR == 1)
+			if (ftdi_device.Read(buffer, 1, ref bytesRead) == FTD2XX_NET.FTDI.FT_STATUS.FT_OK && bytesRead == 1)
 				return error.ok;
 			// otherwhise
 			return error.failed;
@@ -320,8 +320,8 @@ namespace measure
 		// This function blocks until 'count' bytes has been read
 		public error ReadBlock(byte[] buffer, UInt32 count)
 		{
-			UInt32 bR = 0;
-			if (ftdi_device.Read(buffer, count, ref bR) == FTD2XX_NET.FTDI.FT_STATUS.FT_OK && bR == count)
+			UInt32 bytesRead = 0;
+			if (ftdi_device.Read(buffer, count, ref bytesRead) == FTD2XX_NET.FTDI.FT_STATUS.FT_OK && bytesRead == count)
 				return error.ok;
 			// otherwhise
 			return error.failed;

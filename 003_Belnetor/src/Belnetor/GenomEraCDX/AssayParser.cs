@@ -360,7 +360,7 @@ namespace Belnetor.GenomEraCDX
         {
             string labelNumber = protocolNode.get_attribute("label_number");
             string emitFilter = protocolNode.get_attribute("emission_filter");
-            string exitFilter = protocolNode.get_attribute("exitation_filter");
+            string excitationFilter = protocolNode.get_attribute("exitation_filter");
             string flashCount = protocolNode.get_attribute("flash_number");
             string retries = protocolNode.get_attribute("retries");
             string labelName = protocolNode.get_attribute("label_name");
@@ -389,8 +389,8 @@ namespace Belnetor.GenomEraCDX
             if (!ushort.TryParse(emitFilter, out emFilter) || emFilter < (ushort)FilterNumber.OpenFilter || emFilter > (ushort)FilterNumber.TRFilter3)
                 throw new ApplicationException("Invalid emission filter: " + emitFilter + ".");
             ushort exFilter;
-            if (!ushort.TryParse(exitFilter, out exFilter) || exFilter < (ushort)FilterNumber.OpenFilter || exFilter > (ushort)FilterNumber.TRFilter3)
-                throw new ApplicationException("Invalid excitation filter: " + exitFilter + ".");
+            if (!ushort.TryParse(excitationFilter, out exFilter) || exFilter < (ushort)FilterNumber.OpenFilter || exFilter > (ushort)FilterNumber.TRFilter3)
+                throw new ApplicationException("Invalid excitation filter: " + excitationFilter + ".");
 
             ushort hv = ChooseHV(exFilter, emFilter);
 
@@ -1077,8 +1077,8 @@ namespace Belnetor.GenomEraCDX
                 m_assay.StoreJumpTrue(pos1, afterErrorCheck);
                 m_assay.AddSetSealerMaxWait(200);
                 // Backs both sealing movers off after each row, before the sensors are checked.
-                m_assay.AddMoverMove(m_assay.Movers[(int)InstrumentParameters.MotorIndex.Sealer], -40);
-                m_assay.AddMoverMove(m_assay.Movers[(int)InstrumentParameters.MotorIndex.Pusher], -100);
+                m_assay.AddMoverMove(m_assay.Movers[(int)InstrumentParameters.MotorIndex.Sealer], InstrumentServer.SealerFreeDist);
+                m_assay.AddMoverMove(m_assay.Movers[(int)InstrumentParameters.MotorIndex.Pusher], InstrumentServer.PusherFreeDist);
                 ushort checkErrorSensors = m_assay.AddCheckException(m_assay.AddCheckSealingSensors());
                 m_assay.StoreJumpTrue(test, checkErrorSensors);
             }
@@ -1089,7 +1089,7 @@ namespace Belnetor.GenomEraCDX
             errPos = m_assay.AddMoverReset(InstrumentParameters.MotorIndex.Pusher);
             m_assay.AddCheckException(errPos);
             m_assay.AddDelay(2000);
-            m_assay.AddMoverGoto(InstrumentParameters.MotorIndex.X, 1100);
+            m_assay.AddMoverGoto(InstrumentParameters.MotorIndex.X, InstrumentServer.FreeXPosition);
 
             return m_assay.AddReturn();
         }

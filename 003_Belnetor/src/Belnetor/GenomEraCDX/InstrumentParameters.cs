@@ -296,7 +296,7 @@ namespace Belnetor.GenomEraCDX
                 {
                     // This keeps the FAM entry equal to the scalar, which CheckParameterHVMatch
                     // requires.
-                    LabelHVList[2] = value; // FAM
+                    LabelHVList[(int)ParamLabel.Fam] = value;
                 }
             }
         }
@@ -321,8 +321,8 @@ namespace Belnetor.GenomEraCDX
                 if (SubSchema > 0)
                 {
                     // Tb and Eu share one HV, so setting either label updates both entries.
-                    LabelHVList[0] = value;  // Tb
-                    LabelHVList[1] = value;  // Eu
+                    LabelHVList[(int)ParamLabel.Tb] = value;
+                    LabelHVList[(int)ParamLabel.Eu] = value;
                 }
             }
         }
@@ -1556,12 +1556,12 @@ namespace Belnetor.GenomEraCDX
             {
                 return true;
             }
-            if (TRFluorescenceHV != LabelHVList[0] ||
-                TRFluorescenceHV != LabelHVList[1] )
+            if (TRFluorescenceHV != LabelHVList[(int)ParamLabel.Tb] ||
+                TRFluorescenceHV != LabelHVList[(int)ParamLabel.Eu] )
             {
                 return false;
             }
-            if (FluorescenceHV != LabelHVList[2])
+            if (FluorescenceHV != LabelHVList[(int)ParamLabel.Fam])
             {
                 return false;
             }
