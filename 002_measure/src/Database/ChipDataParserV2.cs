@@ -82,7 +82,7 @@ namespace measure.Database {
         });
     }
 
-    protected DatabaseContext dbContext = new DatabaseContext(DatabaseConfig.db_connection_string);
+    protected DatabaseContext dbContext;
     protected List<RealTimeAssayResultParser.OrderedSingleLabelResultList> oLists =
       new List<RealTimeAssayResultParser.OrderedSingleLabelResultList>();
 
