@@ -245,6 +245,10 @@ namespace measure
         /// </summary>
         public void save_to_xml_file(string file_name, db.analyteRow row)
         {
+            // Clearing the shared table detaches its rows, so a row of it is saved from a copy.
+            db.analyteDataTable copy = new db.analyteDataTable();
+            copy.ImportRow(row);
+            row = copy[0];
             table.Clear();
 
             /// It is not allowed to save <tag></tag> if tag is NULL

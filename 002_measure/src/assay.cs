@@ -154,11 +154,10 @@ namespace measure
                 return error.xml_read_failed;
             }
 
-            // For IsBelnetor users a file containing "xml" is read as plain text, the reverse of the
-            // .txt copy: markup inside xml_data is escaped again, e.g. <a> becomes &lt;a&gt;. The
-            // offset 10 is the length of "<xml_data>". If either tag is missing the indexes are -1
-            // and Substring throws, which nothing here catches.
-            if (UserCredentials.IsBelnetor() && textFromFile.Contains("xml"))
+            // For IsBelnetor users a file holding both xml_data tags is read as plain text, the
+            // reverse of the .txt copy: markup inside xml_data is escaped again, e.g. <a> becomes
+            // &lt;a&gt;. The offset 10 is the length of "<xml_data>". Any other file is decrypted.
+            if (UserCredentials.IsBelnetor() && textFromFile.Contains("<xml_data>") && textFromFile.Contains("</xml_data>"))
             {
                 int start = textFromFile.IndexOf("<xml_data>", 0);
                 int end = textFromFile.IndexOf("</xml_data>", 0);

@@ -75,9 +75,10 @@ namespace measure
 
             catch ( Exception e )
             {
-                // Once set, this flag is never cleared in this class, and get_results does not
-                // report it, so an exception leaves rc and a_result at their last values.
+                // Once set, this flag is never cleared in this class; get_results reports the
+                // failure as Disconnected.
                 exception = true;
+                rc = InstrumentError.Disconnected;
 
                 dev1.RunLogError ( "Exception in device thread: " + e.ToString () );
 

@@ -323,8 +323,16 @@ namespace measure
                         server_port
                     );
 
-                // use default authentication settings
-                smtpClient.UseDefaultCredentials = true;
+                // Explicit credentials are used only when a username is configured, as for short
+                // messages. Otherwise the process's Windows credentials are used.
+                if (Program.TLOInstance.conf.row.email_username != "")
+                {
+                    smtpClient.Credentials = new System.Net.NetworkCredential(Program.TLOInstance.conf.row.email_username, Program.TLOInstance.conf.row.email_password);
+                }
+                else
+                {
+                    smtpClient.UseDefaultCredentials = true;
+                }
 
                 smtpClient.Send(mm);
 

@@ -356,6 +356,7 @@ namespace measure
             chip_params1.higher_limit_label1 = 35;
             chip_params1.higher_limit_label2 = 42;
             chip_params1.higher_limit_label3 = 42;
+            chip_params1.ma_interpretation = assay.e_multiplex_assay_interpretation.independent;
 
 
             conclusions.conclusion test_conclusion = new conclusions.conclusion(dev1);
@@ -436,6 +437,7 @@ namespace measure
             chip_params1.higher_limit_label1 = 35;
             chip_params1.higher_limit_label2 = 42;
             chip_params1.higher_limit_label3 = 42;
+            chip_params1.ma_interpretation = assay.e_multiplex_assay_interpretation.both_positive;
 
 
             conclusions.conclusion test_conclusion = new conclusions.conclusion(dev1);
@@ -514,6 +516,7 @@ namespace measure
             chip_params1.higher_limit_label1 = 35;
             chip_params1.higher_limit_label2 = 42;
             chip_params1.higher_limit_label3 = 42;
+            chip_params1.ma_interpretation = assay.e_multiplex_assay_interpretation.either_positive;
 
 
             conclusions.conclusion test_conclusion = new conclusions.conclusion(dev1);

@@ -247,7 +247,7 @@ namespace measure
                 node head = (node)tree.Nodes[0].Tag;
                 nc.count_nodes(tree.Nodes,head);
             }
-            return nc.warnings_ok(assay_form,tree.Nodes);
+            return nc.warnings_ok(assay_form,tree.Nodes) && nc.realtime_assay_check(tree.Nodes, assay_form) && nc.protocol_measure_call_check(tree.Nodes, assay_form);
         }
 
         /// <summary>

@@ -102,6 +102,15 @@ namespace measure.Tests
             Assert.Equal("Test", back.get_attribute("name"));
             Assert.Equal("3", back.node_list[1].node_list[0].get_attribute("cycle_count"));
             Assert.Equal(new[] { "block_name", "temp_target", "seal_time" }, back.node_list[0].node_list[1].attribute_list.Select(a => a.name));
+
+            // Read from a file, which is free to be written again afterwards.
+            string file = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(file, AssayXml);
+            var fromFile = new node(node.node_type.assay);
+            fromFile.read_assay_from_file(file);
+            Assert.Equal(8, fromFile.node_count());
+            System.IO.File.WriteAllText(file, "<assay/>");
+            System.IO.File.Delete(file);
         }
 
         [Fact]
@@ -111,6 +120,10 @@ namespace measure.Tests
             var call = tree.node_list[1].node_list[0];
             // Each cycle seals 4 chips (30 s each); the call adds its download time.
             Assert.Equal(3 * 120 + 60, call.node_assay_time(tree, 4));
+            // A test step runs its measurement protocol once and its additional one as often as set,
+            // with a download for each.
+            var testStep = new node("<assay><protocol protocol_name=\"P\"><seal/></protocol><test measurement_protocol=\"P\" additional_cycles_protocol=\"P\" additional_cycles=\"2\"/></assay>");
+            Assert.Equal(2 * 60 + 2 * 120 + 120, testStep.node_list[1].node_assay_time(testStep, 4));
         }
     }
 }

@@ -121,5 +121,14 @@ namespace measure.Tests
             Assert.True(back.ReadFromString(settings.WriteToString()));
             Assert.Equal(800, back.SealerChassisDifference);
         }
+
+        [Fact]
+        public void NumericOption_OnASpinBox_TakesAWholeValue()
+        {
+            var upDown = new System.Windows.Forms.NumericUpDown();
+            var option = new RemoteInstruments.NumericOption(new System.Windows.Forms.CheckBox(), new RemoteInstruments.NumericEditBox(upDown));
+            option.SetValue(true, 5u);
+            Assert.Equal(new object[] { 5m, true }, new object[] { upDown.Value, option.Enabled });
+        }
     }
 }

@@ -128,6 +128,13 @@ namespace measure.Tests
 
                 SetText(program, editor, "assay_code", "11");
                 SetText(program, editor, "assay_name", "Goto and call");
+                // A call to no measuring protocol after the measuring one breaks the real-time rules.
+                MenuItem(program, editor, "add_call", run);
+                Ok(program, editor);
+                Answer(program, DialogResult.Yes);
+                Answer(program, DialogResult.Yes);
+                Assert.Equal(LanguageResource.GetString("invalid_assay_real_time_measurement_is_not_allowed"), Answer(program, DialogResult.OK));
+                MenuItem(program, editor, "cut_child", program.OnUi(() => run.LastNode));
                 Ok(program, editor);
                 // An assay without labels and temperature steps is saved only when the user says so.
                 Answer(program, DialogResult.Yes);
@@ -176,6 +183,14 @@ namespace measure.Tests
                 Assert.Equal("Flu A", RunningProgram.Scalar("SELECT name FROM analyte WHERE analyte_id = '123'"));
                 Assert.Equal("2.5*x", RunningProgram.Scalar("SELECT calculation_equation FROM analyte WHERE analyte_id = '123'"));
                 Assert.Contains("123", program.OnUi(() => ((ListView)RunningProgram.Find(manager, "analyte_list")).Items.Cast<ListViewItem>().Select(i => i.Text).ToArray()));
+                // A row the analyte object looked up is exported by it, and the file reads back.
+                analyte analytes = new analyte(DatabaseConfig.db_connection_string);
+                string file = Path.Combine(Path.GetTempPath(), "analyte-" + Guid.NewGuid() + ".an");
+                analytes.save_to_xml_file(file, analytes.get_analyte_row("123"));
+                string id;
+                Assert.Equal(analyte.error.ok, analytes.read_from_xml_file(file, out id));
+                Assert.Equal("123", id);
+                File.Delete(file);
 
                 // A triplex analyte is named after its two analytes; "Flu B" is not.
                 program.Click(manager, "btnNewAnalyte");
@@ -225,6 +240,10 @@ namespace measure.Tests
 
                 // A file that is not an assay export is refused as one that does not read.
                 File.WriteAllText(file, "not an assay");
+                Assert.Equal(assay.error.xml_read_failed, assays.read_assay_from_xml_file(file, out id));
+                // So is, for a BELNETOR_ADMIN, who may also import plain files, a plain file without the assay's text.
+                UserCredentials.AcquireRole("admin", frmLogin.EncodePassword("Admin123"), DatabaseConfig.db_connection_string);
+                File.WriteAllText(file, "<?xml version=\"1.0\"?><DocumentElement />");
                 Assert.Equal(assay.error.xml_read_failed, assays.read_assay_from_xml_file(file, out id));
             }
             finally

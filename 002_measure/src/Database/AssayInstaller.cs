@@ -46,8 +46,8 @@ namespace measure.Database
             // When nothing is new or newer, the database is not written at all.
             if (updatedAssays.Count > 0)
             {
-                // AcceptChanges runs before Merge, so the rows changed above are marked unchanged
-                // before the merge and are not sent to the database as modifications.
+                // AcceptChanges runs before Merge; merging the file's rows, which are added ones,
+                // marks the rows changed above as modified again, so Update writes them.
                 baseTable.AcceptChanges();
                 baseTable.Merge(dt);
                 adapter.Update(baseTable);

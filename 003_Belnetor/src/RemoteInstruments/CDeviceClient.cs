@@ -413,7 +413,8 @@ namespace RemoteInstruments
 
         /// <summary>
         /// Clears m_arpcActive before waking the threads, so each one sees the flag and exits
-        /// before Join. Without this, Join would block forever.
+        /// before Join. Without this, Join would block forever. The joins wait outside the lock,
+        /// which the communication thread takes in TryToSendCommand.
         /// </summary>
         protected virtual void Dispose(bool explicitly)
         {
@@ -422,17 +423,17 @@ namespace RemoteInstruments
                 m_arpcActive = false;
                 m_packetReceived.Set();
                 m_exceptionEvent.Set();
-                if (m_commThread != null)
-                {
-                    m_arpcWakeUp.Set();
-                    m_commThread.Join();
-                    m_commThread = null;
-                }
-                if (m_exceptionThread != null)
-                {
-                    m_exceptionThread.Join();
-                    m_exceptionThread = null;
-                }
+            }
+            if (m_commThread != null)
+            {
+                m_arpcWakeUp.Set();
+                m_commThread.Join();
+                m_commThread = null;
+            }
+            if (m_exceptionThread != null)
+            {
+                m_exceptionThread.Join();
+                m_exceptionThread = null;
             }
         }
 

@@ -74,7 +74,8 @@ namespace RemoteInstruments
 
         public void SetValue(bool enabled, uint value)
         {
-            SetValue(enabled, (double)value);
+            m_editBox.SetValue(value);
+            Enabled = enabled;
         }
 
         public void SetValue(bool enabled, double value)

@@ -413,7 +413,7 @@ namespace measure
 				  // Any exception, including malformed XML, is swallowed. Nodes read before the
 				  // error stay in the tree.
 				  try {   
-            		XmlTextReader rdr = new XmlTextReader(xml_file_name);
+            		using (XmlTextReader rdr = new XmlTextReader(xml_file_name)) {
             		// With no resolver, external DTDs and entities are not fetched.
             		rdr.XmlResolver = null;
             		while (rdr.Read())
@@ -425,6 +425,7 @@ namespace measure
                             this.read_nodes (rdr);
                             }
                     	}   
+            		}
                 } catch {
                 return;//missing file, ignore
                 } 
@@ -477,7 +478,7 @@ namespace measure
 				// Example: an additional protocol of 100 s run 3 times gives 300 s.
 				total_add = total_add * a_cyc;//additonal cycle callup with multiple additional cycles
 				//add downloadtimes, we assume during testing one protocol at the time
-				return (2*protocol_download_time + total_add + total_meas)/2;
+				return 2*protocol_download_time + total_add + total_meas;
 				} // test_assay_time
 				
     	/// <returns>Recursive sum of assay time in seconds excluding one testrun

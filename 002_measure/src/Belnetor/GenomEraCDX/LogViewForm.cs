@@ -593,9 +593,11 @@ namespace Belnetor.GenomEraCDX
 
 		private void OnFilterClick(object sender, EventArgs e)
 		{
-			// Toggles the clicked button, then rebuilds from the current log_file_list.
-			if (sender is RadioButton)
+			// Toggles the clicked button, then rebuilds from the current log_file_list, unless a
+			// build is still running.
+			if (sender is RadioButton && !building_list)
 			{
+				building_list = true;
 				(sender as RadioButton).Checked = !(sender as RadioButton).Checked;
 				UpdateEventList();
 			}
@@ -610,9 +612,13 @@ namespace Belnetor.GenomEraCDX
 
 		private void openButton_Click(object sender, EventArgs e)
 		{
+			// As for the Update button, no file is opened while a build is running.
+			if (building_list)
+				return;
 			DialogResult dr = openFileDialog.ShowDialog();
 			if( dr == DialogResult.OK )
 			{
+				building_list = true;
                 log_file_list.Clear();
                 log_file_list.Add(openFileDialog.FileName);
 				m_formatOk = UpdateEventList();
