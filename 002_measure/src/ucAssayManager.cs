@@ -279,13 +279,12 @@ namespace measure
             dialog.FileName = row.analyte_id + ".an";
             if (dialog.ShowDialog() != DialogResult.OK)
                 return;
-            // Saving empties the analyte object's table first, so it is handed a copy of the row.
-            db.analyteDataTable copy = new db.analyteDataTable();
-            copy.ImportRow(row);
+            // Saving empties the analyte object's table, which holds the row, so its id is read first.
+            string analyte_id = row.analyte_id;
             try
             {
-                main_form1.anal_obj.save_to_xml_file(dialog.FileName, (db.analyteRow)copy.Rows[0]);
-                tlo1.audit1.Info("Analyte " + copy[0].analyte_id + " exported to " + dialog.FileName);
+                main_form1.anal_obj.save_to_xml_file(dialog.FileName, row);
+                tlo1.audit1.Info("Analyte " + analyte_id + " exported to " + dialog.FileName);
             }
             catch (Exception ex)
             {
